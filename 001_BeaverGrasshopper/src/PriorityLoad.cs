@@ -29,7 +29,7 @@ namespace BeaverGrasshopper
         public override GH_LoadingInstruction PriorityLoad()
         {
             // Set the flag based on user setting.
-            BeaverFlags.EnableParametricComponents = BeaverSettings.EnableParametricComponents;
+            BeaverFlags.EnableParametricComponents = Properties.Settings.Default.EnableParametricComponents;
             // Matches the simple assembly name case-insensitively, so a Karamba that is already
             // loaded is not loaded a second time.
             var existing = AppDomain.CurrentDomain.GetAssemblies()

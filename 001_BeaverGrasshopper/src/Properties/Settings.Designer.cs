@@ -12,5 +12,16 @@ namespace BeaverGrasshopper.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool EnableParametricComponents {
+            get {
+                return ((bool)(this["EnableParametricComponents"]));
+            }
+            set {
+                this["EnableParametricComponents"] = value;
+            }
+        }
     }
 }

@@ -1,0 +1,56 @@
+// Stand-in for the visual-programming host's document: holds objects and solves them in the order
+// of their wires.
+namespace Grasshopper.Kernel
+{
+    public class GH_Document
+    {
+        private bool solving, solveAgain;
+
+        public List<IGH_DocumentObject> Objects { get; } = new List<IGH_DocumentObject>();
+
+        public bool AddObject(IGH_DocumentObject docObject, bool update)
+        {
+            Objects.Add(docObject);
+            var obj = (GH_DocumentObject)docObject;
+            obj.Document = this;
+            obj.AddedToDocument(this);
+            if (update) NewSolution(false);
+            return true;
+        }
+
+        public void RemoveObject(IGH_DocumentObject docObject, bool update)
+        {
+            Objects.Remove(docObject);
+            ((GH_DocumentObject)docObject).RemovedFromDocument(this);
+            ((GH_DocumentObject)docObject).Document = null;
+            if (update) NewSolution(false);
+        }
+
+        /// <summary>Solves every object after the objects that feed it; a request made during a solution runs after it.</summary>
+        public void NewSolution(bool expireAllObjects)
+        {
+            if (solving) { solveAgain = true; return; }
+            solving = true;
+            try
+            {
+                do
+                {
+                    solveAgain = false;
+                    var done = new HashSet<IGH_DocumentObject>();
+                    foreach (var obj in Objects.ToList()) Solve(obj, done);
+                } while (solveAgain);
+            }
+            finally { solving = false; }
+        }
+
+        private void Solve(IGH_DocumentObject obj, HashSet<IGH_DocumentObject> done)
+        {
+            if (!done.Add(obj)) return;
+            var inputs = obj is GH_Component component ? component.Params.Input : obj is IGH_Param param ? new List<IGH_Param> { param } : new List<IGH_Param>();
+            foreach (var source in inputs.SelectMany(p => p.Sources))
+                Solve(source.Owner is GH_Component owner ? owner : (IGH_DocumentObject)source, done);
+            if (obj is GH_Component c) c.Solve();
+            else if (obj is GH_ParamBase p) p.CollectData();
+        }
+    }
+}

@@ -1,0 +1,78 @@
+// Stand-in for the visual-programming host's parameters: wires (sources), user-set persistent data
+// and the volatile data of the last solution.
+using Grasshopper.Kernel.Types;
+
+namespace Grasshopper.Kernel
+{
+    public interface IGH_Param : IGH_DocumentObject
+    {
+        GH_ParamAccess Access { get; set; }
+        bool Optional { get; set; }
+        IList<IGH_Param> Sources { get; }
+        IList<IGH_Param> Recipients { get; }
+        List<IGH_Goo> VolatileData { get; }
+        List<IGH_Goo> PersistentData { get; }
+        IGH_DocumentObject Owner { get; }
+        void AddSource(IGH_Param source);
+        void RemoveAllSources();
+    }
+
+    public class GH_Param<T> : GH_ParamBase where T : class, IGH_Goo
+    {
+        public GH_Param(string name, string nickname, string description, string category, string subcategory, GH_ParamAccess access)
+            : base(name, nickname, description, category, subcategory, access) { }
+    }
+
+    /// <summary>The data handling that every parameter shares.</summary>
+    public abstract class GH_ParamBase : GH_DocumentObject, IGH_Param
+    {
+        protected GH_ParamBase(string name, string nickname, string description, string category, string subcategory, GH_ParamAccess access)
+            : base(name, nickname, description, category, subcategory)
+        {
+            Access = access;
+        }
+
+        public GH_ParamAccess Access { get; set; }
+        public bool Optional { get; set; }
+        public IList<IGH_Param> Sources { get; } = new List<IGH_Param>();
+        public IList<IGH_Param> Recipients { get; } = new List<IGH_Param>();
+        public List<IGH_Goo> VolatileData { get; } = new List<IGH_Goo>();
+        public List<IGH_Goo> PersistentData { get; } = new List<IGH_Goo>();
+        public IGH_DocumentObject Owner { get; internal set; }
+        public override Guid ComponentGuid => GetType().GUID;
+        public override void CreateAttributes() => m_attributes = new Grasshopper.Kernel.Attributes.GH_FloatingParamAttributes(this);
+
+        public void AddSource(IGH_Param source)
+        {
+            Sources.Add(source);
+            source.Recipients.Add(this);
+        }
+
+        public void RemoveAllSources()
+        {
+            foreach (var source in Sources) source.Recipients.Remove(this);
+            Sources.Clear();
+        }
+
+        /// <summary>Sets the values a user types into the parameter (used when no wire feeds it).</summary>
+        public void SetPersistentData(params object[] values)
+        {
+            PersistentData.Clear();
+            PersistentData.AddRange(values.Select(GH_Convert.ToGoo));
+        }
+
+        /// <summary>Collects the data of the sources, or the persistent data when nothing is wired.</summary>
+        internal virtual void CollectData()
+        {
+            VolatileData.Clear();
+            if (Sources.Count == 0) VolatileData.AddRange(PersistentData);
+            foreach (var source in Sources) VolatileData.AddRange(source.VolatileData);
+        }
+
+        protected override void ExpireDownStreamObjects()
+        {
+            foreach (var recipient in Recipients)
+                if (recipient.Owner is GH_DocumentObject owner && owner != this) owner.ExpireSolution(false);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the CAD host's document: only what the project's files reach.
+namespace Rhino
+{
+    public class RhinoDoc
+    {
+        public static RhinoDoc ActiveDoc { get; } = new RhinoDoc();
+    }
+}
