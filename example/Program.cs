@@ -1,7 +1,14 @@
 // The host's part: starts the CAD host and its visual-programming host (both stand-ins), loads the
-// licence plug-in and BeaverGrasshopper as the hosts do, and runs the plug-in's jobs.
+// licence plug-in and BeaverGrasshopper as the hosts do, and runs the plug-in's jobs in a document
+// wired as a user would wire it on the canvas.
+using BeaverGrasshopper.CoreWrappers;
 using Grasshopper;
 using Grasshopper.Kernel;
+using Grasshopper.Kernel.Types;
+using Karamba.Elements;
+using Karamba.GHopper.Elements;
+using Karamba.GHopper.Loads;
+using Karamba.Loads;
 using Rhino;
 using Rhino.PlugIns;
 
@@ -21,13 +28,105 @@ namespace Example
             RhinoApp.RunScript("BeaverGetLicense");
 
             RhinoApp.WriteLine("== Loading BeaverGrasshopper ==");
-            Instances.ComponentServer.LoadAssembly(Path.Combine(dir, "Karamba.dll"));
-            int before = Instances.ComponentServer.ObjectProxies.Count;
-            if (!Instances.ComponentServer.LoadAssembly(Path.Combine(dir, "BeaverGrasshopper.dll")))
+            if (!LoadBeaverGrasshopper())
                 return 1;
-            foreach (var proxy in Instances.ComponentServer.ObjectProxies.Skip(before))
+            foreach (var proxy in Instances.ComponentServer.ObjectProxies.Where(p => p.Category == "Beaver"))
                 RhinoApp.WriteLine($"{proxy.Category} > {proxy.SubCategory} > {proxy.Name} ({proxy.Exposure})");
+
+            var doc = new GH_Document();
+            var model = ExampleModel.Build();
+
+            RhinoApp.WriteLine("== Settings ==");
+            var settings = Place(doc, "Load-Combination and Deflection Limits Settings");
+            doc.NewSolution(false);
+            Print(settings);
+
+            RhinoApp.WriteLine("== Load-case combinator: loads P, QA, W; beams of service class 2, one with fire exposure ==");
+            var elements = Source(doc, new Param_Element(), Beam(2, 30.0), Beam(2, 0.0), Beam(1, 0.0));
+            var loads = Source(doc, new Param_Load(), new Load("P"), new Load("QA"), new Load("QA"), new Load("W"));
+            var combinator = Place(doc, "Beaver Load-Case-Combinator");
+            Wire(elements, combinator, 0);
+            Wire(loads, combinator, 1);
+            Wire(settings.Params.Output[0], combinator, 2);
+            doc.NewSolution(false);
+            Print(combinator);
+
+            RhinoApp.WriteLine("== Load-case filter: keep ULS and SLS_Ch/0 ==");
+            var keys = Source(doc, new Grasshopper.Kernel.Parameters.Param_String(), "ULS", "SLS_Ch/0");
+            var include = Source(doc, new Grasshopper.Kernel.Parameters.Param_Boolean(), false);
+            var filter = Place(doc, "Beaver Load-Case-Combinator Filter");
+            Wire(combinator.Params.Output[0], filter, 0);
+            Wire(keys, filter, 1);
+            Wire(include, filter, 2);
+            doc.NewSolution(false);
+            Print(filter);
+
+            RhinoApp.WriteLine("== Disassemble the model ==");
+            var modelSource = Source(doc, new Param_BeaverModel(), model);
+            var disassemble = Place(doc, "DisassembleBeaverModel");
+            Wire(modelSource, disassemble, 0);
+            doc.NewSolution(false);
+            Print(disassemble);
+
+            RhinoApp.WriteLine("== Settings with five deflection limits ==");
+            ((GH_Param<GH_Number>)settings.Params.Input[6]).SetPersistentData(400.0, 225.0, 300.0, 200.0, 112.5);
+            doc.NewSolution(false);
+            Print(settings);
             return 0;
+        }
+
+        /// <summary>Loads the analysis plug-in, then BeaverGrasshopper, as the visual-programming host does at its start.</summary>
+        public static bool LoadBeaverGrasshopper()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            Instances.ComponentServer.LoadAssembly(Path.Combine(dir, "Karamba.dll"));
+            return Instances.ComponentServer.LoadAssembly(Path.Combine(dir, "BeaverGrasshopper.dll"));
+        }
+
+        public static BuilderElementStraightLine Beam(int serviceClass, double fireExposureTime)
+        {
+            var beam = new BuilderElementStraightLine();
+            beam.UserData["ServiceClass"] = serviceClass;
+            beam.UserData["FireExposureTime"] = fireExposureTime;
+            return beam;
+        }
+
+        /// <summary>A component dragged from the toolbar onto the canvas.</summary>
+        public static GH_Component Place(GH_Document doc, string name)
+        {
+            var proxy = Instances.ComponentServer.ObjectProxies.First(p => p.Name == name);
+            var component = (GH_Component)Instances.ComponentServer.EmitObject(proxy.ComponentGuid);
+            doc.AddObject(component, false);
+            return component;
+        }
+
+        /// <summary>A parameter on the canvas holding values set by the user (or an upstream plug-in).</summary>
+        public static IGH_Param Source<T>(GH_Document doc, GH_Param<T> param, params object[] values) where T : class, IGH_Goo
+        {
+            param.SetPersistentData(values);
+            doc.AddObject(param, false);
+            return param;
+        }
+
+        public static void Wire(IGH_Param source, GH_Component target, int input) => target.Params.Input[input].AddSource(source);
+
+        public static void Print(GH_Component component)
+        {
+            RhinoApp.WriteLine($"[{component.Name}]");
+            foreach (var output in component.Params.Output)
+                RhinoApp.WriteLine($"  {output.NickName}: " + string.Join(" | ", output.VolatileData.Select(Describe)));
+            foreach (var level in new[] { GH_RuntimeMessageLevel.Error, GH_RuntimeMessageLevel.Warning, GH_RuntimeMessageLevel.Remark })
+                foreach (var message in component.RuntimeMessages(level))
+                    RhinoApp.WriteLine($"  {level}: {message}");
+        }
+
+        static string Describe(IGH_Goo goo)
+        {
+            if (goo is GH_Load load && load.Value is BuilderLoadCaseCombination lcc)
+                return "\n    " + string.Join("\n    ", lcc.rules) + "\n    UserData: " + string.Join(", ", lcc.UserData.Keys);
+            if (goo is GH_Settings s)
+                return string.Join(", ", s.Value.ToDictionary().Select(kv => kv.Key + "=" + (kv.Value is System.Collections.IEnumerable e && !(kv.Value is string) ? "[" + string.Join(" ", e.Cast<object>()) + "]" : kv.Value)));
+            return goo?.ToString() ?? "null";
         }
     }
 }

@@ -7,14 +7,24 @@ using Xunit;
 
 namespace Tests
 {
+    /// <summary>BeaverGrasshopper loaded once, as the visual-programming host loads it at its start.</summary>
+    public static class Host
+    {
+        static readonly Lazy<bool> loaded = new Lazy<bool>(Example.Program.LoadBeaverGrasshopper);
+
+        public static GH_Component Place(GH_Document doc, string name)
+        {
+            Assert.True(loaded.Value);
+            return Example.Program.Place(doc, name);
+        }
+    }
+
     public class StartTests
     {
-        static string Dir => AppDomain.CurrentDomain.BaseDirectory;
-
         [Fact]
         public void LicencePlugInIsRefusedAndStaysUnloaded()
         {
-            Assert.Equal(LoadReturnCode.ErrorNoDialog, PlugIn.LoadPlugIn(Path.Combine(Dir, "BeaverLicense.dll")));
+            Assert.Equal(LoadReturnCode.ErrorNoDialog, PlugIn.LoadPlugIn(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BeaverLicense.dll")));
             Assert.False(PlugIn.GetPlugInInfo(new Guid("0c4aa986-29fd-4e69-860e-138e87613538")).IsLoaded);
             Assert.Equal(Result.UnknownCommand, Rhino.RhinoApp.RunScript("BeaverGetLicense"));
         }
@@ -22,8 +32,8 @@ namespace Tests
         [Fact]
         public void PlugInLoadsThroughItsAssemblyPriority()
         {
-            Instances.ComponentServer.LoadAssembly(Path.Combine(Dir, "Karamba.dll"));
-            Assert.True(Instances.ComponentServer.LoadAssembly(Path.Combine(Dir, "BeaverGrasshopper.dll")));
+            Host.Place(new GH_Document(), "DisassembleBeaverModel");
+            Assert.Contains(Instances.ComponentServer.ObjectProxies, p => p.Name == "Beaver Load-Case-Combinator");
             Assert.Equal(GH_LoadingInstruction.Proceed, new BeaverAssemblyPriority().PriorityLoad());
             Assert.False(BeaverFlags.EnableParametricComponents);
         }

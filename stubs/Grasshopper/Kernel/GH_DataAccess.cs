@@ -49,14 +49,14 @@ namespace Grasshopper.Kernel
 
         public bool SetData(int paramIndex, object data)
         {
-            component.Params.Output[paramIndex].VolatileData.Add(GH_Convert.ToGoo(data));
+            component.Params.Output[paramIndex].VolatileData.Add(((GH_ParamBase)component.Params.Output[paramIndex]).Cast(data));
             return true;
         }
 
         public bool SetDataList(int paramIndex, System.Collections.IEnumerable data)
         {
             if (data == null) return false;
-            foreach (var item in data) component.Params.Output[paramIndex].VolatileData.Add(GH_Convert.ToGoo(item));
+            foreach (var item in data) component.Params.Output[paramIndex].VolatileData.Add(((GH_ParamBase)component.Params.Output[paramIndex]).Cast(item));
             return true;
         }
     }

@@ -21,6 +21,22 @@ namespace Grasshopper.Kernel
     {
         public GH_Param(string name, string nickname, string description, string category, string subcategory, GH_ParamAccess access)
             : base(name, nickname, description, category, subcategory, access) { }
+
+        /// <summary>Data on this parameter is always its own goo: a value is wrapped by the goo's constructor.</summary>
+        internal override IGH_Goo Cast(object value)
+        {
+            var goo = GH_Convert.ToGoo(value);
+            if (goo == null || goo is T || typeof(T).IsInterface) return goo;
+            if (GH_Convert.TryConvert(goo, out T converted)) return converted;
+            object raw = goo.ScriptVariable();
+            foreach (var ctor in typeof(T).GetConstructors())
+            {
+                var parameters = ctor.GetParameters();
+                if (parameters.Length > 0 && parameters[0].ParameterType.IsInstanceOfType(raw) && parameters.Skip(1).All(p => p.IsOptional))
+                    return (IGH_Goo)ctor.Invoke(new[] { raw }.Concat(parameters.Skip(1).Select(p => p.DefaultValue)).ToArray());
+            }
+            return goo;
+        }
     }
 
     /// <summary>The data handling that every parameter shares.</summary>
@@ -58,7 +74,7 @@ namespace Grasshopper.Kernel
         public void SetPersistentData(params object[] values)
         {
             PersistentData.Clear();
-            PersistentData.AddRange(values.Select(GH_Convert.ToGoo));
+            PersistentData.AddRange(values.Select(Cast));
         }
 
         /// <summary>Collects the data of the sources, or the persistent data when nothing is wired.</summary>
@@ -66,8 +82,10 @@ namespace Grasshopper.Kernel
         {
             VolatileData.Clear();
             if (Sources.Count == 0) VolatileData.AddRange(PersistentData);
-            foreach (var source in Sources) VolatileData.AddRange(source.VolatileData);
+            foreach (var source in Sources) VolatileData.AddRange(source.VolatileData.Select(Cast));
         }
+
+        internal virtual IGH_Goo Cast(object value) => GH_Convert.ToGoo(value);
 
         protected override void ExpireDownStreamObjects()
         {

@@ -13,6 +13,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using BeaverCore.Actions;
 using BeaverCore.Model;
+using BeaverGrasshopper.CoreWrappers;
 using BeaverCore.Misc;
 using Grasshopper.Kernel;
 using Karamba.Elements;
@@ -144,7 +145,7 @@ namespace BeaverGrasshopper.Components.PropertiesComponents {
                 var slsComb = model.SLSCombs[model.MaterialId];
                 // Only the characteristic serviceability combinations are passed on, and only when
                 // the model holds combinations under its MaterialId.
-                var combinations = slsComb.GetCombinations(BeaverCore.Results.SLSOptions.Characteristic);
+                var combinations = slsComb.GetCombinations(BeaverCore.Results.SLSOptions.CharacteristicAccEc5);
                 foreach (var comb in combinations) ls.Add(FormatCombination(comb.Item1)); 
             }
 
@@ -156,6 +157,10 @@ namespace BeaverGrasshopper.Components.PropertiesComponents {
             // The settings go along with the combination as a dictionary in its UserData.
             var lc = new BuilderLoadCaseCombination(ls);
             lc.UserData["Settings"] = settings.ToDictionary();
+            // The combinations themselves go along under the keys the load-case filter prunes.
+            lc.UserData["ULS"] = model.ULSComb;
+            lc.UserData["SLS"] = model.SLSCombs;
+            if (hasFireScenario) lc.UserData["FIRE"] = model.FireComb;
             DA.SetData(0, new GH_Load(lc));
         }
         /// <summary>

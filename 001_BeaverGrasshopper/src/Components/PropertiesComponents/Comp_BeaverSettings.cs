@@ -11,6 +11,7 @@ using Grasshopper.Kernel;
 using GH = Grasshopper;
 using Param = Grasshopper.Kernel.Parameters;
 using BeaverCore.Model;
+using BeaverGrasshopper.CoreWrappers;
 
 namespace BeaverGrasshopper.Components.PropertiesComponents {
 

@@ -11,22 +11,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using BeaverCore.Actions;
 using Grasshopper.Kernel;
-using GH_IO.Serialization;
-using Karamba.GHopper.Models;
-using Karamba.CrossSections;
 using Karamba.Elements;
-using Karamba.Models;
 using Karamba.GHopper.Loads;
 using Karamba.Loads;
-using Karamba.Materials;
-using Karamba.Supports;
-using Karamba.Utilities;
-using Karamba.GHopper.GH;
 
 using Grasshopper.Kernel.Parameters;
 using BeaverCore.Misc;
 using BeaverCore.Results;
-using Karamba.GHopper.Geometry;
 using Grasshopper.Kernel.Types;
 using BeaverGrasshopper.Properties;
 using System.Linq;
@@ -251,7 +242,7 @@ namespace BeaverGrasshopper.Components.PropertiesComponents
 
                     // Get all valid rule IDs for this SLS class from the filtered rule list, accounting for whitespace differences
                     HashSet<int> validSLSIds = new HashSet<int>(
-                        clonedEntry.GetCombinations(SLSOptions.char2)
+                        clonedEntry.GetCombinations(SLSOptions.CharacteristicAccEc5)
                             .Where(combo => validCombinationsWithoutIndices.Any(validComb =>
                                 NormalizeString(validComb) == NormalizeString(combo.Item1)))
                             .Select(combo => combo.Item2)

@@ -11,7 +11,7 @@ using Grasshopper.Kernel;
 using Grasshopper.Kernel.Parameters;
 
 namespace BeaverGrasshopper.Components.PropertiesComponents {
-    class Comp_DisassembleBeaverModel : GH_Component {
+    public class Comp_DisassembleBeaverModel : GH_Component {
 
         public Comp_DisassembleBeaverModel()
             : base(

@@ -1,0 +1,17 @@
+namespace BeaverCore.Actions
+{
+    /// <summary>
+    /// The internal forces of one load case at a point: kN and kNm, in the section's local axes.
+    /// </summary>
+    [Serializable]
+    public class Force
+    {
+        public string loadcase;
+        public double N, Vy, Vz, Mt, My, Mz;
+
+        public Force(string loadcase, double N, double Vy, double Vz, double Mt, double My, double Mz)
+        {
+            this.loadcase = loadcase; this.N = N; this.Vy = Vy; this.Vz = Vz; this.Mt = Mt; this.My = My; this.Mz = Mz;
+        }
+    }
+}
