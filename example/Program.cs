@@ -68,6 +68,20 @@ namespace Example
             doc.NewSolution(false);
             Print(disassemble);
 
+            RhinoApp.WriteLine("== Beaver Analysis of the example model ==");
+            var analysis = Place(doc, "Beaver Analysis");
+            Wire(modelSource, analysis, 0);
+            doc.NewSolution(false);
+            Print(analysis);
+            PrintGoverning(((GH_BeaverModel)analysis.Params.Output[0].VolatileData.Single()).Value);
+
+            RhinoApp.WriteLine("== Beaver Analysis of 50 frames without a licence ==");
+            var large = Source(doc, new Param_BeaverModel(), new BeaverCore.Model.BeaverModel(Enumerable.Repeat(model.timberFrames[1], 50).ToList(), new BeaverCore.Model.Settings()));
+            var gated = Place(doc, "Beaver Analysis");
+            Wire(large, gated, 0);
+            doc.NewSolution(false);
+            Print(gated);
+
             RhinoApp.WriteLine("== Settings with five deflection limits ==");
             ((GH_Param<GH_Number>)settings.Params.Input[6]).SetPersistentData(400.0, 225.0, 300.0, 200.0, 112.5);
             doc.NewSolution(false);
@@ -118,6 +132,19 @@ namespace Example
             foreach (var level in new[] { GH_RuntimeMessageLevel.Error, GH_RuntimeMessageLevel.Warning, GH_RuntimeMessageLevel.Remark })
                 foreach (var message in component.RuntimeMessages(level))
                     RhinoApp.WriteLine($"  {level}: {message}");
+        }
+
+        /// <summary>The governing check of each point over all checks and combinations, per frame.</summary>
+        public static void PrintGoverning(BeaverCore.Model.BeaverModel analysed)
+        {
+            var options = new BeaverCore.Results.ResultOptions();
+            options.AddKeys(ref analysed, new List<int> { -1 }, 0, 0, 0, 0);
+            foreach (var frame in analysed.timberFrames)
+                foreach (var point in frame.Value.TimberPointsMap)
+                {
+                    var (info, ratio, combination) = point.Value.GetUtilizations(ref options);
+                    RhinoApp.WriteLine($"  frame {frame.Key} ({frame.Value.group}) point {point.Key}: {info} | {ratio:0.000} | {combination}");
+                }
         }
 
         static string Describe(IGH_Goo goo)

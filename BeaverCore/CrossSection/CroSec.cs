@@ -14,8 +14,8 @@ namespace BeaverCore.CrossSection
     }
 
     /// <summary>
-    /// A rectangle b wide (local z) and h high (local y). Torsion as for a thin-walled-free
-    /// rectangle: It = h b³ (1/3 - 0.21 b/h (1 - b⁴/12h⁴)), Wt = h b² / (3 + 1.8 b/h), with b ≤ h.
+    /// A rectangle b wide (local y) and h high (local z), so My bends about the strong axis. Torsion:
+    /// It = h b³ (1/3 - 0.21 b/h (1 - b⁴/12h⁴)), Wt = h b² / (3 + 1.8 b/h), with b ≤ h.
     /// </summary>
     [Serializable]
     public class CroSec_Rect : CroSec

@@ -2,6 +2,7 @@ using BeaverCore.Actions;
 using BeaverCore.CrossSection;
 using BeaverCore.Frame;
 using BeaverCore.Materials;
+using BeaverCore.Results;
 
 namespace BeaverCore.Model
 {
@@ -46,6 +47,15 @@ namespace BeaverCore.Model
             var model = new BeaverModel { settings = settings };
             model.GenerateCombinations(loadCaseTypes, maxServiceClass, true);
             return model;
+        }
+
+        /// <summary>
+        /// Runs the EC5 checks of every frame for the model's combinations.
+        /// </summary>
+        public void CalculateModel(ref ResultOptions options)
+        {
+            foreach (var frame in timberFrames.Values)
+                frame.Calculate(this);
         }
 
         private void GenerateCombinations(List<string> loadCases, int serviceClass, bool fire)
