@@ -12,15 +12,22 @@ namespace Example
     {
         public static Material GL24h() => new Material("GL24h", "Glulam", 24, 19.2, 24, 3.5, 11500, 9600, 650, 540, 385);
 
-        /// <summary>A simply supported beam of span L (m) under uniform loads q (kN/m) per load case, at 5 points.</summary>
+        /// <summary>
+        /// A simply supported beam of span L (m) under uniform loads q (kN/m) per load case, at 5 points,
+        /// with its deflection w = q x (L³ - 2 L x² + x³) / 24 E I per load case.
+        /// </summary>
         public static TimberFrame Beam(string group, CroSec croSec, double span, Dictionary<string, double> loads, double fireExposureTime = 0, double axial = 0)
         {
             var points = new List<TimberFramePoint>();
+            double L = span * 1000, EI = croSec.material.E0mean * croSec.Iy;
             for (int i = 0; i <= 4; i++)
             {
-                double x = span * i / 4;
+                double x = span * i / 4, xmm = x * 1000;
                 points.Add(new TimberFramePoint(x, 0, 3, loads.Select(kv =>
-                    new Force(kv.Key, kv.Key == "P" ? axial : 0, 0, kv.Value * (span / 2 - x), 0, kv.Value * x * (span - x) / 2, 0)).ToList()));
+                    new Force(kv.Key, kv.Key == "P" ? axial : 0, 0, kv.Value * (span / 2 - x), 0, kv.Value * x * (span - x) / 2, 0)).ToList())
+                {
+                    Displacements = loads.Select(kv => new Displacement(kv.Key, 0, 0, -kv.Value * xmm * (L * L * L - 2 * L * xmm * xmm + xmm * xmm * xmm) / (24 * EI))).ToList()
+                });
             }
             return new TimberFrame(points, croSec, 2, group, fireExposureTime);
         }
@@ -46,6 +53,7 @@ namespace Example
                 Beam("Beam", beamSection, 6, new Dictionary<string, double> { { "P", 5 }, { "QA", 3 }, { "W", 0 } }),
                 Column("Column", columnSection, 3, new Dictionary<string, double> { { "P", 45 }, { "QA", 27 }, { "W", 5 } }, 6),
             };
+            frames[1].PreCamber = 5;
             return new BeaverModel(frames, new Settings());
         }
     }

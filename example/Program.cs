@@ -11,6 +11,7 @@ using Karamba.GHopper.Loads;
 using Karamba.Loads;
 using Rhino;
 using Rhino.PlugIns;
+using BeaverCore.Results;
 
 namespace Example
 {
@@ -134,17 +135,22 @@ namespace Example
                     RhinoApp.WriteLine($"  {level}: {message}");
         }
 
-        /// <summary>The governing check of each point over all checks and combinations, per frame.</summary>
+        /// <summary>Per frame and limit state, the governing check, ratio and combination over the frame's points.</summary>
         public static void PrintGoverning(BeaverCore.Model.BeaverModel analysed)
         {
-            var options = new BeaverCore.Results.ResultOptions();
-            options.AddKeys(ref analysed, new List<int> { -1 }, 0, 0, 0, 0);
-            foreach (var frame in analysed.timberFrames)
-                foreach (var point in frame.Value.TimberPointsMap)
+            foreach (var type in new[] { UtilizationType.ULS, UtilizationType.SLS, UtilizationType.FIRE })
+            {
+                var options = new ResultOptions();
+                options.AddKeys(ref analysed, new List<int> { -1 }, type, SLSOptions.All, ULSOptions.All, FireOptions.All);
+                foreach (var frame in analysed.timberFrames)
                 {
-                    var (info, ratio, combination) = point.Value.GetUtilizations(ref options);
-                    RhinoApp.WriteLine($"  frame {frame.Key} ({frame.Value.group}) point {point.Key}: {info} | {ratio:0.000} | {combination}");
+                    var results = frame.Value.TimberPointsMap.Select(p => (point: p.Key, result: p.Value.GetUtilizations(ref options)))
+                        .Where(r => r.result.info != "").ToList();
+                    if (results.Count == 0) continue;
+                    var (point, (info, ratio, combination)) = results.OrderByDescending(r => r.result.ratio).First();
+                    RhinoApp.WriteLine($"  {type} frame {frame.Key} ({frame.Value.group}) point {point}: {info} | {ratio:0.000} | {combination}");
                 }
+            }
         }
 
         static string Describe(IGH_Goo goo)

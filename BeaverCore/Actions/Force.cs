@@ -15,3 +15,21 @@ namespace BeaverCore.Actions
         }
     }
 }
+
+namespace BeaverCore.Actions
+{
+    /// <summary>
+    /// The displacement of a point under one load case, in mm.
+    /// </summary>
+    [Serializable]
+    public class Displacement
+    {
+        public string loadcase;
+        public double dx, dy, dz;
+
+        public Displacement(string loadcase, double dx, double dy, double dz)
+        {
+            this.loadcase = loadcase; this.dx = dx; this.dy = dy; this.dz = dz;
+        }
+    }
+}

@@ -21,6 +21,9 @@ namespace BeaverCore.Frame
         public double FireExposureTime;
         /// <summary>Buckling lengths about y and z and the lateral torsional buckling length, in m; the frame's length by default.</summary>
         public double BucklingLengthY, BucklingLengthZ, LTBLength;
+        /// <summary>The length of the span line in m; a cantilever is held at its first point; pre-camber in mm.</summary>
+        public double SpanLineLength, PreCamber;
+        public bool Cantilever;
         public FrameReport Report;
 
         public TimberFrame(List<TimberFramePoint> points, CroSec croSec, int serviceClass, string group, double fireExposureTime = 0)
@@ -28,7 +31,7 @@ namespace BeaverCore.Frame
             for (int i = 0; i < points.Count; i++) TimberPointsMap[i] = points[i];
             this.croSec = croSec; ServiceClass = serviceClass; this.group = group; FireExposureTime = fireExposureTime;
             var (first, last) = (points.First(), points.Last());
-            BucklingLengthY = BucklingLengthZ = LTBLength = Math.Sqrt(Math.Pow(last.X - first.X, 2) + Math.Pow(last.Y - first.Y, 2) + Math.Pow(last.Z - first.Z, 2));
+            SpanLineLength = BucklingLengthY = BucklingLengthZ = LTBLength = Math.Sqrt(Math.Pow(last.X - first.X, 2) + Math.Pow(last.Y - first.Y, 2) + Math.Pow(last.Z - first.Z, 2));
         }
 
         /// <summary>
@@ -51,6 +54,11 @@ namespace BeaverCore.Frame
                 CheckCombination(section, id, uls.loadCases, uls.combinationMatrix[id], material.Kmod(uls.SC, uls.Duration(id)), material.Ym, ulsNames[id], false);
             foreach (var point in TimberPointsMap.Values)
                 point.Negligible = point.Utilizations.All(u => u.ratio < 1e-3);
+            Report.Geometry.SpanLineLength = SpanLineLength;
+            Report.Geometry.PreCamber = PreCamber;
+            int materialId = model.materials.FirstOrDefault(kv => kv.Value == material).Key;
+            if (model.SLSCombs.TryGetValue(materialId, out var sls) && TimberPointsMap.Values.All(p => p.Displacements != null))
+                CheckDeflections(sls, model.settings.deformations);
 
             if (FireExposureTime > 0 && model.FireComb != null && croSec is CroSec_Rect rect)
             {
@@ -68,6 +76,53 @@ namespace BeaverCore.Frame
                 var fireNames = fire.GetCombinations().ToDictionary(c => c.Item2, c => c.Item1);
                 foreach (var id in fire.combinationMatrix.Keys)
                     CheckCombination(fireSection, id, fire.loadCases, fire.combinationMatrix[id], 1.0, 1.0, fireNames[id], true);
+            }
+        }
+
+        /// <summary>
+        /// EC5 7.2: the deflection of each point from the span line (the line through the displaced
+        /// ends; for a cantilever, from its first point) for the instantaneous, final and net final
+        /// combinations, against span / limit. Per combination id the report holds the three limits
+        /// and, of the three states, the deflection and limit of the one with the largest ratio.
+        /// </summary>
+        private void CheckDeflections(SLSCombinations sls, Deformations limits)
+        {
+            var points = TimberPointsMap.Values.ToList();
+            var (first, last) = (points.First(), points.Last());
+            double[] divisors = Cantilever ? new[] { limits.instCantilever, limits.finCantilever, limits.netFinCantilever }
+                : new[] { limits.instTwoSupports, limits.finTwoSupports, limits.netFinTwoSupports };
+            var matrices = new[] { sls.characteristicCombinationMatrix, sls.cqpCombinationMatrix, sls.qpCombinationMatrix };
+            var options = new[] { SLSOptions.CharacteristicAccEc5, SLSOptions.CharacteristicQuasiPermanentAccEc5, SLSOptions.QuasiPermanentAccEc5 };
+            var names = options.Select(o => sls.GetCombinations(o).ToDictionary(c => c.Item2, c => c.Item1)).ToArray();
+            foreach (int id in sls.characteristicCombinationMatrix.Keys.Where(sls.qpCombinationMatrix.ContainsKey))
+            {
+                var displacements = Report.Displacements[id] = new DisplacementsReport[points.Count];
+                var ratios = Report.Ratios[id] = new Ratio[points.Count];
+                foreach (var point in points)
+                {
+                    double[] Move(TimberFramePoint pt, double[] factors) => new[] { 0, 1, 2 }.Select(axis => pt.Displacements.Sum(d =>
+                        sls.LoadCases.IndexOf(d.loadcase) is int i && i >= 0 ? factors[i] * (axis == 0 ? d.dx : axis == 1 ? d.dy : d.dz) : 0)).ToArray();
+                    double t = Cantilever ? 0 : Math.Sqrt(Math.Pow(point.X - first.X, 2) + Math.Pow(point.Y - first.Y, 2) + Math.Pow(point.Z - first.Z, 2)) / SpanLineLength;
+                    var w = new double[3];
+                    for (int state = 0; state < 3; state++)
+                    {
+                        double[] u = Move(point, matrices[state][id]), u0 = Move(first, matrices[state][id]), u1 = Move(last, matrices[state][id]);
+                        w[state] = Math.Sqrt(new[] { 0, 1, 2 }.Sum(axis => Math.Pow(u[axis] - u0[axis] - t * (u1[axis] - u0[axis]), 2)));
+                    }
+                    double netFin = w[2] - PreCamber;
+                    double[] deflection = { w[0], w[1], netFin };
+                    double[] limit = divisors.Select(d => SpanLineLength * 1000 / d).ToArray();
+                    double[] ratio = { w[0] / limit[0], w[1] / limit[1], Math.Abs(netFin) / limit[2] };
+                    int governing = Array.IndexOf(ratio, ratio.Max());
+                    displacements[point.ReportIndex] = new DisplacementsReport
+                    {
+                        DeflectionLimit = limit[governing], DispSpanLine = deflection[governing],
+                        InstLimit = divisors[0], FinLimit = divisors[1], NetFinLimit = divisors[2], Wfin = w[2]
+                    };
+                    ratios[point.ReportIndex] = new Ratio { Characteristic = ratio[0], CharQP = ratio[1], QuasiPermanent = ratio[2] };
+                    for (int state = 0; state < 3; state++)
+                        point.Utilizations.Add((id, options[state], ratio[state], names[state][id]));
+                }
             }
         }
 
@@ -123,6 +178,8 @@ namespace BeaverCore.Frame
         public const string NegligibleInternalForces = "Negligible Internal Forces";
         public double X, Y, Z;
         public List<Force> Forces;
+        /// <summary>The displacements of each load case, when the upstream model hands them over.</summary>
+        public List<Displacement> Displacements;
         public List<(int id, Enum check, double ratio, string combination)> Utilizations = new List<(int, Enum, double, string)>();
         public bool Negligible;
         public int ReportIndex, CriticalReportLoadCase = -1, CriticalInstReportLoadCase = -1, CriticalFinReportLoadCase = -1, CriticalNetFinReportLoadCase = -1;
@@ -140,14 +197,19 @@ namespace BeaverCore.Frame
         {
             var selected = options;
             var results = Utilizations.Where(u => selected.Contains(u.id, u.check)).ToList();
+            int Critical(SLSOptions state) => results.Where(u => state.Equals(u.check)).OrderByDescending(u => u.ratio).Select(u => u.id).DefaultIfEmpty(-1).First();
+            CriticalInstReportLoadCase = Critical(SLSOptions.CharacteristicAccEc5);
+            CriticalFinReportLoadCase = Critical(SLSOptions.CharacteristicQuasiPermanentAccEc5);
+            CriticalNetFinReportLoadCase = Critical(SLSOptions.QuasiPermanentAccEc5);
             CriticalReportLoadCase = -1;
             if (Negligible)
                 return (NegligibleInternalForces, 0, NegligibleInternalForces);
             if (results.Count == 0)
                 return (string.Empty, 0, string.Empty);
             var governing = results.OrderByDescending(u => u.ratio).First();
-            if (!(governing.check is SLSOptions))
-                CriticalReportLoadCase = governing.id;
+            if (governing.check is SLSOptions state)
+                return ("Utilization: SLS " + (state == SLSOptions.CharacteristicAccEc5 ? "Inst." : state == SLSOptions.QuasiPermanentAccEc5 ? "NetFin." : "Fin."), governing.ratio, governing.combination);
+            CriticalReportLoadCase = governing.id;
             return ("Utilization: " + governing.check.GetEnumDescription(), governing.ratio, governing.combination);
         }
     }
