@@ -4,5 +4,7 @@ namespace Rhino
     public class RhinoDoc
     {
         public static RhinoDoc ActiveDoc { get; } = new RhinoDoc();
+
+        public Display.ViewTable Views { get; } = new Display.ViewTable();
     }
 }

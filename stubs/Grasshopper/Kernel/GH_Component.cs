@@ -7,6 +7,14 @@ namespace Grasshopper.Kernel
     public interface IGH_Component : IGH_DocumentObject
     {
         GH_ComponentParamServer Params { get; }
+        bool Locked { get; set; }
+    }
+
+    /// <summary>What a component's preview draws in: one viewport and its pipeline.</summary>
+    public interface IGH_PreviewArgs
+    {
+        Rhino.Display.RhinoViewport Viewport { get; }
+        Rhino.Display.DisplayPipeline Display { get; }
     }
 
     public class GH_ComponentParamServer
@@ -30,6 +38,10 @@ namespace Grasshopper.Kernel
         protected abstract void RegisterOutputParams(GH_OutputParamManager pManager);
         protected abstract void SolveInstance(IGH_DataAccess DA);
         protected virtual void BeforeSolveInstance() { }
+
+        public virtual void DrawViewportWires(IGH_PreviewArgs args) { }
+
+        public virtual void DrawViewportMeshes(IGH_PreviewArgs args) { }
         protected virtual void AfterSolveInstance() { }
 
         public override void CreateAttributes() => m_attributes = new Attributes.GH_ComponentAttributes(this);
@@ -96,6 +108,7 @@ namespace Grasshopper.Kernel
             public int AddBooleanParameter(string name, string nickname, string description, GH_ParamAccess access) => Add(new Param_Boolean(), name, nickname, description, access, new object[0]);
             public int AddBooleanParameter(string name, string nickname, string description, GH_ParamAccess access, bool @default) => Add(new Param_Boolean(), name, nickname, description, access, new object[] { @default });
             public int AddColourParameter(string name, string nickname, string description, GH_ParamAccess access) => Add(new Param_Colour(), name, nickname, description, access, new object[0]);
+            public int AddColourParameter(string name, string nickname, string description, GH_ParamAccess access, System.Drawing.Color @default) => Add(new Param_Colour(), name, nickname, description, access, new object[] { @default });
             public int AddMeshParameter(string name, string nickname, string description, GH_ParamAccess access) => Add(new Param_Mesh(), name, nickname, description, access, new object[0]);
             public int AddPointParameter(string name, string nickname, string description, GH_ParamAccess access) => Add(new Param_Point(), name, nickname, description, access, new object[0]);
             public int AddPlaneParameter(string name, string nickname, string description, GH_ParamAccess access) => Add(new Param_Plane(), name, nickname, description, access, new object[0]);

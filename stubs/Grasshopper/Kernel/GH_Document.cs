@@ -8,11 +8,14 @@ namespace Grasshopper.Kernel
 
         public List<IGH_DocumentObject> Objects { get; } = new List<IGH_DocumentObject>();
 
-        public bool AddObject(IGH_DocumentObject docObject, bool update)
+        public bool AddObject(IGH_DocumentObject docObject, bool update) => AddObject(docObject, update, Objects.Count);
+
+        public bool AddObject(IGH_DocumentObject docObject, bool update, int index)
         {
-            Objects.Add(docObject);
+            Objects.Insert(Math.Min(Math.Max(index, 0), Objects.Count), docObject);
             var obj = (GH_DocumentObject)docObject;
             obj.Document = this;
+            _ = obj.Attributes;
             obj.AddedToDocument(this);
             if (update) NewSolution(false);
             return true;

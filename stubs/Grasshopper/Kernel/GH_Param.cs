@@ -9,6 +9,7 @@ namespace Grasshopper.Kernel
         GH_ParamAccess Access { get; set; }
         bool Optional { get; set; }
         IList<IGH_Param> Sources { get; }
+        int SourceCount { get; }
         IList<IGH_Param> Recipients { get; }
         List<IGH_Goo> VolatileData { get; }
         List<IGH_Goo> PersistentData { get; }
@@ -51,6 +52,7 @@ namespace Grasshopper.Kernel
         public GH_ParamAccess Access { get; set; }
         public bool Optional { get; set; }
         public IList<IGH_Param> Sources { get; } = new List<IGH_Param>();
+        public int SourceCount => Sources.Count;
         public IList<IGH_Param> Recipients { get; } = new List<IGH_Param>();
         public List<IGH_Goo> VolatileData { get; } = new List<IGH_Goo>();
         public List<IGH_Goo> PersistentData { get; } = new List<IGH_Goo>();

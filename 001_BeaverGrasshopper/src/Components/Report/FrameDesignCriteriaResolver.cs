@@ -1,5 +1,4 @@
 using System;
-using Karamba.Results;
 using System.Collections.Generic;
 using Rhino.Commands;
 using System.Linq;

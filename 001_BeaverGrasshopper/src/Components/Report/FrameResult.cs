@@ -1,7 +1,4 @@
-using Karamba.Models;
-using Karamba.Results;
 using Karamba.Elements;
-using Karamba.Geometry;
 
 namespace BeaverGrasshopper.Components.Report
 {

@@ -17,7 +17,7 @@ public class FrameResultProcessor
 {
     private readonly BeaverModel _model;
     private readonly BeaverViewFilter _viewFilter;
-    private readonly ResultOptions _resultOptions;
+    private ResultOptions _resultOptions;
 
     public FrameResultProcessor(BeaverModel model, BeaverViewFilter viewFilter)
     {
@@ -101,9 +101,9 @@ public class FrameResultProcessor
                 // FinalNet serves as the "no SLS check" default. The SLS equation below is only
                 // built when the mapped option differs from it, so a criterion that maps to
                 // FinalNet gets no equation.
-                var slsOptions = SLSOptions.FinalNet;
-                var ulsOptions = ULSOptions.Undefined;
-                var fireOptions = FireOptions.Undefined;
+                var slsOptions = SLSOptions.None;
+                var ulsOptions = ULSOptions.None;
+                var fireOptions = FireOptions.None;
 
                 if (failureCriteriaType == "SLS") slsOptions = OptimizationUtilities.MapFailureCriteriaToSLSOption(failureCriteriaTermKey);
                 if (failureCriteriaType == "ULS") ulsOptions = OptimizationUtilities.MapFailureCriteriaToULSOption(failureCriteriaTermKey);
@@ -122,7 +122,7 @@ public class FrameResultProcessor
                 // For a fire check, the coefficient, geometry and material come from the fire
                 // report, falling back to its default when needed. Every branch below then reads
                 // fire-reduced values through the same variable names.
-                bool useFireReport = fireOptions != FireOptions.Undefined;
+                bool useFireReport = fireOptions != FireOptions.None;
                 var coefficient = useFireReport ? rep.GetFireCoefficientOrDefault() : rep.Coefficient;
                 var geometry = useFireReport ? rep.GetFireGeometryOrDefault() : rep.Geometry;
                 var material = useFireReport ? rep.GetFireMaterialOrDefault() : rep.Material;
@@ -150,7 +150,7 @@ public class FrameResultProcessor
                 // True selects the full interaction form of an equation and false selects the
                 // reduced form. Only the two checks below ever change it.
                 bool TwoByTwoInteractionFormula = true;
-                if (ulsOptions == ULSOptions.CompInAndOutOfPlaneBending || fireOptions == FireOptions.CompInAndOutOfPlaneBending)
+                if (ulsOptions == ULSOptions.CompressionAndBending_634bot || fireOptions == FireOptions.CompressionAndBending_634bot)
                 {
                     // When both relative slenderness values are at or below 0.3, the reduced
                     // column form is used. For example, 0.25 and 0.28 give false, while 0.25 and
@@ -158,7 +158,7 @@ public class FrameResultProcessor
                     // full form.
                     if (lamYRel <= 0.3 && lamZRel <= 0.3) TwoByTwoInteractionFormula = false;
                 }
-                if (ulsOptions == ULSOptions.TorsionResultantShear || fireOptions == FireOptions.TorsionResultantShear)
+                if (ulsOptions == ULSOptions.ShearAndTorsion || fireOptions == FireOptions.ShearAndTorsion)
                 {
                     // A torsion ratio below 0.01 is treated as negligible, so only the shear part
                     // is shown. For example, 0.004 gives false and 0.2 keeps it true.
@@ -168,24 +168,24 @@ public class FrameResultProcessor
                 // This holds the raw equation template. Each branch below passes it to a builder
                 // that fills in the numbers. It stays empty when no option is defined.
                 string Latex = string.Empty;
-                if (ulsOptions != ULSOptions.Undefined)
+                if (ulsOptions != ULSOptions.None)
                 {
                     // For the ZY beam check, the template is chosen by whether the section is in
                     // compression, not by the interaction flag. The builder chosen at line 571
                     // follows the same rule.
-                    if (ulsOptions == ULSOptions.CombinedTensionBendingZY)
+                    if (ulsOptions == ULSOptions.CompressionAndBending_634top)
                         Latex = ULS.GetLatexEquation(ulsOptions, hasCompression);
                     else
                         Latex = ULS.GetLatexEquation(ulsOptions, TwoByTwoInteractionFormula); 
                 }
-                else if (fireOptions != FireOptions.Undefined)
+                else if (fireOptions != FireOptions.None)
                 {
-                    if (fireOptions == FireOptions.CombinedTensionfireZY)
+                    if (fireOptions == FireOptions.CompressionAndBending_634top)
                         Latex = Fire.GetLatexEquation(fireOptions, hasCompression);
                     else
                         Latex = Fire.GetLatexEquation(fireOptions, TwoByTwoInteractionFormula); 
                 }
-                else if (slsOptions != SLSOptions.FinalNet)
+                else if (slsOptions != SLSOptions.None)
                 {
                     Latex = SLS.GetLatexEquation(slsOptions, TwoByTwoInteractionFormula);
                 }
@@ -411,7 +411,7 @@ public class FrameResultProcessor
                     newFrameResult.LatexEquation = FinalLatex;
 
                 }
-                else if (ulsOptions == ULSOptions.CombinedTensionBendingXY || fireOptions == FireOptions.CombinedTensionfireXY)
+                else if (ulsOptions == ULSOptions.TensionAndBending || fireOptions == FireOptions.TensionAndBending)
                 {
                     var SigmY = (string)actions.SigMy;
                     var SigmZ = (string)actions.SigMz;
@@ -445,7 +445,7 @@ public class FrameResultProcessor
                     var ft20 = (string)resistance.Ft20;
                     var BendingTension = (string)ratioR.BendingTension;
                     string FinalLatex = string.Empty;
-                    if (ulsOptions == ULSOptions.CombinedTensionBendingXY)
+                    if (ulsOptions == ULSOptions.TensionAndBending)
                     {
                         FinalLatex = BuilderLatexULS.CombinedBendingTension(Latex, SigmY, SigmZ, fm0d, km, MyD, Wy, MzD, Wz, kmod, 
                         fmk, ft0k, ft0d, Ym, Nd, Area, SigN, UtilY5, UtilZ5, BendingTension);
@@ -459,7 +459,7 @@ public class FrameResultProcessor
                     newFrameResult.LatexEquation = FinalLatex;
 
                 }
-                else if (ulsOptions == ULSOptions.CombinedCompressionBendingXY || fireOptions == FireOptions.CombinedCompressionFireXY)
+                else if (ulsOptions == ULSOptions.CompressionAndBending || fireOptions == FireOptions.CompressionAndBending)
                 {
                     var SigmY = (string)actions.SigMy;
                     var SigmZ = (string)actions.SigMz;
@@ -493,7 +493,7 @@ public class FrameResultProcessor
                     var fc20 = (string)resistance.Fc20;
                     var BendingCompression = (string)ratioR.BendingCompression;
                     string FinalLatex = string.Empty;
-                    if (ulsOptions == ULSOptions.CombinedCompressionBendingXY)
+                    if (ulsOptions == ULSOptions.CompressionAndBending)
                     {
                         FinalLatex = BuilderLatexULS.CombinedBendingCompression(Latex, SigmY, SigmZ, fm0d, km, MyD, Wy, MzD, Wz, kmod, 
                         fmk, fc0k, fc0d, Ym, Nd, Area, SigN, UtilY6, UtilZ6, BendingCompression);
@@ -507,7 +507,7 @@ public class FrameResultProcessor
                     newFrameResult.LatexEquation = FinalLatex;
 
                 }
-                else if (ulsOptions == ULSOptions.CompInAndOutOfPlaneBending || fireOptions == FireOptions.CompInAndOutOfPlaneBending)
+                else if (ulsOptions == ULSOptions.CompressionAndBending_634bot || fireOptions == FireOptions.CompressionAndBending_634bot)
                 {
                     var SigmY = (string)actions.SigMy;
                     var SigmZ = (string)actions.SigMz;
@@ -557,12 +557,12 @@ public class FrameResultProcessor
                     // The ULS and fire pairs are separate if chains, but at most one of them can
                     // match because only one option is set. FinalLatex stays empty if neither
                     // matches.
-                    if (!TwoByTwoInteractionFormula && ulsOptions == ULSOptions.CompInAndOutOfPlaneBending)
+                    if (!TwoByTwoInteractionFormula && ulsOptions == ULSOptions.CompressionAndBending_634bot)
                     {
                         FinalLatex = BuilderLatexULS.CompressionAndBendingColumn_SecondaryFormat(Latex, SigmY, SigmZ, fm0d, km, MyD, Wy,
                         MzD, Wz, kmod, fmk, fc0k, fc0d, Ym, Nd, Area, SigN, UtilY7, UtilZ7, CompressionBendingColumn);
                     }
-                    else if (TwoByTwoInteractionFormula && ulsOptions == ULSOptions.CompInAndOutOfPlaneBending)
+                    else if (TwoByTwoInteractionFormula && ulsOptions == ULSOptions.CompressionAndBending_634bot)
                     {
                         // The full form also needs slenderness, the fifth-percentile stiffness and
                         // the instability factors. The reduced form leaves these out.
@@ -571,13 +571,13 @@ public class FrameResultProcessor
                         ky, kz, kc_y, kc_z, UtilY7, UtilZ7, CompressionBendingColumn);
                     }
 
-                    if (!TwoByTwoInteractionFormula && fireOptions == FireOptions.CompInAndOutOfPlaneBending)
+                    if (!TwoByTwoInteractionFormula && fireOptions == FireOptions.CompressionAndBending_634bot)
                     {
                         FinalLatex = BuilderLatexFire.CompressionAndBendingColumn_SecondaryFormat(Latex, SigmY, SigmZ, fm0d, km, MyD, Wy,
                         MzD, Wz, kmod, fmk, fc0k, fc0d, Ym, Nd, Area, SigN, UtilY7, UtilZ7, FireRating, Bn, K0, D0, DeltaFire, Base,
                         Height, FireBase, FireHeight, km_fi, fm20, fc20, CompressionBendingColumn);
                     }
-                    else if (TwoByTwoInteractionFormula && fireOptions == FireOptions.CompInAndOutOfPlaneBending)
+                    else if (TwoByTwoInteractionFormula && fireOptions == FireOptions.CompressionAndBending_634bot)
                     {
                         FinalLatex = BuilderLatexFire.CompressionAndBendingColumn_PrimaryFormat(Latex, SigmY, SigmZ, fm0d, km, MyD, Wy,
                         MzD, Wz, kmod, fmk, fc0k, fc0d, Ym, Nd, Area, SigN, lambda_y, lambda_z, e_05, beta, lambda_y_rel, lambda_z_rel,
@@ -587,7 +587,7 @@ public class FrameResultProcessor
                     newFrameResult.LatexEquation = FinalLatex;
 
                 }
-                else if (ulsOptions == ULSOptions.CombinedTensionBendingZY || fireOptions == FireOptions.CombinedTensionfireZY)
+                else if (ulsOptions == ULSOptions.CompressionAndBending_634top || fireOptions == FireOptions.CompressionAndBending_634top)
                 {
                     var SigmY = (string)actions.SigMy;
                     var SigmZ = (string)actions.SigMz;
@@ -648,7 +648,7 @@ public class FrameResultProcessor
                     // Compression on a beam that could buckle laterally shows the full buckling
                     // form. Without compression, the reduced form shows only the lateral-torsional
                     // terms.
-                    if (ulsOptions == ULSOptions.CombinedTensionBendingZY)
+                    if (ulsOptions == ULSOptions.CompressionAndBending_634top)
                     {
                         if (hasCompression)
                         {
@@ -689,7 +689,7 @@ public class FrameResultProcessor
 
                 }
                 else if (ulsOptions == 
-                ULSOptions.TorsionResultantShear || fireOptions == FireOptions.TorsionResultantShear)
+                ULSOptions.ShearAndTorsion || fireOptions == FireOptions.ShearAndTorsion)
                 {
                     var VY = (string)actions.Vy;
                     var VZ = (string)actions.Vz;
@@ -728,12 +728,12 @@ public class FrameResultProcessor
 
                     // This uses the same 0.01 threshold as line 117 to pick the shear-only or the
                     // shear-plus-torsion form.
-                    if (Torsion < 0.01 && ulsOptions == ULSOptions.TorsionResultantShear)
+                    if (Torsion < 0.01 && ulsOptions == ULSOptions.ShearAndTorsion)
                     {
                         FinalLatex = BuilderLatexULS.ShearTorsion_SecondaryFormat(Latex, VY, VZ, kcrit, Area, fvk, Ym, kmod,
                         SigVY, SigVZ, Fvd, UtilY3, UtilZ3, ShearTorsion);
                     }
-                    else if (Torsion > 0.01 && ulsOptions == ULSOptions.TorsionResultantShear)
+                    else if (Torsion > 0.01 && ulsOptions == ULSOptions.ShearAndTorsion)
                     {
                         FinalLatex = BuilderLatexULS.ShearTorsion_PrimaryFormat(Latex, VY, VZ, kcrit, Area, fvk, Ym, 
                         kmod, SigVY, SigVZ, Fvd, Mt, Wt, Height, Base, SigMt, kshape, UtilY3, UtilZ3, 
@@ -742,13 +742,13 @@ public class FrameResultProcessor
 
                     // This is checked separately from the ULS pair. Only one of the two can apply
                     // to a point.
-                    if (Torsion < 0.01 && fireOptions == FireOptions.TorsionResultantShear)
+                    if (Torsion < 0.01 && fireOptions == FireOptions.ShearAndTorsion)
                     {
                         FinalLatex = BuilderLatexFire.ShearTorsion_SecondaryFormat(Latex, VY, VZ, kcrit, Area, fvk, Ym, kmod,
                         SigVY, SigVZ, Fvd, UtilY3, UtilZ3, FireRating, Bn, K0, D0, DeltaFire, Base1, Height1, FireBase, 
                         FireHeight, kcr_fi, fk20, ShearTorsion);
                     }
-                    else if (Torsion > 0.01 && fireOptions == FireOptions.TorsionResultantShear)
+                    else if (Torsion > 0.01 && fireOptions == FireOptions.ShearAndTorsion)
                     {
                         FinalLatex = BuilderLatexFire.ShearTorsion_PrimaryFormat(Latex, VY, VZ, kcrit, Area,
                         fvk, Ym, kmod, SigVY, SigVZ, Fvd, Mt, Wt, Height, Base, SigMt, kshape, UtilY3, UtilZ3,
@@ -758,7 +758,7 @@ public class FrameResultProcessor
                     newFrameResult.LatexEquation = FinalLatex;
 
                 }
-                else if (slsOptions == SLSOptions.Characteristic)
+                else if (slsOptions == SLSOptions.CharacteristicAccEc5)
                 {
                     // With no critical characteristic case, no values exist to fill in, so the row
                     // is added without an equation.
@@ -776,7 +776,7 @@ public class FrameResultProcessor
                         newFrameResult.LatexEquation = FinalLatex;
                     }
                 }
-                else if (slsOptions == SLSOptions.Fin)
+                else if (slsOptions == SLSOptions.CharacteristicQuasiPermanentAccEc5)
                 {
                     if (HasCritFin)
                     {
@@ -793,7 +793,7 @@ public class FrameResultProcessor
 
                     }
                 }
-                else if (slsOptions == SLSOptions.Net)
+                else if (slsOptions == SLSOptions.QuasiPermanentAccEc5)
                 {
                     if (HasCritNetFin)
                     {

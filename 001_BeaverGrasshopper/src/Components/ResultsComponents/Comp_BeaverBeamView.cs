@@ -1,3 +1,4 @@
+using BeaverCore;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,6 +1,4 @@
-using BeaverCore.Data;
 using BeaverCore.Model;
-using BeaverCore.Utilities;
 using BeaverGrasshopper.Components.Report.UI;
 using BeaverGrasshopper.Components.Utilities;
 using BeaverGrasshopper.CoreWrappers;

@@ -1,5 +1,4 @@
 using BeaverCore;
-using BeaverCore.Okstra;
 using BeaverGrasshopper.Components.Utilities;
 using BeaverGrasshopper.CoreWrappers;
 using BeaverGrasshopper.Properties;

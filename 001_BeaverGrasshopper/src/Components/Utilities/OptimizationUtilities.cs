@@ -1,3 +1,4 @@
+using BeaverCore;
 using BeaverCore.Misc;
 using BeaverCore.Model;
 using BeaverCore.Report.Properties;
@@ -936,7 +937,7 @@ namespace BeaverGrasshopper.Components.Utilities
 
         #region Drawing geometry conversion helpers
 
-        public static Rectangle ToRect(RectangleF rf)
+        public static Rectangle ToRect(this RectangleF rf)
         {
             int x = RoundI(rf.X), y = RoundI(rf.Y);
             // Width and height are never below 1, so a 0.4-wide rectangle still gets a 1-pixel
@@ -947,13 +948,13 @@ namespace BeaverGrasshopper.Components.Utilities
         }
 
         public static Point2d ToP2(PointF p) => new Point2d(p.X, p.Y);
-        public static float RoundF(float v) => (float)Math.Round(v);
+        public static float RoundF(this float v) => (float)Math.Round(v);
         /// <summary>
         /// Math.Round rounds halves to even by default, so 2.5 becomes 2 and 3.5 becomes 4.
         /// </summary>
         public static int RoundI(float v) => (int)Math.Round(v);
 
-        public static Color OpaqueIfTooTransparent(Color c)
+        public static Color OpaqueIfTooTransparent(this Color c)
         {
             // An alpha below 10 is made fully opaque (255) while keeping the RGB values; any other
             // alpha is left unchanged.

@@ -1,4 +1,3 @@
-using GH_IO.Serialization;
 using System;
 using System.Collections.Generic;
 

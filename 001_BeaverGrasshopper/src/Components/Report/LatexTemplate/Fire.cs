@@ -20,7 +20,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
         /// </summary>
         private static readonly Dictionary<FireOptions, LatexFormat> Mapping = new()
         {
-            { FireOptions.TensionAlongTheGrain, new LatexFormat() { PrimaryFormat =
+            { FireOptions.Tension, new LatexFormat() { PrimaryFormat =
                 @"\\\\\\
                 \text{Tension along the grain (EC5 - 6.1.2)}\\\\\\\\\\
 
@@ -79,7 +79,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                 h = \text{Larger cross-sectional dimension}\\\\
                 K_{mod,fi} = \text{Modification factor for fire}"
             } },
-            { FireOptions.CompressionAlongTheGrain, new LatexFormat()
+            { FireOptions.Compression, new LatexFormat()
             {
                 PrimaryFormat =
                 @"\\\\\\
@@ -353,7 +353,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                 d_{char,n} = \text{Char depth}\\\\
                 K_{mod,fi} = \text{Modification factor for fire}"
             }},
-            { FireOptions.BendingAndAxialTension, new LatexFormat() { PrimaryFormat =
+            { FireOptions.TensionAndBending, new LatexFormat() { PrimaryFormat =
                 @"\\\\\\
                 \text{Combined bending and axial tension (EC5 - 6.2.3)}\\\\\\\\\\
 
@@ -446,7 +446,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                 K_{mod,fi} = \text{Modification factor for fire}"
 
             } },
-            { FireOptions.BendingAndCompression, new LatexFormat() { PrimaryFormat =
+            { FireOptions.CompressionAndBending, new LatexFormat() { PrimaryFormat =
                 @"\\\\\\
                 \text{Combined bending and axial compression (EC5 - 6.2.4)}\\\\\\\\\\
 
@@ -538,7 +538,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                 h = \text{Larger cross-sectional dimension}\\\\
                 K_{mod,fi} = \text{Modification factor for fire}"
             } },
-            { FireOptions.CompressionOrCompressionAndBendingBothAxesConsidered, new LatexFormat() { PrimaryFormat =
+            { FireOptions.CompressionAndBending_634bot, new LatexFormat() { PrimaryFormat =
                    @"\\\\\\
                                   \text{Compression or combined compression and bending (EC5 - 6.3.2)}\\
                                   \text{Buckling about both axes considered}\\\\\\\\\\
@@ -757,7 +757,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                                   h = \text{Larger cross-sectional dimension}\\\\
                                   K_{mod,fi} = \text{Modification factor for fire}"
             }},
-            { FireOptions.BendingOrCompressionAndBendingLateralTorsionalBucklingConsidered, new LatexFormat()
+            { FireOptions.CompressionAndBending_634top, new LatexFormat()
             {
                 PrimaryFormat =
                     @"\\\\\\
@@ -1018,7 +1018,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                                   h = \text{Larger cross-sectional dimension}\\\\
                                   K_{mod,fi} = \text{Modification factor for fire}"
             }},
-            { FireOptions.TorsionAndShearOrCombinedShearAndTorsion, new LatexFormat()
+            { FireOptions.ShearAndTorsion, new LatexFormat()
             {
                 PrimaryFormat =
                     @"\\\\\\

@@ -18,7 +18,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
         private static readonly Dictionary<SLSOptions, LatexFormat> Mapping = new Dictionary<SLSOptions, LatexFormat>
         {
             {
-                SLSOptions.Characteristic,
+                SLSOptions.CharacteristicAccEc5,
                 new LatexFormat
                 {
                     PrimaryFormat = @"\\\\\\
@@ -42,7 +42,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                 }
             },
             {
-                SLSOptions.QuasiPermanent,
+                SLSOptions.CharacteristicQuasiPermanentAccEc5,
                 new LatexFormat
                 {
                     PrimaryFormat = @"\\\\\\
@@ -67,7 +67,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                 }
             },
             {
-                SLSOptions.QuasiPermanentPrecamber,
+                SLSOptions.QuasiPermanentAccEc5,
                 new LatexFormat
                 {
                     PrimaryFormat = @"\\\\\\

@@ -228,7 +228,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                 }
             },
             {
-                ULSOptions.BendingAndTension, new LatexFormat
+                ULSOptions.TensionAndBending, new LatexFormat
                 {
                     PrimaryFormat =
                         @"\\\\\\
@@ -286,7 +286,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                 }
             },
             {
-                ULSOptions.BendingAndCompression, new LatexFormat
+                ULSOptions.CompressionAndBending, new LatexFormat
                 {
                     PrimaryFormat =
                         @"\\\\\\
@@ -344,7 +344,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                 }
             },
             {
-                ULSOptions.CompressionOrTensionAndBending, new LatexFormat
+                ULSOptions.CompressionAndBending_634bot, new LatexFormat
                 {
                     PrimaryFormat =
                         @"\\\\\\
@@ -488,7 +488,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                 }
             },
             {
-                ULSOptions.BendingWithOrWithoutCompression, new LatexFormat
+                ULSOptions.CompressionAndBending_634top, new LatexFormat
                 {
                     PrimaryFormat =
                         @"\\\\\\
@@ -689,7 +689,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                 }
             },
             {
-                ULSOptions.TorsionAndShear, new LatexFormat
+                ULSOptions.ShearAndTorsion, new LatexFormat
                 {
                     PrimaryFormat =
                         @"\\\\\\

@@ -220,7 +220,7 @@ public class BeaverEtoReportForm : Form
                         if (selectedResult.Description.Trim() == shortTermCharacteristic[1].Trim())
                         {
                             // Retrieve the LatexFormat for the short-term characteristic deflection.
-                            LatexTemplate.SLS.LatexFormat latexFormat = LatexTemplate.SLS.GetLatexFormat(BeaverCore.Results.SLSOptions.Inst);
+                            LatexTemplate.SLS.LatexFormat latexFormat = LatexTemplate.SLS.GetLatexFormat(BeaverCore.Results.SLSOptions.CharacteristicAccEc5);
                             // A missing diagram is skipped, leaving just the two equation parts
                             // stacked.
                             if (latexFormat?.Diagram != null)
@@ -228,13 +228,13 @@ public class BeaverEtoReportForm : Form
                         }
                         else if (selectedResult.Description.Trim() == longTermCharacteristicQuasiPermanent[1].Trim())
                         {
-                            LatexTemplate.SLS.LatexFormat finFormat = LatexTemplate.SLS.GetLatexFormat(BeaverCore.Results.SLSOptions.Fin);
+                            LatexTemplate.SLS.LatexFormat finFormat = LatexTemplate.SLS.GetLatexFormat(BeaverCore.Results.SLSOptions.CharacteristicQuasiPermanentAccEc5);
                             if (finFormat?.Diagram != null)
                                 stackLayout.Items.Add(new ImageView { Image = finFormat.Diagram });
                         }
                         else if (selectedResult.Description.Trim() == longTermQuasiPermanent[1].Trim())
                         {
-                            LatexTemplate.SLS.LatexFormat netFinFormat = LatexTemplate.SLS.GetLatexFormat(BeaverCore.Results.SLSOptions.NetFin);
+                            LatexTemplate.SLS.LatexFormat netFinFormat = LatexTemplate.SLS.GetLatexFormat(BeaverCore.Results.SLSOptions.QuasiPermanentAccEc5);
                             if (netFinFormat?.Diagram != null)
                                 stackLayout.Items.Add(new ImageView { Image = netFinFormat.Diagram });
                         }
