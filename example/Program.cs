@@ -83,6 +83,8 @@ namespace Example
             doc.NewSolution(false);
             Print(gated);
 
+            ViewExample.Run(((GH_BeaverModel)analysis.Params.Output[0].VolatileData.Single()).Value, args);
+
             RhinoApp.WriteLine("== Settings with five deflection limits ==");
             ((GH_Param<GH_Number>)settings.Params.Input[6]).SetPersistentData(400.0, 225.0, 300.0, 200.0, 112.5);
             doc.NewSolution(false);
@@ -107,10 +109,11 @@ namespace Example
         }
 
         /// <summary>A component dragged from the toolbar onto the canvas.</summary>
-        public static GH_Component Place(GH_Document doc, string name)
+        public static GH_Component Place(GH_Document doc, string name, float x = 0, float y = 0)
         {
             var proxy = Instances.ComponentServer.ObjectProxies.First(p => p.Name == name);
             var component = (GH_Component)Instances.ComponentServer.EmitObject(proxy.ComponentGuid);
+            component.Attributes.Pivot = new System.Drawing.PointF(x, y);
             doc.AddObject(component, false);
             return component;
         }
@@ -157,6 +160,8 @@ namespace Example
         {
             if (goo is GH_Load load && load.Value is BuilderLoadCaseCombination lcc)
                 return "\n    " + string.Join("\n    ", lcc.rules) + "\n    UserData: " + string.Join(", ", lcc.UserData.Keys);
+            if (goo is GH_ViewFilter f)
+                return $"checks [{string.Join(", ", f.Value.utilizationType)}], elements [{string.Join(", ", f.Value.beamIds)}], combination {f.Value.loadCombination} (id {f.Value.loadCombIndex})";
             if (goo is GH_Settings s)
                 return string.Join(", ", s.Value.ToDictionary().Select(kv => kv.Key + "=" + (kv.Value is System.Collections.IEnumerable e && !(kv.Value is string) ? "[" + string.Join(" ", e.Cast<object>()) + "]" : kv.Value)));
             return goo?.ToString() ?? "null";

@@ -3,11 +3,13 @@ using System.ComponentModel;
 namespace BeaverCore.Results
 {
     /// <summary>
-    /// The limit state that a design check belongs to; None selects every check.
+    /// The limit state that a design check belongs to; None selects every check, and so does the
+    /// design check "All", which parses as All.
     /// </summary>
     public enum UtilizationType
     {
         None,
+        All = None,
         ULS,
         SLS,
         FIRE
