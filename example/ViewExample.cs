@@ -55,6 +55,26 @@ namespace Example
             canvas.Click(new PointF(view.Attributes.Pivot.X + 30, viewTop + 2 + 20 + 20 + 10));
             canvas.Click(new PointF(view.Attributes.Pivot.X + 30, viewTop + 2 + 20 + 2 * 20 + 4 + 2 + 20 + 10));
             Print(view);
+            RhinoApp.WriteLine("== Report (all checks, all combinations) ==");
+            var report = Place(doc, "Beaver Analysis Report", 500, 450);
+            var allFilter = Place(doc, "Filter", 200, 450);
+            Wire(model, allFilter, 0);
+            Wire(model, report, 0);
+            report.Params.Input[1].AddSource(allFilter.Params.Output[0]);
+            doc.NewSolution(false);
+            Print(report);
+            if (args.Contains("--window"))
+            {
+                RhinoApp.WriteLine("== Show Report ==");
+                report.Attributes.PerformLayout();
+                var button = report.Attributes.Bounds;
+                canvas.Click(new PointF(button.X + 60, button.Bottom - 11));
+                Print(report);
+                var form = BeaverGrasshopper.Components.ResultsComponents.Comp_BeaverReport.CurrentReportForm;
+                form.Closed += (s, e) => Eto.Forms.Application.Instance.Quit();
+                RhinoApp.WriteLine("  the report window is open; close it to go on");
+                Eto.Forms.Application.Instance.Run();
+            }
             if (pictures != null)
             {
                 Save(canvas.Render(), pictures, "canvas.png");

@@ -9,7 +9,11 @@ namespace Grasshopper
         /// <summary>The canvas that shows the active document; its components' previews draw in the CAD host's views.</summary>
         public static GUI.Canvas.GH_Canvas ActiveCanvas { get; } = new GUI.Canvas.GH_Canvas();
 
-        static Instances() => new PreviewConduit { Enabled = true };
+        static Instances()
+        {
+            Rhino.UI.EtoExtensions.StartEto();
+            new PreviewConduit { Enabled = true };
+        }
 
         private class PreviewConduit : Rhino.Display.DisplayConduit
         {
