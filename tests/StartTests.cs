@@ -5,6 +5,9 @@ using Rhino.Commands;
 using Rhino.PlugIns;
 using Xunit;
 
+// The hosts' stand-ins keep one state for the whole process, as the hosts do.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     /// <summary>BeaverGrasshopper loaded once, as the visual-programming host loads it at its start.</summary>
