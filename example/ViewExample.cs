@@ -63,6 +63,15 @@ namespace Example
             report.Params.Input[1].AddSource(allFilter.Params.Output[0]);
             doc.NewSolution(false);
             Print(report);
+            RhinoApp.WriteLine("== Report of the SLS checks (picked in the filter's design-check list) ==");
+            var slsReport = Place(doc, "Beaver Analysis Report", 500, 650);
+            var slsFilter = Place(doc, "Filter", 200, 650);
+            ((GH_ValueList)slsFilter.Params.Input[2].Sources.Single()).ListItems.ForEach(i => i.Selected = i.Name == "SLS | All");
+            Wire(model, slsFilter, 0);
+            Wire(model, slsReport, 0);
+            slsReport.Params.Input[1].AddSource(slsFilter.Params.Output[0]);
+            doc.NewSolution(false);
+            Print(slsReport);
             if (args.Contains("--window"))
             {
                 RhinoApp.WriteLine("== Show Report ==");

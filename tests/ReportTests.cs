@@ -4,6 +4,8 @@ using BeaverCore.Frame;
 using BeaverCore.Model;
 using BeaverCore.Results;
 using BeaverGrasshopper.Components.Report;
+using BeaverGrasshopper.Components.Report.UI;
+using BeaverGrasshopper.Components.ResultsComponents;
 using BeaverGrasshopper.Components.Utilities;
 using BeaverGrasshopper.CoreWrappers;
 using Example;
@@ -28,6 +30,80 @@ namespace Tests
             var options = new ResultOptions();
             model.CalculateModel(ref options);
             return model;
+        }
+
+        static (GH_Document, GH_Component) Report(string name, BeaverModel model)
+        {
+            var doc = new GH_Document();
+            Grasshopper.Instances.ActiveCanvas.Document = doc;
+            var source = Source(doc, new Param_BeaverModel(), model);
+            var filter = Host.Place(doc, "Filter");
+            var report = Place(doc, name, 0, 300);
+            Wire(source, filter, 0);
+            Wire(source, report, 0);
+            report.Params.Input[1].AddSource(filter.Params.Output[0]);
+            return (doc, report);
+        }
+
+        static List<BeaverEtoReportForm> OpenForms() => Eto.Forms.Application.Instance.Windows.OfType<BeaverEtoReportForm>().Where(f => f.Visible).ToList();
+
+        [Fact]
+        public void ReportGivesItsRowsAndShowReportOpensTheWindow()
+        {
+            var (doc, report) = Report("Beaver Analysis Report", Analysed());
+            doc.NewSolution(false);
+            var lines = report.Params.Output[0].VolatileData.Single().ToString().Split('\n');
+            Assert.Equal("Ratio | Elem.Id | Elem.No | Critical design check | Critical combination | Design check description", lines[0]);
+            Assert.Contains("0.55 | Column | 2 |  ULS governed by Axial Forces |    ULS = 1.350P + 1.050QA + 1.500W |    Combined Bending and Compression with buckling about both axes acc. to EC5 6.3.2", lines);
+            Assert.Contains(lines, l => l.Contains("FIRE governed by"));
+
+            report.Attributes.PerformLayout();
+            var bounds = report.Attributes.Bounds;
+            Grasshopper.Instances.ActiveCanvas.Click(new System.Drawing.PointF(bounds.X + 60, bounds.Bottom - 11));
+            Comp_BeaverReport.ShowTable = false;
+            var form = Comp_BeaverReport.CurrentReportForm;
+            Assert.True(form.Visible);
+            form.Close();
+        }
+
+        [Fact]
+        public void ParametricReportOpensTheWindowWhenShowIsTrue()
+        {
+            var (doc, report) = Report("UIParam Beaver Analysis Report", Analysed());
+            doc.NewSolution(false);
+            Assert.Empty(OpenForms());
+            ((GH_Param<Grasshopper.Kernel.Types.GH_Boolean>)report.Params.Input[2]).SetPersistentData(true);
+            doc.NewSolution(false);
+            var form = OpenForms().Single();
+            form.Close();
+        }
+
+        [Fact]
+        public void CriteriaLegendIndexAndFormatSwitchesFollowTheirRules()
+        {
+            const string info = "Utilization: ULS | Bending & Compression B.LT (EC5 6.3.3)";
+            Assert.Equal(("ULS", "Bending & Compression B.LT (EC5 6.3.3)"), (FrameDesignCriteriaResolver.GetTypeFailureCriteria(info), FrameDesignCriteriaResolver.GetTermFailureCriteria(info)));
+            Assert.Equal("ULS governed by Bending", FrameDesignCriteriaResolver.GetFailureCriteriaReport(info));
+            Assert.Equal(("SLS", "Fin."), (FrameDesignCriteriaResolver.GetTypeFailureCriteria("Utilization: SLS Fin."), FrameDesignCriteriaResolver.GetTermFailureCriteria("Utilization: SLS Fin.")));
+            Assert.Equal("Negligible Internal Forces", FrameDesignCriteriaResolver.GetFailureCriteriaReport("Negligible Internal Forces"));
+
+            var bendingGoverns = new BeaverCore.Report.Properties.Controller { Gov_633_ByBending = true };
+            Assert.Equal(4, OptimizationUtilities.ComputeCriticalLegendIndex(ULSOptions.None, FireOptions.CompressionAndBending_634top, SLSOptions.None, bendingGoverns, default));
+            Assert.Equal(7, OptimizationUtilities.ComputeCriticalLegendIndex(ULSOptions.None, FireOptions.None, SLSOptions.QuasiPermanentAccEc5, default, default));
+            Assert.Equal(8, OptimizationUtilities.ComputeCriticalLegendIndex(ULSOptions.None, FireOptions.None, SLSOptions.None, default, default));
+
+            // 6.3.2 without buckling factors when λrel ≤ 0.3 about both axes; shear and torsion as shear alone
+            // when the torsion ratio is below 0.01.
+            var model = Analysed();
+            string Equation(string check, int frame) => new FrameResultProcessor(model, new BeaverViewFilter(new List<string> { frame.ToString() }, new List<string> { check }, "All", -1)).Process()[0].LatexEquation;
+            const string column = "ULS | Bending & Compression B.YZ (EC5 6.3.2)", shearTorsion = "ULS | Shear or Torsion (STEP 1-8)";
+            Assert.Contains(@"\lambda_{rel,y}", Equation(column, 2));
+            Assert.Contains("k_{shape}", Equation(shearTorsion, 3));
+            Assert.DoesNotContain("k_{shape}", Equation(shearTorsion, 1));
+            model.timberFrames[2].BucklingLengthY = model.timberFrames[2].BucklingLengthZ = 0.5;
+            var options = new ResultOptions();
+            model.CalculateModel(ref options);
+            Assert.DoesNotContain(@"\lambda_{rel,y}", Equation(column, 2));
         }
 
         [Fact]

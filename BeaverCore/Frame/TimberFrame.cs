@@ -21,7 +21,7 @@ namespace BeaverCore.Frame
         public double FireExposureTime;
         /// <summary>Buckling lengths about y and z and the lateral torsional buckling length, in m; the frame's length by default.</summary>
         public double BucklingLengthY, BucklingLengthZ, LTBLength;
-        /// <summary>The length of the span line in m; a cantilever is held at its first point; pre-camber in mm.</summary>
+        /// <summary>The length of the span line in m; a cantilever is held at its first point; pre-camber at mid-span (a cantilever: its tip) in mm.</summary>
         public double SpanLineLength, PreCamber;
         public bool Cantilever;
         public FrameReport Report;
@@ -102,14 +102,16 @@ namespace BeaverCore.Frame
                 {
                     double[] Move(TimberFramePoint pt, double[] factors) => new[] { 0, 1, 2 }.Select(axis => pt.Displacements.Sum(d =>
                         sls.LoadCases.IndexOf(d.loadcase) is int i && i >= 0 ? factors[i] * (axis == 0 ? d.dx : axis == 1 ? d.dy : d.dz) : 0)).ToArray();
-                    double t = Cantilever ? 0 : Math.Sqrt(Math.Pow(point.X - first.X, 2) + Math.Pow(point.Y - first.Y, 2) + Math.Pow(point.Z - first.Z, 2)) / SpanLineLength;
+                    double along = Math.Sqrt(Math.Pow(point.X - first.X, 2) + Math.Pow(point.Y - first.Y, 2) + Math.Pow(point.Z - first.Z, 2)) / SpanLineLength;
+                    double t = Cantilever ? 0 : along;
                     var w = new double[3];
                     for (int state = 0; state < 3; state++)
                     {
                         double[] u = Move(point, matrices[state][id]), u0 = Move(first, matrices[state][id]), u1 = Move(last, matrices[state][id]);
                         w[state] = Math.Sqrt(new[] { 0, 1, 2 }.Sum(axis => Math.Pow(u[axis] - u0[axis] - t * (u1[axis] - u0[axis]), 2)));
                     }
-                    double netFin = w[2] - PreCamber;
+                    // The pre-camber is the value at mid-span (at the tip of a cantilever), parabolic along the frame.
+                    double netFin = w[2] - PreCamber * (Cantilever ? along * along : 4 * along * (1 - along));
                     double[] deflection = { w[0], w[1], netFin };
                     double[] limit = divisors.Select(d => SpanLineLength * 1000 / d).ToArray();
                     double[] ratio = { w[0] / limit[0], w[1] / limit[1], Math.Abs(netFin) / limit[2] };
