@@ -56,22 +56,9 @@ namespace Example
             canvas.Click(new PointF(view.Attributes.Pivot.X + 30, viewTop + 2 + 20 + 2 * 20 + 4 + 2 + 20 + 10));
             Print(view);
             RhinoApp.WriteLine("== Report (all checks, all combinations) ==");
-            var report = Place(doc, "Beaver Analysis Report", 500, 450);
-            var allFilter = Place(doc, "Filter", 200, 450);
-            Wire(model, allFilter, 0);
-            Wire(model, report, 0);
-            report.Params.Input[1].AddSource(allFilter.Params.Output[0]);
-            doc.NewSolution(false);
-            Print(report);
+            var report = Report(doc, model, "All", 450);
             RhinoApp.WriteLine("== Report of the SLS checks (picked in the filter's design-check list) ==");
-            var slsReport = Place(doc, "Beaver Analysis Report", 500, 650);
-            var slsFilter = Place(doc, "Filter", 200, 650);
-            ((GH_ValueList)slsFilter.Params.Input[2].Sources.Single()).ListItems.ForEach(i => i.Selected = i.Name == "SLS | All");
-            Wire(model, slsFilter, 0);
-            Wire(model, slsReport, 0);
-            slsReport.Params.Input[1].AddSource(slsFilter.Params.Output[0]);
-            doc.NewSolution(false);
-            Print(slsReport);
+            Report(doc, model, "SLS | All", 650);
             if (args.Contains("--window"))
             {
                 RhinoApp.WriteLine("== Show Report ==");
@@ -89,6 +76,20 @@ namespace Example
                 Save(canvas.Render(), pictures, "canvas.png");
                 Save(RhinoDoc.ActiveDoc.Views.Last().CaptureToBitmap(), pictures, "legend-perspective.png");
             }
+        }
+
+        /// <summary>A report behind its own view filter, with one design check picked in the filter's list.</summary>
+        static GH_Component Report(GH_Document doc, IGH_Param model, string designCheck, float y)
+        {
+            var report = Place(doc, "Beaver Analysis Report", 500, y);
+            var filter = Place(doc, "Filter", 200, y);
+            ((GH_ValueList)filter.Params.Input[2].Sources.Single()).ListItems.ForEach(i => i.Selected = i.Name == designCheck);
+            Wire(model, filter, 0);
+            Wire(model, report, 0);
+            report.Params.Input[1].AddSource(filter.Params.Output[0]);
+            doc.NewSolution(false);
+            Print(report);
+            return report;
         }
 
         static void Save(Bitmap bitmap, string dir, string name)
