@@ -11,6 +11,7 @@ namespace Rhino.Geometry
         public double DistanceTo(Point3d other) => (this - other).Length;
         public static Vector3d operator -(Point3d a, Point3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public static Point3d operator +(Point3d a, Vector3d v) => new Point3d(a.X + v.X, a.Y + v.Y, a.Z + v.Z);
+        public void Transform(Transform xform) => this = xform.Apply(X, Y, Z, 1);
         public override string ToString() => $"{X},{Y},{Z}";
     }
 
@@ -22,6 +23,14 @@ namespace Rhino.Geometry
         public Vector3d(double x, double y, double z) { X = x; Y = y; Z = z; }
         public double Length => Math.Sqrt(X * X + Y * Y + Z * Z);
         public static Vector3d operator *(Vector3d v, double t) => new Vector3d(v.X * t, v.Y * t, v.Z * t);
+        public static Vector3d operator *(double t, Vector3d v) => v * t;
+        public static Vector3d operator +(Vector3d a, Vector3d b) => new Vector3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
+        /// <summary>A vector moves by the linear part only: translations leave it as it is.</summary>
+        public void Transform(Transform xform)
+        {
+            var p = xform.Apply(X, Y, Z, 0);
+            this = new Vector3d(p.X, p.Y, p.Z);
+        }
         public override string ToString() => $"{X},{Y},{Z}";
     }
 
