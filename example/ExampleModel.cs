@@ -1,6 +1,7 @@
 // The model that the upstream model-building step would hand over: frames of glulam sections with
 // the internal forces of each load case at a few points.
 using BeaverCore.Actions;
+using BeaverCore.Connections;
 using BeaverCore.CrossSection;
 using BeaverCore.Frame;
 using BeaverCore.Materials;
@@ -11,6 +12,9 @@ namespace Example
     public static class ExampleModel
     {
         public static Material GL24h() => new Material("GL24h", "Glulam", 24, 19.2, 24, 3.5, 11500, 9600, 650, 540, 385);
+
+        /// <summary>A screw 8 x 200 mm, thread root 5.4 mm, head 15 mm, at 45° to the grain, with declared values of EN 14592.</summary>
+        public static Fastener Screw() => new Fastener("Screw", 8, 5.4, 15, 200, 45, 600, 11, 13, 20, 350);
 
         /// <summary>
         /// A simply supported beam of span L (m) under uniform loads q (kN/m) per load case, at 5 points,

@@ -11,7 +11,10 @@ using Karamba.GHopper.Loads;
 using Karamba.Loads;
 using Rhino;
 using Rhino.PlugIns;
+using BeaverCore.Connections;
 using BeaverCore.Results;
+using Grasshopper.Kernel.Parameters;
+using Rhino.Geometry;
 
 namespace Example
 {
@@ -87,6 +90,24 @@ namespace Example
             ((GH_Param<GH_Number>)settings.Params.Input[6]).SetPersistentData(400.0, 225.0, 300.0, 200.0, 112.5);
             doc.NewSolution(false);
             Print(settings);
+
+            RhinoApp.WriteLine("== Cross screws: 3 screws 8 x 200 mm join a beam end (member 1) to the column (member 2); its end shear of 33.75 kN overloads them ==");
+            var cross = Place(doc, "CrossScrews");
+            Wire(Source(doc, new Param_TimberFrame(), model.timberFrames[1]), cross, 0);
+            Wire(Source(doc, new Param_TimberFrame(), model.timberFrames[2]), cross, 1);
+            Wire(Source(doc, new Param_Fastener(), ExampleModel.Screw()), cross, 2);
+            Wire(Source(doc, new Param_Number(), 90.0), cross, 3);
+            Wire(Source(doc, new Param_Number(), 0.0), cross, 4);
+            Wire(Source(doc, new Param_AxialSpacing(), new AxialSpacing(3, 100, 30)), cross, 7);
+            Wire(Source(doc, new Param_String(), "Combined"), cross, 9);
+            doc.NewSolution(false);
+            Print(cross);
+
+            RhinoApp.WriteLine("== Fastener decompose of the cross screws ==");
+            var decompose = Place(doc, "Fastener Decompose");
+            Wire(cross.Params.Output[0], decompose, 0);
+            doc.NewSolution(false);
+            Print(decompose);
             return 0;
         }
 
@@ -159,6 +180,11 @@ namespace Example
                 return "\n    " + string.Join("\n    ", lcc.rules) + "\n    UserData: " + string.Join(", ", lcc.UserData.Keys);
             if (goo is GH_Settings s)
                 return string.Join(", ", s.Value.ToDictionary().Select(kv => kv.Key + "=" + (kv.Value is System.Collections.IEnumerable e && !(kv.Value is string) ? "[" + string.Join(" ", e.Cast<object>()) + "]" : kv.Value)));
+            string Point(Point3d p) => $"({p.X:0.#}, {p.Y:0.#}, {p.Z:0.#})";
+            if (goo is GH_Number number)
+                return number.Value.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture);
+            if (goo?.ScriptVariable() is Line line)
+                return Point(line.From) + " to " + Point(line.To);
             return goo?.ToString() ?? "null";
         }
     }

@@ -15,15 +15,13 @@ using System.Drawing;
 using Grasshopper.Kernel;
 using Rhino.Geometry;
 
-using BeaverGrasshopper.Parameters;
+using BeaverGrasshopper.CoreWrappers;
 using BeaverGrasshopper.Properties;
-using BeaverGrasshopper.Goos;
 
 using BeaverGrasshopper.Components.Utilities;
 using BeaverCore;
 using BeaverCore.Connections;
 using BeaverCore.CrossSection;
-using BeaverCore.TimberElements;
 
 
 namespace BeaverGrasshopper.Components.ConnectionComponents
@@ -114,7 +112,6 @@ namespace BeaverGrasshopper.Components.ConnectionComponents
 
             // transformations for calculation
             Transform worldOriginRotation = Transform.ChangeBasis(Plane.WorldXY, platform);
-            Transform rotBackToWorldOrigin = Transform.ChangeBasis(platform, Plane.WorldXY);
 
             DA.GetData(0, ref ghTimberFrame1);
             DA.GetData(1, ref ghTimberFrame2);
@@ -127,6 +124,7 @@ namespace BeaverGrasshopper.Components.ConnectionComponents
 
             DA.GetData(7, ref ghSpacingBeaver);
             DA.GetData(8, ref platform);
+            Transform rotBackToWorldOrigin = Transform.ChangeBasis(platform, Plane.WorldXY);
             DA.GetData(9, ref utype);
 
             T2TCapacity localFastener = null;
