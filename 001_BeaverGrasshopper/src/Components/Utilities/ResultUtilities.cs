@@ -91,11 +91,11 @@ namespace BeaverGrasshopper.Components.Utilities
             foreach (var (p, colour) in new[] { (from, fromColour), (to, toColour) })
                 foreach (var (s, t) in new[] { (1, 1), (-1, 1), (-1, -1), (1, -1) })
                 {
-                    mesh.Vertices.Add(p.X + s * side.X + t * top.X, p.Y + s * side.Y + t * top.Y, p.Z + s * side.Z + t * top.Z);
+                    mesh.Vertices.Add(new Point3d(p.X + s * side.X + t * top.X, p.Y + s * side.Y + t * top.Y, p.Z + s * side.Z + t * top.Z));
                     mesh.VertexColors.Add(colour);
                 }
             for (int i = 0; i < 4; i++)
-                mesh.Faces.AddFace(i, (i + 1) % 4, 4 + (i + 1) % 4, 4 + i);
+                mesh.Faces.Add(new MeshFace(i, (i + 1) % 4, 4 + (i + 1) % 4, 4 + i));
             return mesh;
         }
 
