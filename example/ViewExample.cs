@@ -44,7 +44,7 @@ namespace Example
             foreach (var list in doc.Objects.OfType<GH_ValueList>().Where(l => legend.Params.Input.Any(i => i.Sources.Contains(l))))
                 RhinoApp.WriteLine($"  {list.NickName}: " + string.Join(", ", list.ListItems.Select(i => (i.Selected ? "[x] " : "") + i.Name)));
 
-            RhinoApp.WriteLine("== Clicks: the filter's load combination (the second ULS one), then Critical Check and Show values in the beam view ==");
+            RhinoApp.WriteLine("== Clicks: the filter's load combination (the second ULS one), then Critical Check, Show values and the scale slider in the beam view ==");
             var canvas = Instances.ActiveCanvas;
             var dropDown = filter.Attributes.Bounds;
             canvas.Click(new PointF(dropDown.X + 60, dropDown.Bottom - 16));
@@ -53,7 +53,10 @@ namespace Example
             Print(filter);
             var viewTop = view.Attributes.Pivot.Y + 6 * 20;
             canvas.Click(new PointF(view.Attributes.Pivot.X + 30, viewTop + 2 + 20 + 20 + 10));
-            canvas.Click(new PointF(view.Attributes.Pivot.X + 30, viewTop + 2 + 20 + 2 * 20 + 4 + 2 + 20 + 10));
+            float annotations = viewTop + 2 + 20 + 2 * 20 + 4 + 2 + 20;
+            canvas.Click(new PointF(view.Attributes.Pivot.X + 30, annotations + 10));
+            // The scale slider (2 to 20) clicked at three quarters of its track: the values are drawn larger.
+            canvas.Click(new PointF(view.Attributes.Pivot.X + 4 + 0.75f * (view.Attributes.Bounds.Width - 8 - 48), annotations + 2 * 20 + 10));
             Print(view);
             RhinoApp.WriteLine("== Report (all checks, all combinations) ==");
             var report = Report(doc, model, "All", 450);

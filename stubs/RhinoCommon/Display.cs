@@ -35,7 +35,7 @@ namespace Rhino.Display
         internal DrawEventArgs(RhinoViewport viewport, DisplayPipeline display) { Viewport = viewport; Display = display; }
     }
 
-    /// <summary>A parallel view along one axis (Perspective: an isometric one), 100 pixels a unit, the origin in the middle.</summary>
+    /// <summary>A parallel view along one axis (Perspective: an isometric one), 40 pixels a unit, the origin in the middle.</summary>
     public class RhinoViewport
     {
         public string Name { get; }
@@ -52,7 +52,7 @@ namespace Rhino.Display
                 case "Right": u = p.Y; v = p.Z; break;
                 default: u = (p.X - p.Y) * 0.866; v = p.Z + (p.X + p.Y) * 0.5; break;
             }
-            return new Point2d(Bounds.Width / 2.0 + 100 * u, Bounds.Height / 2.0 - 100 * v);
+            return new Point2d(Bounds.Width / 2.0 + 40 * u, Bounds.Height / 2.0 - 40 * v);
         }
     }
 
