@@ -98,6 +98,27 @@ namespace Tests
         }
 
         [Fact]
+        public void BeamViewSliderTakesTheValueSetInItsDialog()
+        {
+            var (doc, _, view) = Canvas();
+            doc.NewSolution(false);
+            float annotations = view.Attributes.Pivot.Y + 6 * 20 + 2 + 20 + 2 * 20 + 4 + 2 + 20;
+            Instances.ActiveCanvas.Click(new PointF(view.Attributes.Pivot.X + 30, annotations + 10));
+            var perspective = Rhino.RhinoDoc.ActiveDoc.Views.Last();
+            Bitmap small = perspective.CaptureToBitmap();
+            Eto.Forms.Application.Instance.AsyncInvoke(() =>
+            {
+                var dialog = Eto.Forms.Application.Instance.Windows.OfType<Eto.Forms.Dialog<Eto.Forms.DialogResult>>().Single();
+                dialog.Children.OfType<Eto.Forms.NumericStepper>().ElementAt(2).Value = 20;
+                dialog.Close(Eto.Forms.DialogResult.Ok);
+            });
+            Instances.ActiveCanvas.Click(new PointF(view.Attributes.Bounds.Right - 20, annotations + 2 * 20 + 10));
+            Bitmap large = perspective.CaptureToBitmap();
+            int Dark(Bitmap b) => Enumerable.Range(0, 600).Sum(y => Enumerable.Range(0, 800).Count(x => b.GetPixel(x, y).R < 60));
+            Assert.True(Dark(large) > Dark(small));
+        }
+
+        [Fact]
         public void ParametricBeamViewDrawsItsValuesInTheViewport()
         {
             var (doc, _, view) = Canvas(viewName: "UIParam Beaver Beam View");

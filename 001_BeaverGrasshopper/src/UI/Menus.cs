@@ -175,11 +175,14 @@ namespace BeaverGrasshopper.UI
         }
     }
 
-    /// <summary>A click on the track sets the value at that place, rounded to the slider's decimals.</summary>
+    /// <summary>
+    /// A click on the track sets the value at that place, rounded to the slider's decimals; a click on
+    /// the value opens a dialog to set the range, the value and the decimals.
+    /// </summary>
     public class MenuSlider : MenuControl
     {
-        private readonly double min, max;
-        private readonly int decimals;
+        private double min, max;
+        private int decimals;
 
         public MenuSlider(int id, string tag, double min, double max, double value, int decimals)
         {
@@ -190,6 +193,7 @@ namespace BeaverGrasshopper.UI
         public double Value { get; set; }
 
         private RectangleF Track => new RectangleF(Bounds.X + 4, Bounds.Y + 8, Bounds.Width - 48, 4);
+        private RectangleF ValueBox => new RectangleF(Track.Right + 4, Bounds.Y, 40, Bounds.Height);
 
         internal override void Render(Graphics graphics, WidgetRenderArgs args)
         {
@@ -197,17 +201,40 @@ namespace BeaverGrasshopper.UI
             graphics.FillRectangle(Brushes.DarkGray, Track);
             float x = Track.X + (float)((Value - min) / (max - min)) * Track.Width;
             graphics.FillEllipse(Brushes.Black, x - 5, Bounds.Y + 5, 10, 10);
-            DrawText(graphics, Value.ToString("F" + decimals, System.Globalization.CultureInfo.InvariantCulture), new RectangleF(Track.Right + 4, Bounds.Y, 40, Bounds.Height));
+            DrawText(graphics, Value.ToString("F" + decimals, System.Globalization.CultureInfo.InvariantCulture), ValueBox);
         }
 
         internal override bool RespondToMouseDown(PointF point)
         {
             var hit = Track;
             hit.Inflate(0, 8);
-            if (!hit.Contains(point)) return false;
-            Value = Math.Round(min + (point.X - Track.X) / Track.Width * (max - min), decimals);
+            if (ValueBox.Contains(point))
+            {
+                var result = ShowDialog();
+                if (result.Status != Eto.Forms.DialogResult.Ok) return true;
+                (min, max, decimals) = (result.MinValue, result.MaxValue, result.NumDecimals);
+                Value = Math.Round(Math.Max(min, Math.Min(max, result.CurrentValue)), decimals);
+            }
+            else if (hit.Contains(point))
+                Value = Math.Round(min + (point.X - Track.X) / Track.Width * (max - min), decimals);
+            else return false;
             ValueChanged?.Invoke(this, EventArgs.Empty);
             return true;
+        }
+
+        private SliderDialogResult ShowDialog()
+        {
+            Eto.Forms.NumericStepper Stepper(double value, int places) => new Eto.Forms.NumericStepper { Value = value, DecimalPlaces = places, MaximumDecimalPlaces = 6 };
+            var (minimum, maximum, current, digits) = (Stepper(min, decimals), Stepper(max, decimals), Stepper(Value, decimals), Stepper(decimals, 0));
+            var dialog = new Eto.Forms.Dialog<Eto.Forms.DialogResult> { Title = "Slider", Result = Eto.Forms.DialogResult.Cancel };
+            var ok = new Eto.Forms.Button { Text = "OK" };
+            ok.Click += (s, e) => dialog.Close(Eto.Forms.DialogResult.Ok);
+            dialog.DefaultButton = ok;
+            dialog.Content = new Eto.Forms.TableLayout(
+                new Eto.Forms.TableRow("Minimum", minimum), new Eto.Forms.TableRow("Maximum", maximum),
+                new Eto.Forms.TableRow("Value", current), new Eto.Forms.TableRow("Decimals", digits), new Eto.Forms.TableRow(null, ok)) { Padding = 8, Spacing = new Eto.Drawing.Size(6, 6) };
+            var status = dialog.ShowModal();
+            return new SliderDialogResult(status, minimum.Value, maximum.Value, current.Value, (int)digits.Value);
         }
     }
 
