@@ -25,6 +25,7 @@ namespace Rhino.Geometry
         public static Vector3d operator *(Vector3d v, double t) => new Vector3d(v.X * t, v.Y * t, v.Z * t);
         public static Vector3d operator *(double t, Vector3d v) => v * t;
         public static Vector3d operator +(Vector3d a, Vector3d b) => new Vector3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
+        public static Vector3d CrossProduct(Vector3d a, Vector3d b) => new Vector3d(a.Y * b.Z - a.Z * b.Y, a.Z * b.X - a.X * b.Z, a.X * b.Y - a.Y * b.X);
         /// <summary>A vector moves by the linear part only: translations leave it as it is.</summary>
         public void Transform(Transform xform)
         {
@@ -54,7 +55,7 @@ namespace Rhino.Geometry
         public Plane(Point3d origin, Vector3d xAxis, Vector3d yAxis)
         {
             Origin = origin; XAxis = xAxis; YAxis = yAxis;
-            ZAxis = new Vector3d(xAxis.Y * yAxis.Z - xAxis.Z * yAxis.Y, xAxis.Z * yAxis.X - xAxis.X * yAxis.Z, xAxis.X * yAxis.Y - xAxis.Y * yAxis.X);
+            ZAxis = Vector3d.CrossProduct(xAxis, yAxis);
         }
         public static Plane WorldXY => new Plane(Point3d.Origin, new Vector3d(1, 0, 0), new Vector3d(0, 1, 0));
         public static Plane WorldZX => new Plane(Point3d.Origin, new Vector3d(0, 0, 1), new Vector3d(1, 0, 0));

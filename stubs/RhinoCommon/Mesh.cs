@@ -30,11 +30,10 @@ namespace Rhino.Geometry
         public static Mesh CreateFromCurvePipe(Curve curve, double radius, int segments, int accuracy, MeshPipeCapStyle capType)
         {
             Point3d start = curve.PointAtStart, end = curve.PointAtEnd;
-            Vector3d Cross(Vector3d a, Vector3d b) => new Vector3d(a.Y * b.Z - a.Z * b.Y, a.Z * b.X - a.X * b.Z, a.X * b.Y - a.Y * b.X);
             Vector3d axis = (end - start) * (1 / start.DistanceTo(end));
-            Vector3d v = Cross(axis, Math.Abs(axis.X) < 0.9 ? new Vector3d(1, 0, 0) : new Vector3d(0, 1, 0));
+            Vector3d v = Vector3d.CrossProduct(axis, Math.Abs(axis.X) < 0.9 ? new Vector3d(1, 0, 0) : new Vector3d(0, 1, 0));
             v = v * (1 / v.Length);
-            Vector3d w = Cross(axis, v);
+            Vector3d w = Vector3d.CrossProduct(axis, v);
             var mesh = new Mesh();
             foreach (var centre in new[] { start, end })
                 for (int k = 0; k < segments; k++)

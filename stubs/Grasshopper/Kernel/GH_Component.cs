@@ -74,6 +74,14 @@ namespace Grasshopper.Kernel
             AfterSolveInstance();
         }
 
+        private int Register(List<IGH_Param> list, IGH_Param parameter, string name, string nickname, string description, GH_ParamAccess access)
+        {
+            parameter.Name = name; parameter.NickName = nickname; parameter.Description = description; parameter.Access = access;
+            ((GH_ParamBase)parameter).Owner = this;
+            list.Add(parameter);
+            return list.Count - 1;
+        }
+
         public class GH_InputParamManager
         {
             private readonly GH_Component owner;
@@ -81,13 +89,8 @@ namespace Grasshopper.Kernel
 
             public IGH_Param this[int index] => owner.Params.Input[index];
 
-            public int AddParameter(IGH_Param parameter, string name, string nickname, string description, GH_ParamAccess access)
-            {
-                parameter.Name = name; parameter.NickName = nickname; parameter.Description = description; parameter.Access = access;
-                ((GH_ParamBase)parameter).Owner = owner;
-                owner.Params.Input.Add(parameter);
-                return owner.Params.Input.Count - 1;
-            }
+            public int AddParameter(IGH_Param parameter, string name, string nickname, string description, GH_ParamAccess access) =>
+                owner.Register(owner.Params.Input, parameter, name, nickname, description, access);
 
             private int Add(IGH_Param parameter, string name, string nickname, string description, GH_ParamAccess access, object[] defaults)
             {
@@ -124,13 +127,8 @@ namespace Grasshopper.Kernel
 
             public IGH_Param this[int index] => owner.Params.Output[index];
 
-            public int AddParameter(IGH_Param parameter, string name, string nickname, string description, GH_ParamAccess access)
-            {
-                parameter.Name = name; parameter.NickName = nickname; parameter.Description = description; parameter.Access = access;
-                ((GH_ParamBase)parameter).Owner = owner;
-                owner.Params.Output.Add(parameter);
-                return owner.Params.Output.Count - 1;
-            }
+            public int AddParameter(IGH_Param parameter, string name, string nickname, string description, GH_ParamAccess access) =>
+                owner.Register(owner.Params.Output, parameter, name, nickname, description, access);
 
             public int AddNumberParameter(string name, string nickname, string description, GH_ParamAccess access) => AddParameter(new Param_Number(), name, nickname, description, access);
             public int AddIntegerParameter(string name, string nickname, string description, GH_ParamAccess access) => AddParameter(new Param_Integer(), name, nickname, description, access);

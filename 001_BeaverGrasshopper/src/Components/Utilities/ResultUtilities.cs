@@ -84,9 +84,8 @@ namespace BeaverGrasshopper.Components.Utilities
             double height = Math.Sqrt(12 * frame.croSec.Iy / frame.croSec.A) / 1000, width = frame.croSec.A / 1e6 / height;
             var d = new Vector3d(to.X - from.X, to.Y - from.Y, to.Z - from.Z);
             var up = Math.Abs(d.Z) > 0.99 * d.Length ? new Vector3d(1, 0, 0) : new Vector3d(0, 0, 1);
-            var side = Unit(new Vector3d(up.Y * d.Z - up.Z * d.Y, up.Z * d.X - up.X * d.Z, up.X * d.Y - up.Y * d.X)) * (width / 2);
-            var dir = Unit(d);
-            var top = Unit(new Vector3d(dir.Y * side.Z - dir.Z * side.Y, dir.Z * side.X - dir.X * side.Z, dir.X * side.Y - dir.Y * side.X)) * (height / 2);
+            var side = Unit(Vector3d.CrossProduct(up, d)) * (width / 2);
+            var top = Unit(Vector3d.CrossProduct(d, side)) * (height / 2);
             var mesh = new Mesh();
             foreach (var (p, colour) in new[] { (from, fromColour), (to, toColour) })
                 foreach (var (s, t) in new[] { (1, 1), (-1, 1), (-1, -1), (1, -1) })
