@@ -21,10 +21,7 @@ namespace Grasshopper
             {
                 var args = new PreviewArgs { Viewport = e.Viewport, Display = e.Display };
                 foreach (var component in ActiveCanvas.Document?.Objects.OfType<Kernel.GH_Component>() ?? Enumerable.Empty<Kernel.GH_Component>())
-                {
-                    component.DrawViewportMeshes(args);
                     component.DrawViewportWires(args);
-                }
             }
         }
 

@@ -19,13 +19,7 @@ namespace Rhino.Display
 
         protected virtual void PostDrawObjects(DrawEventArgs e) { }
 
-        protected virtual void DrawForeground(DrawEventArgs e) { }
-
-        internal void Draw(DrawEventArgs e)
-        {
-            PostDrawObjects(e);
-            DrawForeground(e);
-        }
+        internal void Draw(DrawEventArgs e) => PostDrawObjects(e);
     }
 
     public class DrawEventArgs : EventArgs

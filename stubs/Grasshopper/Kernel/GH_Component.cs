@@ -40,8 +40,6 @@ namespace Grasshopper.Kernel
         protected virtual void BeforeSolveInstance() { }
 
         public virtual void DrawViewportWires(IGH_PreviewArgs args) { }
-
-        public virtual void DrawViewportMeshes(IGH_PreviewArgs args) { }
         protected virtual void AfterSolveInstance() { }
 
         public override void CreateAttributes() => m_attributes = new Attributes.GH_ComponentAttributes(this);

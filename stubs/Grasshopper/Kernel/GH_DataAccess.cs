@@ -6,11 +6,8 @@ namespace Grasshopper.Kernel
 {
     public interface IGH_DataAccess
     {
-        int Iteration { get; }
         bool GetData<T>(int index, ref T destination);
-        bool GetData<T>(string name, ref T destination);
         bool GetDataList<T>(int index, List<T> list);
-        bool GetDataList<T>(string name, List<T> list);
         bool SetData(int paramIndex, object data);
         bool SetDataList(int paramIndex, System.Collections.IEnumerable data);
     }
@@ -23,8 +20,6 @@ namespace Grasshopper.Kernel
 
         public int Iteration { get; }
 
-        private int IndexOf(string name) => component.Params.Input.FindIndex(p => p.Name == name || p.NickName == name);
-
         public bool GetData<T>(int index, ref T destination)
         {
             var data = component.Params.Input[index].VolatileData;
@@ -34,8 +29,6 @@ namespace Grasshopper.Kernel
             return true;
         }
 
-        public bool GetData<T>(string name, ref T destination) => GetData(IndexOf(name), ref destination);
-
         public bool GetDataList<T>(int index, List<T> list)
         {
             var data = component.Params.Input[index].VolatileData;
@@ -44,8 +37,6 @@ namespace Grasshopper.Kernel
                 if (GH_Convert.TryConvert(goo, out T value)) list.Add(value);
             return true;
         }
-
-        public bool GetDataList<T>(string name, List<T> list) => GetDataList(IndexOf(name), list);
 
         public bool SetData(int paramIndex, object data)
         {

@@ -33,13 +33,10 @@ namespace Grasshopper.Kernel
         public string Description { get; set; }
         public string Category { get; set; }
         public string SubCategory { get; set; }
-        public Guid InstanceGuid { get; } = Guid.NewGuid();
         public abstract Guid ComponentGuid { get; }
         public virtual GH_Exposure Exposure => GH_Exposure.primary;
         protected virtual Bitmap Icon => null;
-        public Bitmap Icon_24x24 => Icon;
         public virtual bool Locked { get; set; }
-        public string Message { get; set; }
 
         public IGH_Attributes Attributes
         {
