@@ -10,6 +10,7 @@ using BeaverGrasshopper.Components.Utilities;
 using BeaverGrasshopper.CoreWrappers;
 using Example;
 using Grasshopper.Kernel;
+using Grasshopper.Kernel.Special;
 using Xunit;
 using static Example.Program;
 
@@ -36,13 +37,19 @@ namespace Tests
         {
             var doc = new GH_Document();
             Grasshopper.Instances.ActiveCanvas.Document = doc;
-            var source = Source(doc, new Param_BeaverModel(), model);
+            return (doc, Report(doc, Source(doc, new Param_BeaverModel(), model), name, "All", 300));
+        }
+
+        /// <summary>A report behind its own view filter, with one design check picked in the filter's list.</summary>
+        static GH_Component Report(GH_Document doc, IGH_Param source, string name, string designCheck, float y)
+        {
             var filter = Host.Place(doc, "Filter");
-            var report = Place(doc, name, 0, 300);
+            ((GH_ValueList)filter.Params.Input[2].Sources.Single()).ListItems.ForEach(i => i.Selected = i.Name == designCheck);
+            var report = Place(doc, name, 0, y);
             Wire(source, filter, 0);
             Wire(source, report, 0);
             report.Params.Input[1].AddSource(filter.Params.Output[0]);
-            return (doc, report);
+            return report;
         }
 
         static List<BeaverEtoReportForm> OpenForms() => Eto.Forms.Application.Instance.Windows.OfType<BeaverEtoReportForm>().Where(f => f.Visible).ToList();
@@ -51,6 +58,7 @@ namespace Tests
         public void ReportGivesItsRowsAndShowReportOpensTheWindow()
         {
             var (doc, report) = Report("Beaver Analysis Report", Analysed());
+            Report(doc, report.Params.Input[0].Sources.Single(), "Beaver Analysis Report", "SLS | All", 600);
             doc.NewSolution(false);
             var lines = report.Params.Output[0].VolatileData.Single().ToString().Split('\n');
             Assert.Equal("Ratio | Elem.Id | Elem.No | Critical design check | Critical combination | Design check description", lines[0]);
@@ -63,6 +71,9 @@ namespace Tests
             Comp_BeaverReport.ShowTable = false;
             var form = Comp_BeaverReport.CurrentReportForm;
             Assert.True(form.Visible);
+            // The window holds the clicked report's rows, not those of the SLS report beside it.
+            var rows = form.Children.OfType<Eto.Forms.GridView<FrameResult>>().Single().DataStore.ToList();
+            Assert.Equal(report.Params.Output[0].VolatileData.Single().ToString(), FrameResultReportGenerator.GenerateTextReport(rows, true));
             form.Close();
         }
 

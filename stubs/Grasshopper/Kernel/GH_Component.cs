@@ -48,7 +48,7 @@ namespace Grasshopper.Kernel
         {
             foreach (var output in Params.Output)
                 foreach (var recipient in output.Recipients)
-                    if (recipient.Owner is GH_DocumentObject owner) owner.ExpireSolution(false);
+                    ((GH_DocumentObject)recipient).ExpireSolution(false);
         }
 
         /// <summary>Collects the inputs and runs SolveInstance once per item of the longest item-access input.</summary>

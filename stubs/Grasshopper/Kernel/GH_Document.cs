@@ -29,9 +29,11 @@ namespace Grasshopper.Kernel
             if (update) NewSolution(false);
         }
 
-        /// <summary>Solves every object after the objects that feed it; a request made during a solution runs after it.</summary>
+        /// <summary>Solves the expired objects after the objects that feed them; a request made during a solution runs after it.</summary>
         public void NewSolution(bool expireAllObjects)
         {
+            foreach (GH_DocumentObject obj in Objects)
+                if (expireAllObjects || obj is Special.GH_ValueList list && list.Picked) obj.ExpireSolution(false);
             if (solving) { solveAgain = true; return; }
             solving = true;
             try
@@ -52,6 +54,8 @@ namespace Grasshopper.Kernel
             var inputs = obj is GH_Component component ? component.Params.Input : obj is IGH_Param param ? new List<IGH_Param> { param } : new List<IGH_Param>();
             foreach (var source in inputs.SelectMany(p => p.Sources))
                 Solve(source.Owner is GH_Component owner ? owner : (IGH_DocumentObject)source, done);
+            if (!((GH_DocumentObject)obj).Expired) return;
+            ((GH_DocumentObject)obj).Expired = false;
             if (obj is GH_Component c) c.Solve();
             else if (obj is GH_ParamBase p) p.CollectData();
         }

@@ -21,6 +21,8 @@ namespace Grasshopper.Kernel
     {
         protected IGH_Attributes m_attributes;
         internal GH_Document Document;
+        /// <summary>Whether the next solution solves this object; a new object is expired.</summary>
+        internal bool Expired = true;
         private readonly List<KeyValuePair<GH_RuntimeMessageLevel, string>> messages = new List<KeyValuePair<GH_RuntimeMessageLevel, string>>();
 
         protected GH_DocumentObject(string name, string nickname, string description, string category, string subCategory)
@@ -63,6 +65,7 @@ namespace Grasshopper.Kernel
         /// <summary>Marks this object and everything downstream for a new solution; recompute solves the document again.</summary>
         public virtual void ExpireSolution(bool recompute)
         {
+            Expired = true;
             ExpireDownStreamObjects();
             if (recompute) Document?.NewSolution(false);
         }

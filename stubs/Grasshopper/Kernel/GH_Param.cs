@@ -64,12 +64,14 @@ namespace Grasshopper.Kernel
         {
             Sources.Add(source);
             source.Recipients.Add(this);
+            ExpireSolution(false);
         }
 
         public void RemoveAllSources()
         {
             foreach (var source in Sources) source.Recipients.Remove(this);
             Sources.Clear();
+            ExpireSolution(false);
         }
 
         /// <summary>Sets the values a user types into the parameter (used when no wire feeds it).</summary>
@@ -77,6 +79,7 @@ namespace Grasshopper.Kernel
         {
             PersistentData.Clear();
             PersistentData.AddRange(values.Select(Cast));
+            ExpireSolution(false);
         }
 
         /// <summary>Collects the data of the sources, or the persistent data when nothing is wired.</summary>
@@ -89,10 +92,16 @@ namespace Grasshopper.Kernel
 
         internal virtual IGH_Goo Cast(object value) => GH_Convert.ToGoo(value);
 
+        /// <summary>A component's parameter expires its component.</summary>
+        public override void ExpireSolution(bool recompute)
+        {
+            if (Owner is GH_DocumentObject owner) owner.ExpireSolution(recompute);
+            else base.ExpireSolution(recompute);
+        }
+
         protected override void ExpireDownStreamObjects()
         {
-            foreach (var recipient in Recipients)
-                if (recipient.Owner is GH_DocumentObject owner && owner != this) owner.ExpireSolution(false);
+            foreach (var recipient in Recipients) ((GH_DocumentObject)recipient).ExpireSolution(false);
         }
     }
 }

@@ -27,11 +27,17 @@ namespace Grasshopper.Kernel.Special
 
         public GH_ValueListMode ListMode { get; set; } = GH_ValueListMode.DropDown;
         public List<GH_ValueListItem> ListItems { get; } = new List<GH_ValueListItem>();
+        private string collected;
+
+        /// <summary>Whether the user picked other items since the last solution.</summary>
+        internal bool Picked => collected != Selection;
+        private string Selection => string.Join(",", ListItems.Select(i => i.Selected));
 
         /// <summary>The selected items' values; one (the first selected) unless it is a check list.</summary>
         internal override void CollectData()
         {
             VolatileData.Clear();
+            collected = Selection;
             var selected = ListItems.Where(i => i.Selected).ToList();
             if (ListMode != GH_ValueListMode.CheckList) selected = selected.Take(1).DefaultIfEmpty(ListItems.FirstOrDefault()).Where(i => i != null).ToList();
             VolatileData.AddRange(selected.Select(i => i.Value));
