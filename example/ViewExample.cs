@@ -82,9 +82,9 @@ namespace Example
         }
 
         /// <summary>A report behind its own view filter, with one design check picked in the filter's list.</summary>
-        static GH_Component Report(GH_Document doc, IGH_Param model, string designCheck, float y)
+        public static GH_Component Report(GH_Document doc, IGH_Param model, string designCheck, float y, string name = "Beaver Analysis Report")
         {
-            var report = Place(doc, "Beaver Analysis Report", 500, y);
+            var report = Place(doc, name, 500, y);
             var filter = Place(doc, "Filter", 200, y);
             ((GH_ValueList)filter.Params.Input[2].Sources.Single()).ListItems.ForEach(i => i.Selected = i.Name == designCheck);
             Wire(model, filter, 0);

@@ -10,7 +10,6 @@ using BeaverGrasshopper.Components.Utilities;
 using BeaverGrasshopper.CoreWrappers;
 using Example;
 using Grasshopper.Kernel;
-using Grasshopper.Kernel.Special;
 using Xunit;
 using static Example.Program;
 
@@ -33,23 +32,13 @@ namespace Tests
             return model;
         }
 
+        /// <summary>A report of all checks behind its view filter, solved.</summary>
         static (GH_Document, GH_Component) Report(string name, BeaverModel model)
         {
+            Host.Load();
             var doc = new GH_Document();
             Grasshopper.Instances.ActiveCanvas.Document = doc;
-            return (doc, Report(doc, Source(doc, new Param_BeaverModel(), model), name, "All", 300));
-        }
-
-        /// <summary>A report behind its own view filter, with one design check picked in the filter's list.</summary>
-        static GH_Component Report(GH_Document doc, IGH_Param source, string name, string designCheck, float y)
-        {
-            var filter = Host.Place(doc, "Filter");
-            ((GH_ValueList)filter.Params.Input[2].Sources.Single()).ListItems.ForEach(i => i.Selected = i.Name == designCheck);
-            var report = Place(doc, name, 0, y);
-            Wire(source, filter, 0);
-            Wire(source, report, 0);
-            report.Params.Input[1].AddSource(filter.Params.Output[0]);
-            return report;
+            return (doc, ViewExample.Report(doc, Source(doc, new Param_BeaverModel(), model), "All", 300, name));
         }
 
         static List<BeaverEtoReportForm> OpenForms() => Eto.Forms.Application.Instance.Windows.OfType<BeaverEtoReportForm>().Where(f => f.Visible).ToList();
@@ -58,8 +47,7 @@ namespace Tests
         public void ReportGivesItsRowsAndShowReportOpensTheWindow()
         {
             var (doc, report) = Report("Beaver Analysis Report", Analysed());
-            Report(doc, report.Params.Input[0].Sources.Single(), "Beaver Analysis Report", "SLS | All", 600);
-            doc.NewSolution(false);
+            ViewExample.Report(doc, report.Params.Input[0].Sources.Single(), "SLS | All", 600);
             var lines = report.Params.Output[0].VolatileData.Single().ToString().Split('\n');
             Assert.Equal("Ratio | Elem.Id | Elem.No | Critical design check | Critical combination | Design check description", lines[0]);
             Assert.Contains("0.55 | Column | 2 |  ULS governed by Axial Forces |    ULS = 1.350P + 1.050QA + 1.500W |    Combined Bending and Compression with buckling about both axes acc. to EC5 6.3.2", lines);
@@ -81,7 +69,6 @@ namespace Tests
         public void ParametricReportOpensTheWindowWhenShowIsTrue()
         {
             var (doc, report) = Report("UIParam Beaver Analysis Report", Analysed());
-            doc.NewSolution(false);
             Assert.Empty(OpenForms());
             ((GH_Param<Grasshopper.Kernel.Types.GH_Boolean>)report.Params.Input[2]).SetPersistentData(true);
             doc.NewSolution(false);

@@ -15,9 +15,11 @@ namespace Tests
     {
         static readonly Lazy<bool> loaded = new Lazy<bool>(Example.Program.LoadBeaverGrasshopper);
 
+        public static void Load() => Assert.True(loaded.Value);
+
         public static GH_Component Place(GH_Document doc, string name)
         {
-            Assert.True(loaded.Value);
+            Load();
             return Example.Program.Place(doc, name);
         }
     }
