@@ -4,6 +4,7 @@ using BeaverGrasshopper.CoreWrappers;
 using Example;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Parameters;
+using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 using Xunit;
 using static Example.Program;
@@ -51,7 +52,17 @@ namespace Tests
             Assert.Equal(6, meshes.Count);
             Assert.All(meshes, m => Assert.Equal((18, 24), (m.Vertices.Count, m.Faces.Count)));
             Assert.All(meshes, m => Assert.Equal(Enumerable.Repeat(System.Drawing.Color.Black.ToArgb(), 18), m.VertexColors.Select(c => c.ToArgb())));
+            // The pipes are drawn in mm, as the lines are: radius d/2 = 4 around a centre line of 100.
+            Assert.All(meshes, m => Assert.Equal(4, m.Vertices[0].DistanceTo(m.Vertices[16]), 9));
             Assert.All(Output(cross, 3).Cast<Line>(), l => Assert.Equal(100, l.Length, 9));
+
+            // Screws at γ1 = γ2 = 30° to the grain: the lateral force bears at 60°, where the embedment
+            // strength is lower (EC5 8.31), so Fv,d falls and the utilization rises.
+            double at45 = (double)Output(cross, 1)[0];
+            ((GH_Param<GH_Number>)cross.Params.Input[5]).SetPersistentData(30.0);
+            ((GH_Param<GH_Number>)cross.Params.Input[6]).SetPersistentData(30.0);
+            doc.NewSolution(false);
+            Assert.True((double)Output(cross, 1)[0] > at45);
         }
 
         [Fact]

@@ -97,6 +97,9 @@ namespace Tests
             const string column = "ULS | Bending & Compression B.YZ (EC5 6.3.2)", shearTorsion = "ULS | Shear or Torsion (STEP 1-8)";
             Assert.Contains(@"\lambda_{rel,y}", Equation(column, 2));
             Assert.Contains("k_{shape}", Equation(shearTorsion, 3));
+            // The shape factor of EC5 6.15, in the formula and with the numbers, under ULS and in fire.
+            foreach (var check in new[] { shearTorsion, "FIRE | Shear or Torsion (STEP 1-8)" })
+                Assert.Equal(2, Equation(check, 3).Split(new[] { @"\min(1 + 0.15 \cdot" }, StringSplitOptions.None).Length - 1);
             Assert.DoesNotContain("k_{shape}", Equation(shearTorsion, 1));
             model.timberFrames[2].BucklingLengthY = model.timberFrames[2].BucklingLengthZ = 0.5;
             var options = new ResultOptions();

@@ -131,7 +131,16 @@ namespace Tests
             ((GH_Param<GH_Boolean>)view.Params.Input[4]).SetPersistentData(false);
             doc.NewSolution(false);
             Bitmap without = perspective.CaptureToBitmap();
-            Assert.Contains(Enumerable.Range(0, 600), y => Enumerable.Range(0, 800).Any(x => withValues.GetPixel(x, y) != without.GetPixel(x, y)));
+            bool Differ(Bitmap a, Bitmap b) => Enumerable.Range(0, 600).Any(y => Enumerable.Range(0, 800).Any(x => a.GetPixel(x, y) != b.GetPixel(x, y)));
+            Assert.True(Differ(withValues, without));
+
+            // With values on again and something other than a model wired in, no value of the old model is drawn.
+            ((GH_Param<GH_Boolean>)view.Params.Input[4]).SetPersistentData(true);
+            doc.NewSolution(false);
+            view.Params.Input[0].RemoveAllSources();
+            Wire(Source(doc, new Param_String(), "no model"), view, 0);
+            doc.NewSolution(false);
+            Assert.False(Differ(perspective.CaptureToBitmap(), without));
         }
 
         [Fact]
@@ -155,6 +164,13 @@ namespace Tests
             doc.NewSolution(false);
             var upper = top.CaptureToBitmap();
             Assert.True(RedOn(upper, new Rectangle(0, 0, 800, 100)) && !RedOn(upper, new Rectangle(0, 150, 100, 450)));
+
+            // Another document on the canvas unloads this one and its legend; showing it again brings the legend back.
+            var whole = new Rectangle(0, 0, 800, 600);
+            Instances.ActiveCanvas.Document = new GH_Document();
+            Assert.False(RedOn(top.CaptureToBitmap(), whole));
+            Instances.ActiveCanvas.Document = doc;
+            Assert.True(RedOn(top.CaptureToBitmap(), whole));
 
             ((GH_Param<GH_String>)tags).SetPersistentData("0%");
             doc.NewSolution(false);

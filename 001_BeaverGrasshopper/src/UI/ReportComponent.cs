@@ -227,6 +227,12 @@ public class ReportCustomAttributes : GH_ComponentAttributes
                 sender.Refresh();
                 return GH_ObjectResponse.Handled;
             }
+            // A release off the button still ends the press.
+            if (Pressed)
+            {
+                Pressed = false;
+                sender.Refresh();
+            }
         }
         return base.RespondToMouseUp(sender, e);
     }

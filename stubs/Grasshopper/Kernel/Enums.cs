@@ -1,6 +1,8 @@
 // Stand-in for the visual-programming host's kernel enums.
 namespace Grasshopper.Kernel
 {
+    public enum GH_DocumentContext { Loaded, Unloaded, Close }
+
     public enum GH_LoadingInstruction { Proceed, Abort }
 
     [Flags]

@@ -29,6 +29,12 @@ namespace Grasshopper.Kernel
             if (update) NewSolution(false);
         }
 
+        /// <summary>Tells each object that the document was loaded on the canvas, or unloaded from it.</summary>
+        internal void SetContext(GH_DocumentContext context)
+        {
+            foreach (GH_DocumentObject obj in Objects) obj.DocumentContextChanged(this, context);
+        }
+
         /// <summary>Solves the expired objects after the objects that feed them; a request made during a solution runs after it.</summary>
         public void NewSolution(bool expireAllObjects)
         {

@@ -54,6 +54,8 @@ namespace Grasshopper.Kernel
 
         public virtual void RemovedFromDocument(GH_Document document) { }
 
+        public virtual void DocumentContextChanged(GH_Document document, GH_DocumentContext context) { }
+
         public void AddRuntimeMessage(GH_RuntimeMessageLevel level, string text) => messages.Add(new KeyValuePair<GH_RuntimeMessageLevel, string>(level, text));
 
         public IList<string> RuntimeMessages(GH_RuntimeMessageLevel level) => messages.Where(m => m.Key == level).Select(m => m.Value).ToList();

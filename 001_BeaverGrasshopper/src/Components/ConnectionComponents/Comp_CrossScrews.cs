@@ -110,9 +110,6 @@ namespace BeaverGrasshopper.Components.ConnectionComponents
             Colors.Reverse();
             List<string> t = new List<string>() { "0%", "10%", "20%", "30%", "40%", "50%", "60%", "70%", "80%", "90%", "100%", ">100%", ">110%" };
 
-            // transformations for calculation
-            Transform worldOriginRotation = Transform.ChangeBasis(Plane.WorldXY, platform);
-
             DA.GetData(0, ref ghTimberFrame1);
             DA.GetData(1, ref ghTimberFrame2);
             DA.GetData(2, ref ghfastener);
@@ -124,6 +121,8 @@ namespace BeaverGrasshopper.Components.ConnectionComponents
 
             DA.GetData(7, ref ghSpacingBeaver);
             DA.GetData(8, ref platform);
+            // transformations for calculation
+            Transform worldOriginRotation = Transform.ChangeBasis(Plane.WorldXY, platform);
             Transform rotBackToWorldOrigin = Transform.ChangeBasis(platform, Plane.WorldXY);
             DA.GetData(9, ref utype);
 
@@ -150,8 +149,10 @@ namespace BeaverGrasshopper.Components.ConnectionComponents
                     //error handling based upon if the fastener reaches outside the cross section of member 1
                     if ((tRadFactorLength * Math.Cos(alphaRAD) < rectCroSec1.h / 2) && (tRadFactorLength * Math.Sin(alphaRAD) < rectCroSec1.b))
                     {
-                        //calculations if fine
-                        localFastener = new T2TCapacity(ghfastener.Value, true, true, ghTimberFrame1.Value.croSec.material, ghTimberFrame2.Value.croSec.material, 45, 45, 45, ghfastener.Value.l / 2, ghfastener.Value.l / 2, 1, true);
+                        //calculations if fine. The screw lies at γ1 and γ2 to the members' grain: its point
+                        // withdraws at γ2 (EC5 8.38), and the lateral force, square to the screw, bears at
+                        // 90° - γ1 and 90° - γ2 (EC5 8.31).
+                        localFastener = new T2TCapacity(ghfastener.Value, true, true, ghTimberFrame1.Value.croSec.material, ghTimberFrame2.Value.croSec.material, gamma2, 90 - gamma1, 90 - gamma2, ghfastener.Value.l / 2, ghfastener.Value.l / 2, 1, true);
                         // Both objects are initialized before use; FastenerList is only read in
                         // the loop after crossConnection.Initialize has run.
                         localFastener.Initialize();
@@ -209,8 +210,8 @@ namespace BeaverGrasshopper.Components.ConnectionComponents
                         vectorCrossConnection.Add(vectorPointingCross2);
 
                         // the mesh creation of the fastener.
-                        m.Add(Mesh.CreateFromCurvePipe(new LineCurve(vectorPointingCross), ghfastener.Value.d / 2.0 / 1000.0, 8, 1, MeshPipeCapStyle.Flat));
-                        n.Add(Mesh.CreateFromCurvePipe(new LineCurve(vectorPointingCross2), ghfastener.Value.d / 2.0 / 1000.0, 8, 1, MeshPipeCapStyle.Flat));
+                        m.Add(Mesh.CreateFromCurvePipe(new LineCurve(vectorPointingCross), ghfastener.Value.d / 2.0, 8, 1, MeshPipeCapStyle.Flat));
+                        n.Add(Mesh.CreateFromCurvePipe(new LineCurve(vectorPointingCross2), ghfastener.Value.d / 2.0, 8, 1, MeshPipeCapStyle.Flat));
 
 
                         // Both halves get the same colour because uDoubles[i] and u2Doubles[i]

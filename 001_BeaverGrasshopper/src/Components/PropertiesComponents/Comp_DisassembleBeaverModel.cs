@@ -49,7 +49,7 @@ namespace BeaverGrasshopper.Components.PropertiesComponents {
 
             BeaverModel deepCopy = null;
             
-            DA.GetData(0, ref deepCopy);
+            if (!DA.GetData(0, ref deepCopy)) return;
 
             // Each id list and its object list come from the Keys and Values of one collection, so
             // entry i of the id list belongs to entry i of the object list.

@@ -726,14 +726,14 @@ public class FrameResultProcessor
                     var ShearTorsion = (string)ratioR.ShearTorsion;
                     string FinalLatex = string.Empty;
 
-                    // This uses the same 0.01 threshold as line 117 to pick the shear-only or the
-                    // shear-plus-torsion form.
+                    // This uses the same 0.01 threshold as the template choice above to pick the
+                    // shear-only or the shear-plus-torsion form.
                     if (Torsion < 0.01 && ulsOptions == ULSOptions.ShearAndTorsion)
                     {
                         FinalLatex = BuilderLatexULS.ShearTorsion_SecondaryFormat(Latex, VY, VZ, kcrit, Area, fvk, Ym, kmod,
                         SigVY, SigVZ, Fvd, UtilY3, UtilZ3, ShearTorsion);
                     }
-                    else if (Torsion > 0.01 && ulsOptions == ULSOptions.ShearAndTorsion)
+                    else if (Torsion >= 0.01 && ulsOptions == ULSOptions.ShearAndTorsion)
                     {
                         FinalLatex = BuilderLatexULS.ShearTorsion_PrimaryFormat(Latex, VY, VZ, kcrit, Area, fvk, Ym, 
                         kmod, SigVY, SigVZ, Fvd, Mt, Wt, Height, Base, SigMt, kshape, UtilY3, UtilZ3, 
@@ -748,7 +748,7 @@ public class FrameResultProcessor
                         SigVY, SigVZ, Fvd, UtilY3, UtilZ3, FireRating, Bn, K0, D0, DeltaFire, Base1, Height1, FireBase, 
                         FireHeight, kcr_fi, fk20, ShearTorsion);
                     }
-                    else if (Torsion > 0.01 && fireOptions == FireOptions.ShearAndTorsion)
+                    else if (Torsion >= 0.01 && fireOptions == FireOptions.ShearAndTorsion)
                     {
                         FinalLatex = BuilderLatexFire.ShearTorsion_PrimaryFormat(Latex, VY, VZ, kcrit, Area,
                         fvk, Ym, kmod, SigVY, SigVZ, Fvd, Mt, Wt, Height, Base, SigMt, kshape, UtilY3, UtilZ3,

@@ -13,6 +13,7 @@ using BeaverGrasshopper.Properties;
 using BeaverCore.Results;
 using BeaverGrasshopper.CoreWrappers;
 using BeaverCore.Model;
+using BeaverCore.Misc;
 
 namespace BeaverGrasshopper.Components.ResultsComponents
 {
@@ -61,14 +62,15 @@ namespace BeaverGrasshopper.Components.ResultsComponents
                     idToCalculate.Add(-1);
 
                     ResultOptions analysisSettings = new ResultOptions();
+                    // The analysis fills in a copy, so the upstream component's model stays as it was.
+                    model = model.DeepClone();
 
                     // AddKeys runs first, with the same analysisSettings object that
                     // CalculateModel then receives by ref.
                     analysisSettings.AddKeys(ref model, idToCalculate, utilizationType, sLSOptions, uLSOptions, fireOptions);
 
                     model.CalculateModel(ref analysisSettings);
-                    // Passing false skips the clone, so the output shares the very BeaverModel
-                    // object taken from the input goo.
+                    // Passing false skips a second clone of this component's own copy.
                     DA.SetData(0, new GH_BeaverModel(model, false));
                 }
                 else

@@ -205,8 +205,8 @@ namespace BeaverGrasshopper.Components.ResultsComponents
             #region gate keeping 
 
             GH_BeaverModel b = null;
-            // Without a model, nothing is set, and the previous preview fields stay as they were.
-            if (!DA.GetData(0, ref b)) { return; }
+            // Without a model, the preview is cleared and empty outputs are set.
+            if (!DA.GetData(0, ref b)) { ResetPreview(DA); return; }
 
             GH_ViewFilter f = null;
             DA.GetData(1, ref f);

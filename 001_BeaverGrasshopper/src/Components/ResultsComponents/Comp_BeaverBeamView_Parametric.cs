@@ -77,7 +77,10 @@ namespace BeaverGrasshopper.Components.ResultsComponents
             GH_BeaverModel gH_BeaverModel = null;
             GH_ViewFilter gH_ViewFilter = null;
             if (!DA.GetData(0, ref gH_BeaverModel))
+            {
+                ResetPreview(DA);
                 return;
+            }
 
             DA.GetData(1, ref gH_ViewFilter);
             // A missing filter produces an error, clears the preview and sets empty outputs, so

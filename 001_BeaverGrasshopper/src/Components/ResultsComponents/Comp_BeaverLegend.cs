@@ -204,6 +204,18 @@ namespace BeaverGrasshopper.Components.ResultsComponents
         }
 
         /// <summary>
+        /// The legend draws only while its document is loaded: unloading or closing the document
+        /// disables the conduit, and loading it again enables it.
+        /// </summary>
+        public override void DocumentContextChanged(GH_Document document, GH_DocumentContext context)
+        {
+            base.DocumentContextChanged(document, context);
+            if (_conduit == null) return;
+            if (context == GH_DocumentContext.Unloaded || context == GH_DocumentContext.Close) _conduit.Enabled = false;
+            else if (context == GH_DocumentContext.Loaded) _conduit.Enabled = true;
+        }
+
+        /// <summary>
         /// Only the unlocked-to-locked change removes the conduit; unlocking leaves it absent until
         /// the next solve creates it again.
         /// </summary>

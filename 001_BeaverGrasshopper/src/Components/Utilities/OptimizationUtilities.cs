@@ -236,9 +236,9 @@ namespace BeaverGrasshopper.Components.Utilities
                 // Handle curated comprehensive options
                 if (list.Contains("ULS | All") && list.Count > 1)
                 {
-                    // The list is rebuilt: matching entries are removed and the catch-all is added
-                    // back once at the end, so duplicate catch-alls collapse into a single entry.
-                    list.RemoveAll(match => match.Contains(ULSOptions.All.GetEnumDescription()));
+                    // Every entry containing "ULS" is removed, including the catch-all, which is
+                    // then added back once at the end.
+                    list.RemoveAll(match => match.Contains("ULS"));
                     list.Add("ULS | All");
                     logMessage?.Invoke(GH_RuntimeMessageLevel.Warning, $"{parameterName}: If 'ULS | All' is selected, all ULS design checks will be considered.");
                 }
@@ -252,9 +252,9 @@ namespace BeaverGrasshopper.Components.Utilities
                 }
                 if (list.Contains("FIRE | All") && list.Count > 1)
                 {
-                    // Entries are removed and then "FIRE | All" is re-added, so duplicate "FIRE |
-                    // All" entries collapse into a single one.
-                    list.RemoveAll(match => match.Contains("FIRE | All"));
+                    // Every entry containing "FIRE" is removed, including "FIRE | All" itself,
+                    // which is then added back once.
+                    list.RemoveAll(match => match.Contains("FIRE"));
                     list.Add("FIRE | All");
                     logMessage?.Invoke(GH_RuntimeMessageLevel.Warning, $"{parameterName}: If 'FIRE | All' is selected, all FIRE design checks will be considered.");
                 }

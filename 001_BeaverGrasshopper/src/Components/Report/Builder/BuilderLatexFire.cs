@@ -648,15 +648,15 @@ public static class BuilderLatexFire
         string num_lamrel = $@"\sqrt{{\frac{{{fm20}\, \text{{MPa}}}}{{{SigmaMCritYZ}\, \text{{MPa}}}}}}";
         string kcritCondition = string.Empty;
         string kcritValue = string.Empty;
-        // lamYZ only selects which range text is shown. Exactly 0.75 falls in the middle band, and
-        // exactly 1.4 falls in the upper band. NaN fails both tests and falls through to the
+        // lamYZ only selects which range text is shown. Exactly 0.75 falls in the lowest band, and
+        // exactly 1.4 falls in the middle band. NaN fails both tests and falls through to the
         // lowest band. In every branch, kcritValue is the passed kcritYZ.
-        if (lamYZ >= 0.75 && lamYZ < 1.4)
+        if (lamYZ > 0.75 && lamYZ <= 1.4)
         {
             kcritCondition = "\\text{0,75 < } \\lambda_{rel,m} \\text{ ≤ 1,4}";
             kcritValue = "{" + kcritYZ + "}";
         }
-        else if (lamYZ >= 1.4)
+        else if (lamYZ > 1.4)
         {
             kcritCondition = "\\lambda_{rel,m} > \\text{1,4}";
             kcritValue = "{" + kcritYZ + "}";
@@ -758,12 +758,12 @@ public static class BuilderLatexFire
         string num_lamrel = $@"\sqrt{{\frac{{{fm20}\, \text{{MPa}}}}{{{SigmaMCritYZ}\, \text{{MPa}}}}}}";
         string kcritCondition = string.Empty;
         string kcritValue = string.Empty;
-        if (lamYZ >= 0.75 && lamYZ < 1.4)
+        if (lamYZ > 0.75 && lamYZ <= 1.4)
         {
             kcritCondition = "\\text{0,75 < } \\lambda_{rel,m} \\text{ ≤ 1,4}";
             kcritValue = "{" + kcritYZ + "}";
         }
-        else if (lamYZ >= 1.4)
+        else if (lamYZ > 1.4)
         {
             kcritCondition = "\\lambda_{rel,m} > \\text{1,4}";
             kcritValue = "{" + kcritYZ + "}";
@@ -845,9 +845,9 @@ public static class BuilderLatexFire
         string num_shearz = $@"\frac{{\vert{sigVz}\,\text{{MPa}}\vert}}{{{fvd}\,\text{{MPa}}}}";
         string num_tau = $@"\frac{{\vert{mt}\,\text{{kN·m}}\vert}}{{{wt}\,\text{{cm³}}}}";
         string num_tau_value = $"{sigMt}" + "\\,\\text{MPa}";
-        // This shape factor is capped at 1.3. For example, a height of 40 cm and a base of 20 cm
-        // give min(1 + 0.05·2, 1.3) = 1.1. The value shown comes in separately as kshape.
-        string num_kshape = $@"\min(1 + 0.05 \cdot\frac{{{croSecHeight}\,\text{{cm}}}}{{{croSecBase}\,\text{{cm}}}}, 1.3)";
+        // This shape factor is capped at 2. For example, a height of 40 cm and a base of 20 cm
+        // give min(1 + 0.15·2, 2) = 1.3. The value shown comes in separately as kshape.
+        string num_kshape = $@"\min(1 + 0.15 \cdot\frac{{{croSecHeight}\,\text{{cm}}}}{{{croSecBase}\,\text{{cm}}}}, 2)";
         string num_tor = $@"\frac{{\vert{sigMt}\,\text{{MPa}}\vert}}{{{kshape} \cdot {fvd}\,\text{{MPa}}}}";
         // This is the larger of ηy² + ηtor and ηz² + ηtor. For example, with ηy = 0.6, ηz = 0.4
         // and ηtor = 0.3, the result is max(0.66, 0.46) = 0.66.

@@ -518,18 +518,18 @@ namespace BeaverGrasshopper.Components.Report.Builder
             string numLamRelVal = $@"{BeaverCore.Misc.ExtensionMethods.Format2digits(lamYZ)}";
             string numKcritCondition = string.Empty;
             string numKcritValue = string.Empty;
-            // Selects only the condition label for kcrit: lamYZ in [0.75, 1.4) takes the middle
-            // label, 1.4 and above the upper one, and anything else the lower one. For example,
+            // Selects only the condition label for kcrit: lamYZ in (0.75, 1.4] takes the middle
+            // label, above 1.4 the upper one, and anything else the lower one. For example,
             // 0.9 takes the middle label. A NaN lamYZ fails both tests and falls to the last
             // branch.
-            if (lamYZ >= 0.75 && lamYZ < 1.4)
+            if (lamYZ > 0.75 && lamYZ <= 1.4)
             {
                 numKcritCondition = @"\text{0,75 < } \lambda_{rel,m} \text{ ≤ 1,4}";
                 // The value is the same kcritYZ in every branch, wrapped in braces as a LaTeX
                 // group; only the condition text changes.
                 numKcritValue = @"{" + $"{kcritYZ}" + @"}";
             }
-            else if (lamYZ >= 1.4)
+            else if (lamYZ > 1.4)
             {
                 numKcritCondition = @"\text{1,4 < } \lambda_{rel,m}";
                 numKcritValue = @"{" + $"{kcritYZ}" + @"}";
@@ -630,12 +630,12 @@ namespace BeaverGrasshopper.Components.Report.Builder
             // at 0.75 and 1.4, and the value is always kcritYZ.
             string numKcritCondition = string.Empty;
             string numKcritValue = string.Empty;
-            if (lamYZ >= 0.75 && lamYZ < 1.4)
+            if (lamYZ > 0.75 && lamYZ <= 1.4)
             {
                 numKcritCondition = @"\text{0,75 < } \lambda_{rel,m} \text{ ≤ 1,4}";
                 numKcritValue = @"{" + $"{kcritYZ}" + @"}";
             }
-            else if (lamYZ >= 1.4)
+            else if (lamYZ > 1.4)
             {
                 numKcritCondition = @"\text{1,4 < } \lambda_{rel,m}";
                 numKcritValue = @"{" + $"{kcritYZ}" + @"}";
@@ -709,10 +709,8 @@ namespace BeaverGrasshopper.Components.Report.Builder
             string numShearZVal = $@"{etaShearZ}";
             string numTau = $@"\frac{{\vert{mt}\,\text{{kN·m}}\vert}}{{{wt}\,\text{{cm³}}}}";
             string numTauVal = $@"{sigMt}\,\text{{MPa}}";
-            // This text uses 0.05 and a cap of 1.3, which differ from the Torsion method.
-            // NUM_KSH_VAL still receives kshape unchanged, so the shown value does not follow from
-            // this text.
-            string numKsh = $@"\min(1 + 0.05 \cdot\frac{{{croSecHeight}\,\text{{cm}}}}{{{croSecBase}\,\text{{cm}}}}, 1.3)";
+            // The same text as the Torsion method; NUM_KSH_VAL receives kshape itself.
+            string numKsh = $@"\min(1 + 0.15 \cdot\frac{{{croSecHeight}\,\text{{cm}}}}{{{croSecBase}\,\text{{cm}}}}, 2)";
             string numTor = $@"\frac{{\vert{sigMt}\,\text{{MPa}}\vert}}{{{kshape} \cdot {fvd}\,\text{{MPa}}}}";
             string numTorVal = $@"{etaTor}";
             // The squared shear ratios are grouped so that "^2" applies to the whole number. The

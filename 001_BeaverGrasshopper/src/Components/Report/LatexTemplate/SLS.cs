@@ -61,7 +61,6 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                 \eta = \text{Design ratio characteristic/quasi-permanent}\\\\
                 W_{fin,limit} = \text{Limit value of deflection}\\\\
                 W_{fin} = \text{Deflection}\\\\
-                W_{c} = \text{Pre-camber}\\\\
                 l = \text{Span line length}",
                     Diagram = Properties.Resources.DiagramWinst.ToEto()
                 }
@@ -90,6 +89,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                 \eta = \text{Design ratio characteristic/quasi-permanent}\\\\
                 W_{net,fin,limit} = \text{Limit value of deflection}\\\\
                 W_{net,fin} = \text{Deflection}\\\\
+                W_{c} = \text{Pre-camber}\\\\
                 l = \text{Span line length}",
                     Diagram = Properties.Resources.DiagramNetFin.ToEto()
                 }

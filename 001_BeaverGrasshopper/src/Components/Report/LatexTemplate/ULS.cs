@@ -714,7 +714,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
                                    \tau_{tor,d} = {NUM_TAU_SUB}\\\\\\
                                    \tau_{tor,d} = {NUM_TAU_VAL}\\\\\\\\\\\\\\\\
                                    
-                                   k_{shape} = \min(1 + 0.05 \cdot \frac{h}{b}, 1.3)\text{   | EC5, equation 6.15}\\\\\\
+                                   k_{shape} = \min(1 + 0.15 \cdot \frac{h}{b}, 2)\text{   | EC5, equation 6.15}\\\\\\
                                    k_{shape} = {NUM_KSH_SUB}\\\\\\
                                    k_{shape} = {NUM_KSH_VAL}\\\\\\\\\\\\\\\\
 

@@ -85,12 +85,12 @@ namespace BeaverGrasshopper.Components.Report.UI.LatexRendering
                 RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         /// <summary>
-        /// The leading non-letter guard keeps the digits in names like "x2" from counting as
-        /// numbers.
+        /// The leading guard, neither letter nor digit, keeps the digits in names like "x2" or
+        /// "x22" from counting as numbers.
         /// </summary>
         public static readonly Regex AnyNumericValue =
             new Regex(
-                @"(^|[^A-Za-z])[-+]?\d+([.,]\d+)?",
+                @"(^|[^A-Za-z0-9])[-+]?\d+([.,]\d+)?",
                 RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         public static readonly Regex NonSymbolicFormulaChars =
