@@ -22,7 +22,7 @@ namespace BeaverGrasshopper.CoreWrappers
         public GH_BeaverModel(BeaverModel model, bool clone = true)
         {
             if(clone)
-                this.Value = (BeaverModel)model.DeepClone();
+                this.Value = model.DeepClone();
             else
                 this.Value = model;
         }
@@ -48,15 +48,14 @@ namespace BeaverGrasshopper.CoreWrappers
 
         public override IGH_Goo Duplicate()
         {
-            GH_BeaverModel gh_BeaverModel = new GH_BeaverModel();
-            gh_BeaverModel.Value = (BeaverModel)this.Value.DeepClone();
-            return gh_BeaverModel;
+            GH_BeaverModel duplicate = new GH_BeaverModel();
+            duplicate.Value = this.Value.DeepClone();
+            return duplicate;
         }
 
         public override string ToString()
         {
-            string result = "BeaverModel";
-            return result;
+            return "BeaverModel";
         }
     }
 }

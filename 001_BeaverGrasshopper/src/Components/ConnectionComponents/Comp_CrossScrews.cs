@@ -95,7 +95,7 @@ namespace BeaverGrasshopper.Components.ConnectionComponents
             // component specific variables
             string utype = "";
             // default plane
-            Plane platform = new Plane();
+            Plane plane = new Plane();
             // lists for storage
             List<Mesh> m = new List<Mesh>();
             List<Mesh> n = new List<Mesh>();
@@ -108,7 +108,6 @@ namespace BeaverGrasshopper.Components.ConnectionComponents
             List<Color> Colors = new List<Color>() { Color.Black, Color.FromArgb(165, 0, 38), Color.FromArgb(165, 0, 38), Color.FromArgb(215, 48, 39), Color.FromArgb(244, 109, 67), Color.FromArgb(253, 174, 97), Color.FromArgb(254, 224, 144), Color.FromArgb(255, 255, 191), Color.FromArgb(224, 243, 248), Color.FromArgb(171, 217, 233), Color.FromArgb(116, 173, 209), Color.FromArgb(69, 117, 180), Color.FromArgb(49, 54, 149) };
             // After reversing, the list starts at the dark blue (49, 54, 149) and ends at black.
             Colors.Reverse();
-            List<string> t = new List<string>() { "0%", "10%", "20%", "30%", "40%", "50%", "60%", "70%", "80%", "90%", "100%", ">100%", ">110%" };
 
             DA.GetData(0, ref ghTimberFrame1);
             DA.GetData(1, ref ghTimberFrame2);
@@ -120,10 +119,9 @@ namespace BeaverGrasshopper.Components.ConnectionComponents
             DA.GetData(6, ref gamma2);
 
             DA.GetData(7, ref ghSpacingBeaver);
-            DA.GetData(8, ref platform);
+            DA.GetData(8, ref plane);
             // transformations for calculation
-            Transform worldOriginRotation = Transform.ChangeBasis(Plane.WorldXY, platform);
-            Transform rotBackToWorldOrigin = Transform.ChangeBasis(platform, Plane.WorldXY);
+            Transform rotBackToWorldOrigin = Transform.ChangeBasis(plane, Plane.WorldXY);
             DA.GetData(9, ref utype);
 
             T2TCapacity localFastener = null;
@@ -139,7 +137,7 @@ namespace BeaverGrasshopper.Components.ConnectionComponents
             if (ghfastener.Value.type == "Screw")
             {
                 // Half the screw length, used in the fit check below.
-                double tRadFactorLength = ghfastener.Value.l / 2;
+                double halfLength = ghfastener.Value.l / 2;
                 if (ghTimberFrame1.Value.croSec is CroSec_Rect rectCroSec1 && ghTimberFrame2.Value.croSec is CroSec_Rect rectCroSec2)
                 {
                     // The fit check uses the fastener's own alpha, turned into radians. For
@@ -147,7 +145,7 @@ namespace BeaverGrasshopper.Components.ConnectionComponents
                     // needs h above about 141.4 and b above about 70.7.
                     double alphaRAD = Math.PI / 180 * ghfastener.Value.alpha;
                     //error handling based upon if the fastener reaches outside the cross section of member 1
-                    if ((tRadFactorLength * Math.Cos(alphaRAD) < rectCroSec1.h / 2) && (tRadFactorLength * Math.Sin(alphaRAD) < rectCroSec1.b))
+                    if ((halfLength * Math.Cos(alphaRAD) < rectCroSec1.h / 2) && (halfLength * Math.Sin(alphaRAD) < rectCroSec1.b))
                     {
                         //calculations if fine. The screw lies at γ1 and γ2 to the members' grain: its point
                         // withdraws at γ2 (EC5 8.38), and the lateral force, square to the screw, bears at
@@ -190,22 +188,22 @@ namespace BeaverGrasshopper.Components.ConnectionComponents
                             xTemp += (ghSpacingBeaver.Value.a1 - ghSpacingBeaver.Value.e);
                         }
                         //The Fastener position moved along the plane, a spacing defined in the Axial spacing component..
-                        Transform pointTransform = Transform.Translation(platform.XAxis * rectCroSec1.b + platform.ZAxis * xTemp);
+                        Transform pointTransform = Transform.Translation(plane.XAxis * rectCroSec1.b + plane.ZAxis * xTemp);
                         // Each start point sits b along the plane's X axis and xTemp along its Z
                         // axis from the plane origin.
-                        Point3d vectorStartPosition = platform.Origin;
+                        Point3d vectorStartPosition = plane.Origin;
                         vectorStartPosition.Transform(pointTransform);
                         //setting the vector direction to how the fastener are pointing
-                        Vector3d stupid = new Vector3d(crossConnection.FastenerList[i].fastener.vector.x, crossConnection.FastenerList[i].fastener.vector.y, 0);
+                        Vector3d fastenerDirection = new Vector3d(crossConnection.FastenerList[i].fastener.vector.x, crossConnection.FastenerList[i].fastener.vector.y, 0);
                         // The fastener vector enters with its z part dropped and is then mapped
                         // through rotBackToWorldOrigin.
-                        stupid.Transform(rotBackToWorldOrigin);
+                        fastenerDirection.Transform(rotBackToWorldOrigin);
                         // Line(Point3d, Vector3d) takes the second value as a span, so the two
                         // lines leave the start point in opposite directions, each 0.5 times l
                         // times the vector's length. xTempDir only swaps which half goes into m
                         // and which into n.
-                        Line vectorPointingCross = new Line(vectorStartPosition, -0.5 * xTempDir * stupid * ghfastener.Value.l);
-                        Line vectorPointingCross2 = new Line(vectorStartPosition, 0.5 * xTempDir * stupid * ghfastener.Value.l);
+                        Line vectorPointingCross = new Line(vectorStartPosition, -0.5 * xTempDir * fastenerDirection * ghfastener.Value.l);
+                        Line vectorPointingCross2 = new Line(vectorStartPosition, 0.5 * xTempDir * fastenerDirection * ghfastener.Value.l);
                         vectorCrossConnection.Add(vectorPointingCross);
                         vectorCrossConnection.Add(vectorPointingCross2);
 

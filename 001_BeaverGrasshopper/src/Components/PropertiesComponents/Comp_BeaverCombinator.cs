@@ -53,18 +53,18 @@ namespace BeaverGrasshopper.Components.PropertiesComponents {
         }
 
         protected override void SolveInstance(IGH_DataAccess DA) {
-            List<GH_Element> ghFEMs = new List<GH_Element>();
-            List<GH_Load> lci = new List<GH_Load>();
+            List<GH_Element> ghElements = new List<GH_Element>();
+            List<GH_Load> ghLoads = new List<GH_Load>();
 
             GH_Settings ghSettings = null;
 
-            if (!DA.GetDataList(0, ghFEMs)) return;
-            if (!DA.GetDataList(1, lci)) return;
+            if (!DA.GetDataList(0, ghElements)) return;
+            if (!DA.GetDataList(1, ghLoads)) return;
             var settings = (DA.GetData(2, ref ghSettings) && ghSettings != null) ? ghSettings.Value : new Settings();
 
             // Only the distinct load-case names matter, so several loads in one case such as 'QA'
             // yield a single entry, and these names are what the combinations are generated from.
-            List<string> loadCaseTypes = lci
+            List<string> loadCaseTypes = ghLoads
                .Select(load => load.Value.LcName)
                .Distinct()
                .ToList();
@@ -84,11 +84,11 @@ namespace BeaverGrasshopper.Components.PropertiesComponents {
             HashSet<int> serviceClassesSet = new HashSet<int>();
             bool hasFireScenario = false;
 
-            foreach (var feMs in ghFEMs) {
+            foreach (var ghElement in ghElements) {
 
                 // Elements that are not straight-line builder elements are skipped and add neither
                 // a service class nor fire exposure.
-                var beam = (feMs.Value as BuilderElementStraightLine); //Casting as beam
+                var beam = (ghElement.Value as BuilderElementStraightLine); //Casting as beam
 
                 if (beam != null) {
                     // The service class is read only when it is stored in UserData as a boxed int,
@@ -101,8 +101,8 @@ namespace BeaverGrasshopper.Components.PropertiesComponents {
                     // has it, later beams are not checked.
                     if (!hasFireScenario &&
                         beam.UserData.TryGetValue("FireExposureTime", out var fireExposureTime) &&
-                        fireExposureTime is double al &&
-                        al > 0) {
+                        fireExposureTime is double exposureTime &&
+                        exposureTime > 0) {
                         hasFireScenario = true;
                     }
                 }
@@ -123,14 +123,14 @@ namespace BeaverGrasshopper.Components.PropertiesComponents {
             var model = BeaverModel.GenerateCombinationsForWorstServiceClass(loadCaseTypes, settings, maxServiceClass);
 
 
-            var ls = new List<string>(); //Kara3D combinations
+            var combinationRules = new List<string>(); //Kara3D combinations
 
             
             for (int i = 0; i < model.ULSComb.GetCombinations().Count; i++) { //Add the ULS comb to kara
 
                 Tuple<string, int> combEntry = model.ULSComb.GetCombinations()[i];
                 var combination = FormatCombination(combEntry.Item1);
-                ls.Add(combination);
+                combinationRules.Add(combination);
 
                 int equalSignIndex = combination.IndexOf('=');
                 string combinationContent = equalSignIndex >= 0 ? combination.Substring(equalSignIndex + 1).Trim() : combination;
@@ -146,22 +146,22 @@ namespace BeaverGrasshopper.Components.PropertiesComponents {
                 // Only the characteristic serviceability combinations are passed on, and only when
                 // the model holds combinations under its MaterialId.
                 var combinations = slsComb.GetCombinations(BeaverCore.Results.SLSOptions.CharacteristicAccEc5);
-                foreach (var comb in combinations) ls.Add(FormatCombination(comb.Item1)); 
+                foreach (var comb in combinations) combinationRules.Add(FormatCombination(comb.Item1)); 
             }
 
             //if there is a fire scenario, add the FireComb to the Kara3D combinations 
             if (hasFireScenario) { 
-                foreach (var comb in model.FireComb.GetCombinations())  ls.Add(FormatCombination(comb.Item1));
+                foreach (var comb in model.FireComb.GetCombinations())  combinationRules.Add(FormatCombination(comb.Item1));
             }
             
             // The settings go along with the combination as a dictionary in its UserData.
-            var lc = new BuilderLoadCaseCombination(ls);
-            lc.UserData["Settings"] = settings.ToDictionary();
+            var loadCaseCombination = new BuilderLoadCaseCombination(combinationRules);
+            loadCaseCombination.UserData["Settings"] = settings.ToDictionary();
             // The combinations themselves go along under the keys the load-case filter prunes.
-            lc.UserData["ULS"] = model.ULSComb;
-            lc.UserData["SLS"] = model.SLSCombs;
-            if (hasFireScenario) lc.UserData["FIRE"] = model.FireComb;
-            DA.SetData(0, new GH_Load(lc));
+            loadCaseCombination.UserData["ULS"] = model.ULSComb;
+            loadCaseCombination.UserData["SLS"] = model.SLSCombs;
+            if (hasFireScenario) loadCaseCombination.UserData["FIRE"] = model.FireComb;
+            DA.SetData(0, new GH_Load(loadCaseCombination));
         }
         /// <summary>
         /// Spaces are stripped, '+' gets one space on each side, and '*' is inserted between a

@@ -72,7 +72,7 @@ namespace BeaverGrasshopper.Components.PropertiesComponents {
             List<double> phi0 = new List<double>(12);
             List<double> phi1 = new List<double>(12);
             List<double> phi2 = new List<double>(12);
-            List<string> d = new List<string>(12);
+            List<string> durations = new List<string>(12);
             List<double> deformations = new List<double>(6);
 
             // The return values of the getters are not checked, so a failed read leaves the value
@@ -82,7 +82,7 @@ namespace BeaverGrasshopper.Components.PropertiesComponents {
             DA.GetDataList(2, phi0);
             DA.GetDataList(3, phi1);
             DA.GetDataList(4, phi2);
-            DA.GetDataList(5, d);
+            DA.GetDataList(5, durations);
             DA.GetDataList(6, deformations);
 
             Settings settings = new Settings();//assembling settings
@@ -92,7 +92,7 @@ namespace BeaverGrasshopper.Components.PropertiesComponents {
                 settings.factors.phi0 = phi0.ToArray();
                 settings.factors.phi1 = phi1.ToArray();
                 settings.factors.phi2 = phi2.ToArray();
-                settings.factors.duration = d.ToArray();
+                settings.factors.duration = durations.ToArray();
                 // SetDeformations receives the six limits in the order listed in the input
                 // description, and an exception from it or from any earlier step lands in the
                 // catch below.

@@ -47,20 +47,20 @@ namespace BeaverGrasshopper.Components.PropertiesComponents {
 
         protected override void SolveInstance(IGH_DataAccess DA) {
 
-            BeaverModel deepCopy = null;
+            BeaverModel model = null;
             
-            if (!DA.GetData(0, ref deepCopy)) return;
+            if (!DA.GetData(0, ref model)) return;
 
             // Each id list and its object list come from the Keys and Values of one collection, so
             // entry i of the id list belongs to entry i of the object list.
-            DA.SetDataList(0, deepCopy.timberFrames.Keys);
-            DA.SetDataList(1, deepCopy.timberFrames.Values);
+            DA.SetDataList(0, model.timberFrames.Keys);
+            DA.SetDataList(1, model.timberFrames.Values);
 
-            DA.SetDataList(2, deepCopy.materials.Keys);
-            DA.SetDataList(3, deepCopy.materials.Values);
+            DA.SetDataList(2, model.materials.Keys);
+            DA.SetDataList(3, model.materials.Values);
 
-            DA.SetDataList(4, deepCopy.crosSecs.Keys);
-            DA.SetDataList(5, deepCopy.crosSecs.Values);
+            DA.SetDataList(4, model.crosSecs.Keys);
+            DA.SetDataList(5, model.crosSecs.Values);
 
         }
 

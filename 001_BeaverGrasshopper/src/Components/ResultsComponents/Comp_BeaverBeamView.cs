@@ -115,11 +115,11 @@ namespace BeaverGrasshopper.Components.ResultsComponents
 
             //MENU1
             MenuPanel panel_render = new MenuPanel(1, "panel_render");
-            GH_CollapsibleMenu script = new GH_CollapsibleMenu(1, "render_menu");
+            GH_CollapsibleMenu renderMenu = new GH_CollapsibleMenu(1, "render_menu");
             panel_render.ShowToolTip = true;
-            script.Name = "Annotations";
-            script.Header = "Set properties to be rendered on the beams";
-            script.Expand();
+            renderMenu.Name = "Annotations";
+            renderMenu.Header = "Set properties to be rendered on the beams";
+            renderMenu.Expand();
 
 
             _tagRadioGrpRender = new RadioButtonGroup(1, "radiogrp_render_tag");
@@ -154,9 +154,9 @@ namespace BeaverGrasshopper.Components.ResultsComponents
             panel_render.AddControl(_numericResultSlider);
 
 
-            script.AddControl(panel_render);
+            renderMenu.AddControl(panel_render);
               
-            mngr.AddMenu(script);
+            mngr.AddMenu(renderMenu);
         }
 
         #region events
@@ -204,16 +204,16 @@ namespace BeaverGrasshopper.Components.ResultsComponents
         {
             #region gate keeping 
 
-            GH_BeaverModel b = null;
+            GH_BeaverModel ghModel = null;
             // Without a model, the preview is cleared and empty outputs are set.
-            if (!DA.GetData(0, ref b)) { ResetPreview(DA); return; }
+            if (!DA.GetData(0, ref ghModel)) { ResetPreview(DA); return; }
 
-            GH_ViewFilter f = null;
-            DA.GetData(1, ref f);
+            GH_ViewFilter ghFilter = null;
+            DA.GetData(1, ref ghFilter);
 
             // The Filter input is optional, but without a filter no view is built. The component
             // warns and clears its outputs instead of running on stale data.
-            if(f == null)
+            if(ghFilter == null)
             {
                 this.AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Input parameter Filter failed to collect data");
                 ResetPreview(DA);
@@ -230,8 +230,8 @@ namespace BeaverGrasshopper.Components.ResultsComponents
             DA.GetData(2, ref numericColour); //numeric result display colour
 
             bool success = ResultUtilities.TryCreateBeamView(
-                b.Value,
-                f.Value,
+                ghModel.Value,
+                ghFilter.Value,
                 _activeType,
                 out BeamViewResult viewResult,
                 out string runtimeMessage,

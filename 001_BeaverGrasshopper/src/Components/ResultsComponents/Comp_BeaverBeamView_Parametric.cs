@@ -74,18 +74,18 @@ namespace BeaverGrasshopper.Components.ResultsComponents
 
         protected override void SolveInstance(IGH_DataAccess DA)
         {
-            GH_BeaverModel gH_BeaverModel = null;
-            GH_ViewFilter gH_ViewFilter = null;
-            if (!DA.GetData(0, ref gH_BeaverModel))
+            GH_BeaverModel ghModel = null;
+            GH_ViewFilter ghFilter = null;
+            if (!DA.GetData(0, ref ghModel))
             {
                 ResetPreview(DA);
                 return;
             }
 
-            DA.GetData(1, ref gH_ViewFilter);
+            DA.GetData(1, ref ghFilter);
             // A missing filter produces an error, clears the preview and sets empty outputs, so
             // downstream components see no stale results.
-            if (gH_ViewFilter == null)
+            if (ghFilter == null)
             {
                 AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Input parameter Filter failed to collect data");
                 ResetPreview(DA);
@@ -95,22 +95,22 @@ namespace BeaverGrasshopper.Components.ResultsComponents
             _hasValidFilter = true;
             DA.GetData(2, ref numericColour);
 
-            int uType = 0;
+            int viewType = 0;
             bool showValue = false;
             double scaleValues = 10;
-            DA.GetData(3, ref uType);
+            DA.GetData(3, ref viewType);
             DA.GetData(4, ref showValue);
             DA.GetData(5, ref scaleValues);
             
             // Any value other than 0 shows critical checks; for example, 1, 2 and -1 all select
             // "Critical Check".
-            _activeType = uType == 0 ? "Utilization" : "Critical Check";
+            _activeType = viewType == 0 ? "Utilization" : "Critical Check";
             this.showValues = showValue;
             this.scaleResult = scaleValues;
 
             if (!ResultUtilities.TryCreateBeamView(
-                gH_BeaverModel.Value,
-                gH_ViewFilter.Value,
+                ghModel.Value,
+                ghFilter.Value,
                 _activeType,
                 out BeamViewResult result,
                 out string error,

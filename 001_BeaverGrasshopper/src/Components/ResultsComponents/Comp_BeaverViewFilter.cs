@@ -62,10 +62,10 @@ namespace BeaverGrasshopper.Components.ResultsComponents
 
         protected void RegisterEvaluationUnits(UI.GH_ExtendableComponentAttributes mngr)
         {
-            UI.GH_CollapsibleMenu gH_CollapsibleMenu = new UI.GH_CollapsibleMenu(0, "Load Cases");
-            gH_CollapsibleMenu.Name = "Load Combination";
-            gH_CollapsibleMenu.Expand();
-            mngr.AddMenu(gH_CollapsibleMenu);
+            UI.GH_CollapsibleMenu loadMenu = new UI.GH_CollapsibleMenu(0, "Load Cases");
+            loadMenu.Name = "Load Combination";
+            loadMenu.Expand();
+            mngr.AddMenu(loadMenu);
             UI.MenuPanel menuPanel = new UI.MenuPanel(0, "panel_load");
             menuPanel.Header = "Set here the load case for display.";
             UI.MenuStaticText menuStaticText = new UI.MenuStaticText();
@@ -75,18 +75,16 @@ namespace BeaverGrasshopper.Components.ResultsComponents
             _loadDropLC.ValueChanged += LoadDropValueChanged;
             _loadDropLC.Header = "Set here the loading type for display.";
             menuPanel.AddControl(_loadDropLC);
-            gH_CollapsibleMenu.AddControl(menuPanel);
+            loadMenu.AddControl(menuPanel);
         }
 
         protected override void Setup(UI.GH_ExtendableComponentAttributes attr)
         {
-            UI.GH_ExtendableComponentAttributes mngr = attr;
-            RegisterEvaluationUnits(mngr);
+            RegisterEvaluationUnits(attr);
         }
 
         private void LoadDropValueChanged(object sender, EventArgs e)
         {
-            UI.MenuDropDown menuDropDown = (UI.MenuDropDown)sender;
             // Set here and not read anywhere in this file; the dropdown value is copied first so
             // the recompute that follows sees the new selection.
             _resetLC = true;
@@ -137,25 +135,25 @@ namespace BeaverGrasshopper.Components.ResultsComponents
 
         protected override void SolveInstance(IGH_DataAccess DA)
         {
-            GH_BeaverModel gH_BeaverModel = null;
-            List<string> _designСheck = new List<string>();
+            GH_BeaverModel ghModel = null;
+            List<string> designChecks = new List<string>();
             var elemIDs = new List<object>();
 
-            if (!DA.GetData(0, ref gH_BeaverModel))
+            if (!DA.GetData(0, ref ghModel))
                 return;
 
             DA.GetDataList(1, elemIDs);
-            DA.GetDataList(2, _designСheck);
+            DA.GetDataList(2, designChecks);
 
             // The load case is taken from the last dropdown value, which comes from the previous
             // solve or from a user change, before the filter is rebuilt.
-            string _filterLoadCase = GetSelectedLoadCombinationFromDropDown();
+            string filterLoadCase = GetSelectedLoadCombinationFromDropDown();
 
-            bool _resetUi = OptimizationUtilities.TryCreateViewFilter(
-                gH_BeaverModel.Value,
+            bool filterCreated = OptimizationUtilities.TryCreateViewFilter(
+                ghModel.Value,
                 elemIDs,
-                _designСheck,
-                _filterLoadCase,
+                designChecks,
+                filterLoadCase,
                 combinedDescriptions,
                 out ViewFilterBuildResult result,
                 out string error,
@@ -164,9 +162,9 @@ namespace BeaverGrasshopper.Components.ResultsComponents
             if (!string.IsNullOrWhiteSpace(error))
                 AddRuntimeMessage(GrasshopperUtilities.MapRuntimeMessageLevel(messageLevel), error);
 
-            // When the helper reports no UI reset, the method returns early, so the output stays
+            // When the helper creates no filter, the method returns early, so the output stays
             // unset and the dropdown keeps its old entries.
-            if (!_resetUi)
+            if (!filterCreated)
                 return;
 
             // The dropdown value is synced to whatever the helper selected, so an out-of-range
@@ -229,8 +227,8 @@ namespace BeaverGrasshopper.Components.ResultsComponents
             input.AddSource(valueList);
 
             // Position the value list relative to the input
-            var inputBounds = input.Attributes.Pivot; // Using pivot as a simpler alternative to bounds
-            valueList.Attributes.Pivot = new PointF(inputBounds.X + offset.X, inputBounds.Y + offset.Y);
+            var inputPivot = input.Attributes.Pivot; // Using pivot as a simpler alternative to bounds
+            valueList.Attributes.Pivot = new PointF(inputPivot.X + offset.X, inputPivot.Y + offset.Y);
             valueList.Attributes.ExpireLayout(); // Re-expire layout to accommodate position change
 
             // Select the first item by default

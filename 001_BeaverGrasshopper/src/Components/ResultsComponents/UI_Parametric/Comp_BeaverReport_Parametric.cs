@@ -62,21 +62,21 @@ namespace BeaverGrasshopper.Components.ResultsComponents.UI_Parametric
         /// to store data in output parameters.</param>
         protected override void SolveInstance(IGH_DataAccess DA)
         {
-            GH_BeaverModel gH_BeaverModel = null;
-            GH_ViewFilter gH_ViewFilter = null;
+            GH_BeaverModel ghModel = null;
+            GH_ViewFilter ghFilter = null;
             bool showTable = false;
 
-            if (!DA.GetData(0, ref gH_BeaverModel))
+            if (!DA.GetData(0, ref ghModel))
                 return;
             // Without a filter, the method returns before HandleReport, leaving any open report
             // window untouched.
-            if (!DA.GetData(1, ref gH_ViewFilter))
+            if (!DA.GetData(1, ref ghFilter))
                 return;
             DA.GetData(2, ref showTable);
             
 
-            BeaverModel bModel = gH_BeaverModel.Value;
-            BeaverViewFilter viewFilter = gH_ViewFilter.Value;
+            BeaverModel bModel = ghModel.Value;
+            BeaverViewFilter viewFilter = ghFilter.Value;
             // Getter and setter delegates let the helper reuse the shared form or replace it.
             OptimizationUtilities.HandleReport(bModel, viewFilter, showTable, () => _reportForm, (form) => _reportForm = form);
         }

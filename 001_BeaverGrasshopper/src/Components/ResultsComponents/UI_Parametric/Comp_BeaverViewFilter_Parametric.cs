@@ -43,25 +43,25 @@ namespace BeaverGrasshopper.Components.ResultsComponents.UI_Parametric
 
         protected override void SolveInstance(IGH_DataAccess DA)
         {
-            GH_BeaverModel gH_BeaverModel = null;
-            List<string> _designСheck = new List<string>();
+            GH_BeaverModel ghModel = null;
+            List<string> designChecks = new List<string>();
             var elemIDs = new List<object>();
             // Starts empty so that an unconnected load-combination input passes an empty string to
             // the helper.
-            var _filterLoadCase = string.Empty;
+            var filterLoadCase = string.Empty;
 
-            if (!DA.GetData(0, ref gH_BeaverModel))
+            if (!DA.GetData(0, ref ghModel))
                 return;
 
             DA.GetDataList(1, elemIDs);
-            DA.GetDataList(2, _designСheck);
-            DA.GetData(3, ref _filterLoadCase);
+            DA.GetDataList(2, designChecks);
+            DA.GetData(3, ref filterLoadCase);
 
-            bool _resetUi = OptimizationUtilities.TryCreateViewFilter(
-                gH_BeaverModel.Value,
+            bool filterCreated = OptimizationUtilities.TryCreateViewFilter(
+                ghModel.Value,
                 elemIDs,
-                _designСheck,
-                _filterLoadCase,
+                designChecks,
+                filterLoadCase,
                 combinedDescriptions,
                 out ViewFilterBuildResult result,
                 out string error,
@@ -70,9 +70,9 @@ namespace BeaverGrasshopper.Components.ResultsComponents.UI_Parametric
             if (!string.IsNullOrWhiteSpace(error))
                 AddRuntimeMessage(GrasshopperUtilities.MapRuntimeMessageLevel(messageLevel), error);
 
-            // Without a UI reset the output is not set; this component has no dropdown to refresh,
+            // Without a filter the output is not set; this component has no dropdown to refresh,
             // so the flag only decides whether a filter is output.
-            if (!_resetUi)
+            if (!filterCreated)
                 return;
 
             DA.SetData(0, new GH_ViewFilter(result.ViewFilter));
