@@ -5,10 +5,6 @@ using System.Linq;
 
 namespace BeaverGrasshopper.Components.Report
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Linq;
-
     /// <summary>
     /// Turns a design check info string into report text built from the Eurocode 5 clause mappings
     /// below.
@@ -62,10 +58,8 @@ namespace BeaverGrasshopper.Components.Report
         /// </summary>
         public static string GetTermFailureCriteria(string info)
         {
-            var (type, term) = ParseTokens(info);
-            string firstPart = type;
-            string secondPart = term;
-            return secondPart;
+            var (_, term) = ParseTokens(info);
+            return term;
         }
 
         /// <summary>
@@ -74,10 +68,8 @@ namespace BeaverGrasshopper.Components.Report
         /// </summary>
         public static string GetTypeFailureCriteria(string info)
         {
-            var (type, term) = ParseTokens(info);
-            string firstPart = type;
-            string secondPart = term;
-            return firstPart;
+            var (type, _) = ParseTokens(info);
+            return type;
         }
 
         /// <summary>

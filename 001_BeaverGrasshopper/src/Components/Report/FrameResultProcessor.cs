@@ -98,9 +98,9 @@ public class FrameResultProcessor
                 // option variables below is moved off its default value, so at most one equation
                 // family is chosen.
                 var failureCriteriaType = FrameDesignCriteriaResolver.GetTypeFailureCriteria(failCriteria);
-                // FinalNet serves as the "no SLS check" default. The SLS equation below is only
+                // None serves as the "no SLS check" default. The SLS equation below is only
                 // built when the mapped option differs from it, so a criterion that maps to
-                // FinalNet gets no equation.
+                // None gets no equation.
                 var slsOptions = SLSOptions.None;
                 var ulsOptions = ULSOptions.None;
                 var fireOptions = FireOptions.None;
@@ -171,8 +171,8 @@ public class FrameResultProcessor
                 if (ulsOptions != ULSOptions.None)
                 {
                     // For the ZY beam check, the template is chosen by whether the section is in
-                    // compression, not by the interaction flag. The builder chosen at line 571
-                    // follows the same rule.
+                    // compression, not by the interaction flag. The builder chosen in that check's branch
+                    // below follows the same rule.
                     if (ulsOptions == ULSOptions.CompressionAndBending_634top)
                         Latex = ULS.GetLatexEquation(ulsOptions, hasCompression);
                     else
@@ -271,8 +271,8 @@ public class FrameResultProcessor
                     var Height = (string)geometry.Height;
                     var FireBase = (string)geometry.BaseFire;
                     var FireHeight = (string)geometry.HeightFire;
-                    var Kcfi = (string)coefficient.Kfi;
-                    var fC20 = (string)resistance.Fc20;
+                    var Kfi = (string)coefficient.Kfi;
+                    var fc20 = (string)resistance.Fc20;
                     var Compression = (string)ratioR.Compression;
                     string FinalLatex = string.Empty;
                     if (ulsOptions == ULSOptions.Compression)
@@ -283,10 +283,10 @@ public class FrameResultProcessor
                     else
                     {
                         // This uses the same Area as the ULS call. Under fire, that is still the
-                        // fire geometry's area because of line 93.
+                        // fire geometry's area, because geometry is the fire geometry then.
                         FinalLatex = BuilderLatexFire.Compression(Latex, Nd, Area, Ym, SigN, fc0k, fc0d, kmod,
                         FireRating, Bn, K0, D0, DeltaFire, Base, Height, FireBase, FireHeight, 
-                        Kcfi, fC20, Compression);
+                        Kfi, fc20, Compression);
                     }
                     newFrameResult.LatexEquation = FinalLatex;
 
@@ -315,7 +315,7 @@ public class FrameResultProcessor
                     var Height = (string)geometry.Height;
                     var FireBase = (string)geometry.BaseFire;
                     var FireHeight = (string)geometry.HeightFire;
-                    var km_fi = (string)coefficient.Kfi;
+                    var Kfi = (string)coefficient.Kfi;
                     var fm20 = (string)resistance.Fm20;
                     var Bending = (string)ratioR.Bending;
                     string FinalLatex = string.Empty;
@@ -329,7 +329,7 @@ public class FrameResultProcessor
                     else
                     {
                         FinalLatex = BuilderLatexFire.Bending(Latex, SigmY, SigmZ, fm0d, km, UtilY2, UtilZ2, MyD, Wy, MzD, Wz, kmod, 
-                        fmk, Ym, FireRating, Bn, K0, D0, DeltaFire, Base, Height, FireBase, FireHeight, km_fi, fm20, Bending);
+                        fmk, Ym, FireRating, Bn, K0, D0, DeltaFire, Base, Height, FireBase, FireHeight, Kfi, fm20, Bending);
                     }
                     newFrameResult.LatexEquation = FinalLatex;
 
@@ -357,8 +357,8 @@ public class FrameResultProcessor
                     var Height = (string)geometry.Height;
                     var FireBase = (string)geometry.BaseFire;
                     var FireHeight = (string)geometry.HeightFire;
-                    var kcr_fi = (string)coefficient.Kfi;
-                    var fk20 = (string)resistance.Fv20;
+                    var Kfi = (string)coefficient.Kfi;
+                    var fv20 = (string)resistance.Fv20;
                     var Shear = (string)ratioR.Shear;
                     string FinalLatex = string.Empty;
                     if (ulsOptions == ULSOptions.Shear)
@@ -370,7 +370,7 @@ public class FrameResultProcessor
                     {
                         FinalLatex = BuilderLatexFire.Shear(Latex, VY, VZ, kcrit, Area, fvk, Ym, kmod, SigVY, SigVZ,
                         Fvd, UtilY3, UtilZ3, FireRating, Bn, K0, D0, DeltaFire, Base, Height, FireBase, FireHeight,
-                        kcr_fi, fk20, Shear);
+                        Kfi, fv20, Shear);
                     }
                     newFrameResult.LatexEquation = FinalLatex;
 
@@ -394,8 +394,8 @@ public class FrameResultProcessor
                     var DeltaFire = (string)geometry.DeltaFire;
                     var FireBase = (string)geometry.BaseFire;
                     var FireHeight = (string)geometry.HeightFire;
-                    var ktor_fi = (string)coefficient.Kfi;
-                    var fk20 = (string)resistance.Fv20;
+                    var Kfi = (string)coefficient.Kfi;
+                    var fv20 = (string)resistance.Fv20;
                     var TorsionRatio = (string)ratioR.Torsion;
                     string FinalLatex = string.Empty;
                     if (ulsOptions == ULSOptions.Torsion)
@@ -406,7 +406,7 @@ public class FrameResultProcessor
                     else
                     {
                         FinalLatex = BuilderLatexFire.Torsion(Latex, kshape, SigMt, Ym, fvd, fvk, Mt, Wt, Base, Height,
-                        kmod, FireRating, Bn, K0, D0, DeltaFire, FireBase, FireHeight, ktor_fi, fk20, TorsionRatio);
+                        kmod, FireRating, Bn, K0, D0, DeltaFire, FireBase, FireHeight, Kfi, fv20, TorsionRatio);
                     }
                     newFrameResult.LatexEquation = FinalLatex;
 
@@ -440,7 +440,7 @@ public class FrameResultProcessor
                     var Height = (string)geometry.Height;
                     var FireBase = (string)geometry.BaseFire;
                     var FireHeight = (string)geometry.HeightFire;
-                    var km_fi = (string)coefficient.Kfi;
+                    var Kfi = (string)coefficient.Kfi;
                     var fm20 = (string)resistance.Fm20;
                     var ft20 = (string)resistance.Ft20;
                     var BendingTension = (string)ratioR.BendingTension;
@@ -454,7 +454,7 @@ public class FrameResultProcessor
                     {
                         FinalLatex = BuilderLatexFire.CombinedBendingTension(Latex, SigmY, SigmZ, fm0d, km, MyD, Wy, MzD, Wz, kmod, 
                         fmk, ft0k, ft0d, Ym, Nd, Area, SigN, UtilY5, UtilZ5, FireRating, Bn, K0, D0, DeltaFire, Base, Height, 
-                        FireBase, FireHeight, km_fi, fm20, ft20, BendingTension);
+                        FireBase, FireHeight, Kfi, fm20, ft20, BendingTension);
                     }
                     newFrameResult.LatexEquation = FinalLatex;
 
@@ -488,7 +488,7 @@ public class FrameResultProcessor
                     var Height = (string)geometry.Height;
                     var FireBase = (string)geometry.BaseFire;
                     var FireHeight = (string)geometry.HeightFire;
-                    var km_fi = (string)coefficient.Kfi;
+                    var Kfi = (string)coefficient.Kfi;
                     var fm20 = (string)resistance.Fm20;
                     var fc20 = (string)resistance.Fc20;
                     var BendingCompression = (string)ratioR.BendingCompression;
@@ -502,7 +502,7 @@ public class FrameResultProcessor
                     {
                         FinalLatex = BuilderLatexFire.CombinedBendingCompression(Latex, SigmY, SigmZ, fm0d, km, MyD, Wy, MzD, Wz, kmod, 
                         fmk, fc0k, fc0d, Ym, Nd, Area, SigN, UtilY6, UtilZ6, FireRating, Bn, K0, D0, DeltaFire, Base, Height, 
-                        FireBase, FireHeight, km_fi, fm20, fc20, BendingCompression);
+                        FireBase, FireHeight, Kfi, fm20, fc20, BendingCompression);
                     }
                     newFrameResult.LatexEquation = FinalLatex;
 
@@ -548,7 +548,7 @@ public class FrameResultProcessor
                     var Height = (string)geometry.Height;
                     var FireBase = (string)geometry.BaseFire;
                     var FireHeight = (string)geometry.HeightFire;
-                    var km_fi = (string)coefficient.Kfi;
+                    var Kfi = (string)coefficient.Kfi;
                     var fm20 = (string)resistance.Fm20;
                     var fc20 = (string)resistance.Fc20;
                     var CompressionBendingColumn = (string)ratioR.CompressionBendingColumn;
@@ -575,14 +575,14 @@ public class FrameResultProcessor
                     {
                         FinalLatex = BuilderLatexFire.CompressionAndBendingColumn_SecondaryFormat(Latex, SigmY, SigmZ, fm0d, km, MyD, Wy,
                         MzD, Wz, kmod, fmk, fc0k, fc0d, Ym, Nd, Area, SigN, UtilY7, UtilZ7, FireRating, Bn, K0, D0, DeltaFire, Base,
-                        Height, FireBase, FireHeight, km_fi, fm20, fc20, CompressionBendingColumn);
+                        Height, FireBase, FireHeight, Kfi, fm20, fc20, CompressionBendingColumn);
                     }
                     else if (TwoByTwoInteractionFormula && fireOptions == FireOptions.CompressionAndBending_634bot)
                     {
                         FinalLatex = BuilderLatexFire.CompressionAndBendingColumn_PrimaryFormat(Latex, SigmY, SigmZ, fm0d, km, MyD, Wy,
                         MzD, Wz, kmod, fmk, fc0k, fc0d, Ym, Nd, Area, SigN, lambda_y, lambda_z, e_05, beta, lambda_y_rel, lambda_z_rel,
                         ky, kz, kc_y, kc_z, UtilY7, UtilZ7, FireRating, Bn, K0, D0, DeltaFire, Base, Height, FireBase, FireHeight,
-                        km_fi, fm20, fc20, CompressionBendingColumn);
+                        Kfi, fm20, fc20, CompressionBendingColumn);
                     }
                     newFrameResult.LatexEquation = FinalLatex;
 
@@ -613,9 +613,9 @@ public class FrameResultProcessor
                     var e_05 = (string)material.E05;
                     var G_05 = (string)material.G05;
                     var beta = (string)material.Beta;
-                    // This is cast to double rather than string, because the builders take this
+                    // This stays a double rather than a string, because the builders take this
                     // value as a number.
-                    var lambda_YZ = (double)coefficient.LamYZ;
+                    var lambda_YZ = coefficient.LamYZ;
                     var lambda_y_rel = BeaverCore.Misc.ExtensionMethods.Format2digits(coefficient.Lamyrel);
                     var lambda_z_rel = BeaverCore.Misc.ExtensionMethods.Format2digits(coefficient.Lamzrel);
                     var ky = (string)coefficient.Ky;
@@ -640,7 +640,7 @@ public class FrameResultProcessor
                     var Height = (string)geometry.Height;
                     var FireBase = (string)geometry.BaseFire;
                     var FireHeight = (string)geometry.HeightFire;
-                    var km_fi = (string)coefficient.Kfi;
+                    var Kfi = (string)coefficient.Kfi;
                     var fm20 = (string)resistance.Fm20;
                     var fc20 = (string)resistance.Fc20;
                     var CompressionBendingBeam = (string)ratioR.CompressionBendingBeam;
@@ -672,7 +672,7 @@ public class FrameResultProcessor
                             FinalLatex = BuilderLatexFire.CompressionAndBendingBeam_PrimaryFormat(Latex, SigmY, SigmZ, fm0d, km, MyD, Wy, 
                             MzD, Wz, kmod, fmk, fc0k, fc0d, Ym, Nd, Area, SigN, lambda_y, lambda_z, e_05, G_05, beta, lambda_y_rel, lambda_z_rel, 
                             ky, kz, kc_y, kc_z, Kcrit_y, Kcrit_z, Kcrit_YZ, Iy, Iz, It, Lef, SigMY_crit, SigMZ_crit, SigMYZ_crit, UtilY8, UtilZ8, 
-                            FireRating, Bn, K0, D0, DeltaFire, Base, Height, FireBase, FireHeight, lambda_YZ, km_fi, fm20, fc20, CompressionBendingBeam);
+                            FireRating, Bn, K0, D0, DeltaFire, Base, Height, FireBase, FireHeight, lambda_YZ, Kfi, fm20, fc20, CompressionBendingBeam);
                         }
                         else
                         {
@@ -681,7 +681,7 @@ public class FrameResultProcessor
                             FinalLatex = BuilderLatexFire.CompressionAndBendingBeam_SecondaryFormat(Latex, SigmY, SigmZ, fm0d, km, MyD, Wy, MzD, 
                             Wz, kmod, fmk, fc0k, fc0d, Ym, Nd, Area, SigN, lambda_y, lambda_z, e_05, G_05, beta, lambda_y_rel, lambda_z_rel, 
                             ky, kz, kc_y, kc_z, Kcrit_YZ, Iy, Iz, It, Lef, SigMY_crit, SigMZ_crit, SigMYZ_crit, UtilY8, UtilZ8, FireRating, Bn, K0, D0, 
-                            DeltaFire, Base, Height, FireBase, FireHeight, lambda_YZ, km_fi, fm20, CompressionBendingBeam);
+                            DeltaFire, Base, Height, FireBase, FireHeight, lambda_YZ, Kfi, fm20, CompressionBendingBeam);
                         }
                         
                     }
@@ -715,14 +715,10 @@ public class FrameResultProcessor
                     var K0 = (string)coefficient.K0;
                     var D0 = (string)coefficient.D0;
                     var DeltaFire = (string)geometry.DeltaFire;
-                    // This reads the same geometry properties as Base and Height above. Both
-                    // copies are passed to the fire builders.
-                    var Base1 = (string)geometry.Base;
-                    var Height1 = (string)geometry.Height;
                     var FireBase = (string)geometry.BaseFire;
                     var FireHeight = (string)geometry.HeightFire;
-                    var kcr_fi = (string)coefficient.Kfi;
-                    var fk20 = (string)resistance.Fv20;
+                    var Kfi = (string)coefficient.Kfi;
+                    var fv20 = (string)resistance.Fv20;
                     var ShearTorsion = (string)ratioR.ShearTorsion;
                     string FinalLatex = string.Empty;
 
@@ -745,15 +741,15 @@ public class FrameResultProcessor
                     if (Torsion < 0.01 && fireOptions == FireOptions.ShearAndTorsion)
                     {
                         FinalLatex = BuilderLatexFire.ShearTorsion_SecondaryFormat(Latex, VY, VZ, kcrit, Area, fvk, Ym, kmod,
-                        SigVY, SigVZ, Fvd, UtilY3, UtilZ3, FireRating, Bn, K0, D0, DeltaFire, Base1, Height1, FireBase, 
-                        FireHeight, kcr_fi, fk20, ShearTorsion);
+                        SigVY, SigVZ, Fvd, UtilY3, UtilZ3, FireRating, Bn, K0, D0, DeltaFire, Base, Height, FireBase, 
+                        FireHeight, Kfi, fv20, ShearTorsion);
                     }
                     else if (Torsion >= 0.01 && fireOptions == FireOptions.ShearAndTorsion)
                     {
                         FinalLatex = BuilderLatexFire.ShearTorsion_PrimaryFormat(Latex, VY, VZ, kcrit, Area,
                         fvk, Ym, kmod, SigVY, SigVZ, Fvd, Mt, Wt, Height, Base, SigMt, kshape, UtilY3, UtilZ3,
-                        TorsionRatio, FireRating, Bn, K0, D0, DeltaFire, Base1, Height1, FireBase, FireHeight, kcr_fi, 
-                        fk20, ShearTorsion);
+                        TorsionRatio, FireRating, Bn, K0, D0, DeltaFire, Base, Height, FireBase, FireHeight, Kfi, 
+                        fv20, ShearTorsion);
                     }
                     newFrameResult.LatexEquation = FinalLatex;
 
@@ -770,10 +766,9 @@ public class FrameResultProcessor
                         var InstLimit = (string)instDisp.InstLimit;
                         // The ratio for this check comes from the instantaneous critical case, not
                         // from CriticalReportLoadCase.
-                        var CharQPLimit = (string)instRatio.Characteristic;
-                        string FinalLatex = BuilderLatexSLS.Characteristic(Latex, DeflectionLimit, DispSpanLine,
-                        SpanLine, InstLimit, CharQPLimit);
-                        newFrameResult.LatexEquation = FinalLatex;
+                        var CharacteristicRatio = (string)instRatio.Characteristic;
+                        newFrameResult.LatexEquation = BuilderLatexSLS.Characteristic(Latex, DeflectionLimit, DispSpanLine,
+                        SpanLine, InstLimit, CharacteristicRatio);
                     }
                 }
                 else if (slsOptions == SLSOptions.CharacteristicQuasiPermanentAccEc5)
@@ -786,10 +781,9 @@ public class FrameResultProcessor
                         var FinLimit = (string)finDisp.FinLimit;
                         // Both the displacement and the ratio are read from the final critical
                         // case.
-                        var CharQPLimit = (string)finRatio.CharQP;
-                        string FinalLatex = BuilderLatexSLS.Fin(Latex, DeflectionLimit, DispSpanLine, SpanLine,
-                        FinLimit, CharQPLimit);
-                        newFrameResult.LatexEquation = FinalLatex;
+                        var CharQPRatio = (string)finRatio.CharQP;
+                        newFrameResult.LatexEquation = BuilderLatexSLS.Fin(Latex, DeflectionLimit, DispSpanLine, SpanLine,
+                        FinLimit, CharQPRatio);
 
                     }
                 }
@@ -806,9 +800,8 @@ public class FrameResultProcessor
                         // deflection in the net check.
                         var preCamber = (string)geometry.PreCamber;
                         var QP = (string)netFinRatio.QuasiPermanent;
-                        string FinalLatex = BuilderLatexSLS.NetFin(Latex, DeflectionLimit, DispSpanLine, SpanLine,
+                        newFrameResult.LatexEquation = BuilderLatexSLS.NetFin(Latex, DeflectionLimit, DispSpanLine, SpanLine,
                         NetFinLimit, Wfin, preCamber, QP);
-                        newFrameResult.LatexEquation = FinalLatex;
                     }
                 }
 

@@ -12,15 +12,15 @@ public static class FrameResultReportGenerator
     {
        // Null input yields an empty collection rather than throwing, so callers can always bind
        // the result.
-       ObservableCollection<FrameResult> report1 = new();
-        if (frameResults == null) return report1;
+       ObservableCollection<FrameResult> report = new();
+        if (frameResults == null) return report;
 
         foreach (var frameResult in frameResults)
         {
-            report1.Add(frameResult);
+            report.Add(frameResult);
         }
 
-        return report1;
+        return report;
 
     }
 

@@ -550,7 +550,7 @@ namespace BeaverGrasshopper.Components.Utilities
 
         /// <summary>
         /// Picks between the axial and bending legend indices based on governance flags.
-        /// When govFlag is null, falls back to comparing string ratio values.
+        /// When govByBending is null, falls back to comparing string ratio values.
         /// </summary>
         private static int PickAxialOrBending(
             int axialIdx, int bendingIdx,
@@ -826,17 +826,17 @@ namespace BeaverGrasshopper.Components.Utilities
                             { "SLS | Quasi-Permanent acc. to EC5 7.2", new[] { (SLSOptions.QuasiPermanentAccEc5, "SLS_Qp") } }
                         };
 
-                        var sls77Selections = fullDesignChecks
+                        var slsSelections = fullDesignChecks
                             .Where(description => description.StartsWith("SLS", StringComparison.OrdinalIgnoreCase))
                             .ToList();
 
                         // Each SLS selection appends its own combinations. A selection that is not
                         // in the specific map, such as "SLS | All", adds every SLS combination.
-                        foreach (var sls77 in sls77Selections)
+                        foreach (var slsSelection in slsSelections)
                         {
-                            if (specificSLSMappings.TryGetValue(sls77, out var mapping))
+                            if (specificSLSMappings.TryGetValue(slsSelection, out var mapping))
                             {
-                                foreach (var (option, prefix2) in mapping)
+                                foreach (var (option, combinationPrefix) in mapping)
                                 {
                                     foreach (var kvp in model.SLSCombs)
                                     {
@@ -844,7 +844,7 @@ namespace BeaverGrasshopper.Components.Utilities
                                         // tag, for example "SLS_Ch", are kept for that specific
                                         // check.
                                         allLoadCombinations.AddRange(kvp.Value.GetCombinations(option)
-                                            .Where(combination => combination.Item1.StartsWith(prefix2)));
+                                            .Where(combination => combination.Item1.StartsWith(combinationPrefix)));
                                     }
                                 }
                             }
@@ -947,7 +947,7 @@ namespace BeaverGrasshopper.Components.Utilities
             return new Rectangle(x, y, w, h);
         }
 
-        public static Point2d ToP2(PointF p) => new Point2d(p.X, p.Y);
+        public static Point2d ToPoint2d(PointF p) => new Point2d(p.X, p.Y);
         public static float RoundF(this float v) => (float)Math.Round(v);
         /// <summary>
         /// Math.Round rounds halves to even by default, so 2.5 becomes 2 and 3.5 becomes 4.

@@ -174,7 +174,7 @@ public static class BuilderLatexFire
         string num_fm20 = $@"{{{kFi}}} \cdot {{{fmk}\, \text{{MPa}}}}";
         string num_fm20value = "{" + fm20 + "\\,\\text{MPa}}";
         string num_fmd = $@"{kmod}\cdot \frac{{{fm20}\,\text{{MPa}}}}{{{ym}}}";
-        string num_fmvalue = "{" + fmd + "\\,\\text{MPa}}";
+        string num_fmdvalue = "{" + fmd + "\\,\\text{MPa}}";
         
         string num_deltaFire = $"{bn} \\cdot {fireRating} + {k0} \\cdot 7";
 
@@ -201,7 +201,7 @@ public static class BuilderLatexFire
             { "{NUM_FM20_SUB}",num_fm20 },
             { "{NUM_FM20_VAL}", num_fm20value },
             { "{NUM_FMD_SUB}", num_fmd},
-            { "{NUM_FMD_VAL}", num_fmvalue },
+            { "{NUM_FMD_VAL}", num_fmdvalue },
             { "{NUM_ETA_VAL}", ratio },
         };
         return SubstituteAll(template, placeholders);

@@ -87,18 +87,18 @@ namespace BeaverGrasshopper.Components.Report.Builder
         {
             // Shows the net final deflection as final deflection minus precamber, e.g. 18 mm - 5
             // mm; dispSpanLine is expected to be that difference.
-            string latex_num_netfint_wc_sub = $"{wFin}\\,\\text{{mm}} - {preCamber}\\, \\text{{mm}}";
-            string latex_num_netfint_wc_val = $"{dispSpanLine}\\, \\text{{mm}}";
-            string latex_num_netfint_sub    = $"\\frac{{{spanLineLength} \\text{{ m}}}}{{{netFinLimit}}}";
-            string latex_num_netfint_val    = $"{deflectionLimit} \\text{{ mm}}";
+            string latex_num_netfin_wc_sub = $"{wFin}\\,\\text{{mm}} - {preCamber}\\, \\text{{mm}}";
+            string latex_num_netfin_wc_val = $"{dispSpanLine}\\, \\text{{mm}}";
+            string latex_num_netfin_sub    = $"\\frac{{{spanLineLength} \\text{{ m}}}}{{{netFinLimit}}}";
+            string latex_num_netfin_val    = $"{deflectionLimit} \\text{{ mm}}";
             string latex_num_eta_sub        = $"\\frac{{| {dispSpanLine} \\text{{ mm}} |}}{{{deflectionLimit}  \\text{{ mm}}}}";
 
             var placeholders = new Dictionary<string, string>
             {
-                { @"{NUM_NETFIN_WC_SUB}", latex_num_netfint_wc_sub },
-                { @"{NUM_NETFIN_WC_VAL}", latex_num_netfint_wc_val },
-                { @"{NUM_NETFIN_SUB}", latex_num_netfint_sub },
-                { @"{NUM_NETFIN_VAL}", latex_num_netfint_val },
+                { @"{NUM_NETFIN_WC_SUB}", latex_num_netfin_wc_sub },
+                { @"{NUM_NETFIN_WC_VAL}", latex_num_netfin_wc_val },
+                { @"{NUM_NETFIN_SUB}", latex_num_netfin_sub },
+                { @"{NUM_NETFIN_VAL}", latex_num_netfin_val },
                 { @"{NUM_ETA_SUB}", latex_num_eta_sub },
                 { @"{NUM_ETA_VAL}", ratio }
             };

@@ -139,14 +139,9 @@ namespace BeaverGrasshopper.Components.Report.Builder
             string vY, string vZ, string kCrit, string croSec, string fvk, string ym, string kmod,
             string sigVy, string sigVz, string fvd, string eta1, string eta2, string ratio)
         {
-            // These are kept as strings so they are inserted verbatim into the fraction below and
-            // read as 3 over 2.
-            string num3 = $"3";
-            string num2 = $"2";
-
-            string numTau1Sub = $@"\frac{{{num3}}}{{{num2}}} \cdot \frac{{{vY}\,\text{{kN}}}}{{{kCrit} \cdot {croSec}\,\text{{cm²}}}}";
+            string numTau1Sub = $@"\frac{{3}}{{2}} \cdot \frac{{{vY}\,\text{{kN}}}}{{{kCrit} \cdot {croSec}\,\text{{cm²}}}}";
             string numTau1Val = $@"{sigVy}\,\text{{MPa}}";
-            string numTau2Sub = $@"\frac{{{num3}}}{{{num2}}} \cdot \frac{{{vZ}\,\text{{kN}}}}{{{kCrit} \cdot {croSec}\,\text{{cm²}}}}";
+            string numTau2Sub = $@"\frac{{3}}{{2}} \cdot \frac{{{vZ}\,\text{{kN}}}}{{{kCrit} \cdot {croSec}\,\text{{cm²}}}}";
             string numTau2Val = $@"{sigVz}\,\text{{MPa}}";
             string numFvd = $@"{kmod} \cdot \frac{{{fvk}\,\text{{MPa}}}}{{{ym}}}";
             // Both eta fractions share the same fvd; only the stress differs between the y and z
@@ -698,9 +693,9 @@ namespace BeaverGrasshopper.Components.Report.Builder
     string ratio)
         {
             //with placeholder values
-            string numTau1 = $@"\frac{{{3}}}{{{2}}} \cdot \frac{{{vY}\,\text{{kN}}}}{{{kCrit} \cdot {croSec}\,\text{{cm²}}}}";
+            string numTau1 = $@"\frac{{3}}{{2}} \cdot \frac{{{vY}\,\text{{kN}}}}{{{kCrit} \cdot {croSec}\,\text{{cm²}}}}";
             string numTau1Val = $@"{sigVy}\,\text{{MPa}}";
-            string numTau2 = $@"\frac{{{3}}}{{{2}}} \cdot \frac{{{vZ}\,\text{{kN}}}}{{{kCrit} \cdot {croSec}\,\text{{cm²}}}}";
+            string numTau2 = $@"\frac{{3}}{{2}} \cdot \frac{{{vZ}\,\text{{kN}}}}{{{kCrit} \cdot {croSec}\,\text{{cm²}}}}";
             string numTau2Val = $@"{sigVz}\,\text{{MPa}}";
             string numFvd = $@"{kmod} \cdot \frac{{{fvk}\,\text{{MPa}}}}{{{ym}}}";
             string numShearY = $@"\frac{{\vert{sigVy}\,\text{{MPa}}\vert}}{{{fvd}\,\text{{MPa}}}}";
@@ -756,9 +751,9 @@ namespace BeaverGrasshopper.Components.Report.Builder
     string ratio)
         {
             //with placeholder values
-            string numTau1 = $@"\frac{{{3}}}{{{2}}} \cdot \frac{{{vY}\,\text{{kN}}}}{{{kCrit} \cdot {croSec}\,\text{{cm²}}}}";
+            string numTau1 = $@"\frac{{3}}{{2}} \cdot \frac{{{vY}\,\text{{kN}}}}{{{kCrit} \cdot {croSec}\,\text{{cm²}}}}";
             string numTau1Val = $@"{sigVy}\,\text{{MPa}}";
-            string numTau2 = $@"\frac{{{3}}}{{{2}}} \cdot \frac{{{vZ}\,\text{{kN}}}}{{{kCrit} \cdot {croSec}\,\text{{cm²}}}}";
+            string numTau2 = $@"\frac{{3}}{{2}} \cdot \frac{{{vZ}\,\text{{kN}}}}{{{kCrit} \cdot {croSec}\,\text{{cm²}}}}";
             string numTau2Val = $@"{sigVz}\,\text{{MPa}}";
             string numFvd = $@"{kmod} \cdot \frac{{{fvk}\,\text{{MPa}}}}{{{ym}}}";
             // Each eta fraction is shown over the same fvd; eta1 and eta2 are the caller's

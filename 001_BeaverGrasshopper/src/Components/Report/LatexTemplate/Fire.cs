@@ -11,8 +11,8 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
     public static class Fire
     {
         /// <summary>
-        /// The map is built once when the class is first used and is never changed by the code
-        /// shown, so every call reads the same entries. It is filled with collection-initializer
+        /// The map is built once when the class is first used and is never changed afterwards,
+        /// so every call reads the same entries. It is filled with collection-initializer
         /// syntax, which calls Add for each pair. A repeated FireOptions key would therefore throw
         /// while the type initialises, and every later use of Fire would then fail with a
         /// TypeInitializationException. Add each new check under its own enum value. Options with

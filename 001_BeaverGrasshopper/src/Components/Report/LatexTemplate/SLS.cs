@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Eto.Drawing;
 using BeaverCore.Results;
 using Rhino.UI;
-using static BeaverGrasshopper.Components.Report.LatexTemplate.SLS;
 
 namespace BeaverGrasshopper.Components.Report.LatexTemplate
 {
@@ -11,7 +10,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
         /// <summary>
         /// One entry per SLS check. Each template keeps {NUM_..._SUB} and {NUM_..._VAL}
         /// placeholders for substituted expressions and computed values, which must be replaced
-        /// before rendering. The QuasiPermanentPrecamber entry adds the net-deflection step
+        /// before rendering. The QuasiPermanentAccEc5 entry adds the net-deflection step
         /// W_net,fin = W_fin - W_c. The verbatim strings keep the literal backslash runs as LaTeX
         /// line breaks.
         /// </summary>
@@ -132,7 +131,7 @@ namespace BeaverGrasshopper.Components.Report.LatexTemplate
             public string SecondaryFormat { get; set; }
             /// <summary>
             /// Converted to an Eto image once, when the class is first initialised, and then shared
-            /// by every caller; Characteristic and QuasiPermanent use the same resource.
+            /// by every caller; CharacteristicAccEc5 and CharacteristicQuasiPermanentAccEc5 use the same resource.
             /// </summary>
             public Image Diagram { get; set; }
         }
