@@ -55,10 +55,10 @@ namespace BeaverGrasshopper.UI
 
         protected override void Render(GH_Canvas canvas, Graphics graphics, GH_CanvasChannel channel)
         {
-            var all = Bounds;
+            var fullBounds = Bounds;
             Bounds = componentBounds;
             base.Render(canvas, graphics, channel);
-            Bounds = all;
+            Bounds = fullBounds;
             var args = new WidgetRenderArgs(canvas, channel == GH_CanvasChannel.Overlay ? WidgetChannel.Overlay : WidgetChannel.Object);
             foreach (var menu in menus) menu.Render(graphics, args);
         }

@@ -138,7 +138,7 @@ namespace BeaverGrasshopper.UI
             {
                 graphics.FillRectangle(Brushes.White, Bounds);
                 graphics.DrawRectangle(Pens.Gray, Bounds.X, Bounds.Y, Bounds.Width, Bounds.Height);
-                DrawText(graphics, (Value >= 0 && Value < items.Count ? items[Value].text : "") + "", new RectangleF(Bounds.X + 2, Bounds.Y, Bounds.Width - 16, Bounds.Height));
+                DrawText(graphics, (Value >= 0 && Value < items.Count ? items[Value].text : ""), new RectangleF(Bounds.X + 2, Bounds.Y, Bounds.Width - 16, Bounds.Height));
                 DrawText(graphics, "▾", Bounds, StringAlignment.Far);
             }
             else if (open)

@@ -28,9 +28,9 @@ namespace BeaverGrasshopper.UI
 
         string _activeType;
 
-        protected WorkerInstance(GH_Component _parent)
+        protected WorkerInstance(GH_Component parent)
         {
-            Parent = _parent;
+            Parent = parent;
         }
 
         public abstract WorkerInstance Duplicate();

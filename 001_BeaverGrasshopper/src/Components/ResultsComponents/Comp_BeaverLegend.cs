@@ -57,7 +57,7 @@ namespace BeaverGrasshopper.Components.ResultsComponents
                 "Scale",
                 "Scale",
                 "Controls the legend size scale in the Rhino viewport.",
-                GH_ParamAccess.item, 1.0);
+                GH_ParamAccess.item, BeaverConstants.DEFAULT_SCALE);
 
             pManager.AddTextParameter(
                 "Viewport",
@@ -100,7 +100,7 @@ namespace BeaverGrasshopper.Components.ResultsComponents
             List<Color> colors = new List<Color>();
             List<string> labels = new List<string>();
             List<string> vpList = new List<string>();
-            double scale = 1.0;
+            double scale = BeaverConstants.DEFAULT_SCALE;
             string posStr = null;
             string alignStr = "Center";
 
@@ -111,7 +111,7 @@ namespace BeaverGrasshopper.Components.ResultsComponents
             DA.GetData(2, ref scale);
             // Scale is clamped to 0.5..1.0, the same range as the auto-placed slider, so a wired
             // value of 2 draws at 1.0 and 0.2 draws at 0.5.
-            scale = Math.Max(0.5, Math.Min(1.0, scale));
+            scale = Math.Max(BeaverConstants.SCALE_MIN, Math.Min(BeaverConstants.SCALE_MAX, scale));
             DA.GetDataList(3, vpList);
             DA.GetData(4, ref posStr);
             DA.GetData(5, ref alignStr);
@@ -144,9 +144,9 @@ namespace BeaverGrasshopper.Components.ResultsComponents
 
             // A legend whose tags all parse as numbers, such as "0.85" or "90%", has its special
             // entries hidden.
-            bool hideSpecial = labels.All(IsNumericTag);
+            bool allNumeric = labels.All(IsNumericTag);
 
-            var model = new LegendModel(colors, labels, scale, hideSpecial);
+            var model = new LegendModel(colors, labels, scale, allNumeric);
             var layout = new LegendLayout(viewsAllowed, posAllowed, alignment);
 
             // Create/update conduit
@@ -363,11 +363,11 @@ namespace BeaverGrasshopper.Components.ResultsComponents
             PointF pivot = Attributes.Pivot;
 
             // layout settings
-            float panelX = pivot.X - 230f;
+            float panelX = pivot.X - BeaverConstants.UI_COLUMN_X_OFFSET;
             // A negative margin subtracted from Y puts the first row 20 units below the pivot;
             // each later row is 34 units lower, so the third helper sits at pivot.Y + 88.
-            float yMargin = -20f;
-            float rowStep = 34f;
+            float yMargin = BeaverConstants.UI_Y_START;
+            float rowStep = BeaverConstants.UI_ROW_STEP;
             int rowIndex = 0;
 
             if (scaleIP != null && scaleIP.SourceCount == 0)
@@ -375,7 +375,7 @@ namespace BeaverGrasshopper.Components.ResultsComponents
                 var spt = new PointF(panelX - 45, pivot.Y - yMargin + rowIndex * rowStep);
                 // The slider bounds match the 0.5..1.0 clamp in SolveInstance; its default is 0.85
                 // with two decimals.
-                AddScaleSlider(document, scaleIP, spt, 0.5, 1.0, 0.85, 2);
+                AddScaleSlider(document, scaleIP, spt, BeaverConstants.SCALE_MIN, BeaverConstants.SCALE_MAX, BeaverConstants.SCALE_DEF, BeaverConstants.SCALE_DEC);
                 rowIndex++;
             }
 
@@ -436,7 +436,7 @@ namespace BeaverGrasshopper.Components.ResultsComponents
             if (vl.ListItems.Count == 0) return;
             // Clamping keeps an out-of-range default from throwing when the options list is
             // shorter than expected.
-            defaultIndex = MathfClamp(defaultIndex, 0, vl.ListItems.Count - 1);
+            defaultIndex = Clamp(defaultIndex, 0, vl.ListItems.Count - 1);
             for (int i = 0; i < vl.ListItems.Count; i++)
                 vl.ListItems[i].Selected = (i == defaultIndex);
         }
@@ -452,10 +452,10 @@ namespace BeaverGrasshopper.Components.ResultsComponents
 
             // Collect unique viewport titles
             var names = new List<string>();
-            var doc2 = Rhino.RhinoDoc.ActiveDoc;
-            if (doc2 != null)
+            var rhinoDoc = Rhino.RhinoDoc.ActiveDoc;
+            if (rhinoDoc != null)
             {
-                foreach (var rv in doc2.Views)
+                foreach (var rv in rhinoDoc.Views)
                 {
                     // The main viewport name is taken first; the active viewport is used only when
                     // the main one gives null.
@@ -487,25 +487,25 @@ namespace BeaverGrasshopper.Components.ResultsComponents
         private void AddScaleSlider(GH_Document doc, IGH_Param input, PointF pivot,
                             double min, double max, double def, int decimals)
         {
-            var s = new GH_NumberSlider();
-            s.CreateAttributes();
+            var slider = new GH_NumberSlider();
+            slider.CreateAttributes();
             // The slider bounds are set before the value so the value is not limited by the
             // slider's prior range.
-            s.Slider.Minimum = (decimal)min;
-            s.Slider.Maximum = (decimal)max;
-            s.Slider.Value = (decimal)def;
-            s.Slider.DecimalPlaces = decimals;
-            s.Slider.Type = Grasshopper.GUI.Base.GH_SliderAccuracy.Float;
-            s.NickName = "Scale";
+            slider.Slider.Minimum = (decimal)min;
+            slider.Slider.Maximum = (decimal)max;
+            slider.Slider.Value = (decimal)def;
+            slider.Slider.DecimalPlaces = decimals;
+            slider.Slider.Type = Grasshopper.GUI.Base.GH_SliderAccuracy.Float;
+            slider.NickName = "Scale";
 
-            doc.AddObject(s, false, int.MaxValue);
-            input.AddSource(s);
+            doc.AddObject(slider, false, int.MaxValue);
+            input.AddSource(slider);
 
-            s.Attributes.Pivot = pivot;
-            s.Attributes.ExpireLayout();
+            slider.Attributes.Pivot = pivot;
+            slider.Attributes.ExpireLayout();
         }
 
-        private static int MathfClamp(int v, int lo, int hi) => v < lo ? lo : (v > hi ? hi : v);
+        private static int Clamp(int v, int lo, int hi) => v < lo ? lo : (v > hi ? hi : v);
 
 
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using BeaverGrasshopper.Components.ResultsComponents;
 using BeaverGrasshopper.Components.Report.UI.LatexRendering;
+using BeaverGrasshopper.Components.Utilities;
 using BeaverGrasshopper.Properties;
 using Eto.Drawing;
 using Eto.Forms;
@@ -205,8 +206,8 @@ public class BeaverEtoReportForm : Form
                         string part2 = latex.Substring(index);
 
                         // Render both parts separately.
-                        var bmp1 = LatexRenderer.RenderLatex(part1, 2.0);
-                        var bmp2 = LatexRenderer.RenderLatex(part2, 2.0);
+                        var bmp1 = LatexRenderer.RenderLatex(part1, BeaverConstants.FONT_SIZE_LATEX);
+                        var bmp2 = LatexRenderer.RenderLatex(part2, BeaverConstants.FONT_SIZE_LATEX);
 
                         // Display part1.
                         stackLayout.Items.Add(new ImageView { Image = bmp1 });
@@ -245,7 +246,7 @@ public class BeaverEtoReportForm : Form
                     else
                     {
                         // Fallback if the delimiter isn't found.
-                        var bmp = LatexRenderer.RenderLatex(latex, 2.0);
+                        var bmp = LatexRenderer.RenderLatex(latex, BeaverConstants.FONT_SIZE_LATEX);
                         // Without the caption marker the whole SLS equation is rendered as a
                         // single image and no diagram is added.
                         stackLayout.Items.Add(new ImageView { Image = bmp });
@@ -259,7 +260,7 @@ public class BeaverEtoReportForm : Form
                         var latex = selectedResult.LatexEquation;
                         // Non-SLS checks are rendered as a single image at scale 2.0, the same
                         // scale used on the SLS path.
-                        var bmp = LatexRenderer.RenderLatex(latex, 2.0);
+                        var bmp = LatexRenderer.RenderLatex(latex, BeaverConstants.FONT_SIZE_LATEX);
 
                         var imageView = new ImageView { Image = bmp };
                         stackLayout.Items.Add(imageView);
@@ -292,15 +293,11 @@ public class BeaverEtoReportForm : Form
         };
 
         // Embed a padding-wrapped Content
-         {
-            // Your main layout
-            var panel = new Panel
-            {
-                Padding = 10,
-                Content = splitter
-            };
-            Content = panel;
-        }
+        Content = new Panel
+        {
+            Padding = 10,
+            Content = splitter
+        };
 
 
 

@@ -44,14 +44,14 @@ namespace BeaverGrasshopper.Components.Report.UI
 
             // Define a vertical swatch inside the cell.
             float swatchWidth = 8;
-            float originalHeight = args.ClipRectangle.Height;
+            float cellHeight = args.ClipRectangle.Height;
             // The swatch is half the row height and centred vertically; for a 24 px row it is 12
             // px tall, starting 6 px down.
-            float swatchHeight = originalHeight * .5f;
-            float offsetX = args.ClipRectangle.X;
-            float offsetY = args.ClipRectangle.Y + ((originalHeight - swatchHeight) / 2f);
+            float swatchHeight = cellHeight * .5f;
+            float swatchX = args.ClipRectangle.X;
+            float swatchY = args.ClipRectangle.Y + ((cellHeight - swatchHeight) / 2f);
 
-            args.Graphics.FillRectangle(swatchColor, offsetX, offsetY, swatchWidth, swatchHeight);
+            args.Graphics.FillRectangle(swatchColor, swatchX, swatchY, swatchWidth, swatchHeight);
 
             // Get the critical legend
             var failureCriteria = BeaverConstants.CRITICAL_LEGEND[mappedIndex];

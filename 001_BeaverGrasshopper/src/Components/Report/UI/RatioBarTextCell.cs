@@ -59,17 +59,17 @@ namespace BeaverGrasshopper.Components.Report.UI
             e.Graphics.FillRectangle(Brushes.White, bounds);
 
             // Draw the bar.
-            var whiteRect = new RectangleF(barX, barY, _barWidth, barHeight);
+            var barRect = new RectangleF(barX, barY, _barWidth, barHeight);
             // Ratios above 1 draw a full-width red bar; otherwise a green bar fills the
             // ratio's share, so 0.6 on a 50 px bar fills 30 px.
             var colorBrush = ratioValue > 1 ? Brushes.Red : Brushes.LightGreen;
-            float barWidth = (float)((ratioValue > 1) ? _barWidth : _barWidth * ratioValue);
-            var colorRect = new RectangleF(barX, barY, barWidth, barHeight);
+            float fillWidth = (float)((ratioValue > 1) ? _barWidth : _barWidth * ratioValue);
+            var colorRect = new RectangleF(barX, barY, fillWidth, barHeight);
             e.Graphics.FillRectangle(colorBrush, colorRect);
-            float left = whiteRect.X;
-            float right = whiteRect.Right;
-            float top = whiteRect.Y;
-            float bottom = whiteRect.Bottom;
+            float left = barRect.X;
+            float right = barRect.Right;
+            float top = barRect.Y;
+            float bottom = barRect.Bottom;
             // Only the left and right edges are outlined, marking the full bar length that
             // stands for a ratio of 1.
             e.Graphics.DrawLine(Colors.Gray, left, top, left, bottom);

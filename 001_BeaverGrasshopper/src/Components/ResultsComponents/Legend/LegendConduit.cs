@@ -24,10 +24,10 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
             // Model.Scale is at least 0.1 (clamped in LegendModel), so every size below stays
             // positive; at scale 1 the pad is 6 px and a cell is 36 by 8 px.
             float s = (float)Model.Scale;
-            float pad = 6f * s;
-            float cellW = 36f * s;
-            float cellH = 8f * s;
-            float textGap = 6f * s;
+            float pad = BeaverConstants.PAD_BASE * s;
+            float cellW = BeaverConstants.CELL_W_BASE * s;
+            float cellH = BeaverConstants.BAR_H_BASE * s;
+            float textGap = BeaverConstants.TEXT_GAP_BASE * s;
 
             var vp = e.Viewport.Bounds;
             foreach (LegendPosition pos in Layout.Positions)
@@ -48,11 +48,11 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
         {
             // horizontal vs vertical
             float s = (float)Model.Scale;
-            float bigMargin = 12f * s;
+            float bigMargin = BeaverConstants.MARGIN_BASE * s;
 
             // Left/right inset grows with scale but stops at scale 1: 8.5 px at scale 0.25, 10 px
             // at scale 1 and above.
-            float pctOfMarginForStraggleText = 8f + 2f * (float)Math.Min(1.0, Model.Scale);
+            float edgeMargin = BeaverConstants.EDGE_MARGIN_BASE + 2f * (float)Math.Min(1.0, Model.Scale);
 
             float width, height, x, y;
             if (vertical)
@@ -62,23 +62,22 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
                 width = pad + cellW + textGap + textWidth + pad;
                 // Desired MAX height for vertical legend
                 int n = Math.Max(1, Model.Colours.Count);
-                float barWidth = cellW;
                 float desiredMaxHeight = vp.Height - 4 * bigMargin;
                 // Height grows with the number of colours, using the bar width as the unit: 10
                 // colours at scale 1 give 6 + 36*10*0.9 + 6 = 336 px.
-                float desiredHeight = pad + barWidth * n * 0.9f + pad;
+                float desiredHeight = pad + cellW * n * BeaverConstants.SHORTEN_FACTOR_VERTICAL + pad;
                 height = Math.Min(desiredHeight, desiredMaxHeight);
             }
             else
             {
                 // pad + cellH + textGap + titleRow + bigMargin
                 // text block height for 2 lines (bold title + small tag)
-                float barHeight = 12f * s;
+                float labelHeight = BeaverConstants.LABEL_H_BASE * s;
                 float desiredMaxWidth = vp.Width - 4 * bigMargin;
                 // Estimate text needed by max tag (split)
                 int sizePx = FontSizePx(Model.Scale);
-                int subPx = (int)(sizePx * 0.92f);
-                float subGap = 2f * s;
+                int subPx = (int)(sizePx * BeaverConstants.FONT2_RATIO);
+                float subGap = BeaverConstants.LABEL_PAD_BASE * s;
 
                 int n = Math.Max(1, Model.Colours.Count);
                 // Starting at 1 keeps a positive cell width when there are no tags.
@@ -100,7 +99,7 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
                 // evenly among the cells.
                 if (width > desiredMaxWidth) width = desiredMaxWidth;
 
-                height = pad + barHeight + 2f + cellH + pad;
+                height = pad + labelHeight + 2f + cellH + pad;
             }
             x = vp.Left; y = vp.Top;
             switch (pos)
@@ -115,11 +114,11 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
                     x = AlignX(vp, width, align, bigMargin);
                     break;
                 case LegendPosition.Left:
-                    x = vp.Left + pctOfMarginForStraggleText;
+                    x = vp.Left + edgeMargin;
                     y = AlignY(vp, height, align, bigMargin);
                     break;
                 case LegendPosition.Right:
-                    x = vp.Right - pctOfMarginForStraggleText - width;
+                    x = vp.Right - edgeMargin - width;
                     y = AlignY(vp, height, align, bigMargin);
                     break;
             }
@@ -134,7 +133,7 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
             {
                 case LegendAlignment.Left: return vp.Left + margin;
                 // The right side keeps only 40% of the margin, e.g. 4.8 px at scale 1.
-                case LegendAlignment.Right: return vp.Right - (margin * 0.4f) - w; // extra margin coz the UI adds the extra space on the right in the beaver palette button
+                case LegendAlignment.Right: return vp.Right - (margin * BeaverConstants.ALIGN_RIGHT_MARGIN_FACTOR) - w; // extra margin coz the UI adds the extra space on the right in the beaver palette button
                 case LegendAlignment.Center:
                 default: return vp.Left + (vp.Width - w) / 2f;
             }
@@ -179,7 +178,7 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
         {
             int thDark = 1;                                         // thin, dark
             int thLight = Math.Max(2, (int)Math.Round(2.0f * s));   // thicker, light (scaled)
-            float tick = 6f * s;
+            float tick = BeaverConstants.OUT_TICK_LEN_BASE * s;
 
             for (int i = 0; i < nTicks; i++)
             {
@@ -218,7 +217,7 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
         {
             int thDark = 1;
             int thLight = Math.Max(2, (int)Math.Round(2.0f * s));
-            float tick = 6f * s;
+            float tick = BeaverConstants.OUT_TICK_LEN_BASE * s;
 
             for (int i = 0; i < nTicks; i++)
             {
@@ -247,9 +246,9 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
             float s = (float)Model.Scale;
             int nColors = Math.Max(1, Model.Colours.Count);
             int sizePx = FontSizePx(Model.Scale);
-            int subPx = (int)(sizePx * 0.92f);
-            float subGap = 2f * s;
-            float tagRowH = sizePx * 0.95f; // Pixels per vertical tag row
+            int subPx = (int)(sizePx * BeaverConstants.FONT2_RATIO);
+            float subGap = BeaverConstants.LABEL_PAD_BASE * s;
+            float tagRowH = sizePx * BeaverConstants.LINE_SPACING_COEF; // Pixels per vertical tag row
 
             bool fieldOnRight = pos == LegendPosition.Right;
 
@@ -266,15 +265,13 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
 
             // Only the top-left case below adds toolbar clearance; other placements start right
             // after the pad.
-            float topPad = pad;                         // NO extra toolbar-height pad
-
-            float barTop = block.Top + topPad;
+            float barTop = block.Top + pad;                         // NO extra toolbar-height pad
             
             // Push the left-edge legend down, away from the toolbar, when it is aligned to the top
             if (pos == LegendPosition.Left && Layout.Alignment == LegendAlignment.Left)
             {
                 // At scale 1 the bar is 8 px thick, so the 18 px minimum applies.
-                float toolbarH = Math.Max(18f, 1.2f * barThickness);   // empirical minimum with Beaver palette height
+                float toolbarH = Math.Max(BeaverConstants.EXTRA_DOWN_MIN_PX, 1.2f * barThickness);   // empirical minimum with Beaver palette height
                 barTop += toolbarH;                                   // increasing -> box moves down
             }
 
@@ -303,12 +300,12 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
 
             DrawTicksVertical(dp, barLeft, barRight, barTop, cellH, nTicks, s, fieldOnRight);
 
-            float tickX = fieldOnRight ? (barLeft - 6f * s) : (barRight + 6f * s);
+            float tickX = fieldOnRight ? (barLeft - BeaverConstants.OUT_TICK_LEN_BASE * s) : (barRight + BeaverConstants.OUT_TICK_LEN_BASE * s);
 
             // b) numeric labels placement
-            float labelX = 0;
+            float maxLabelWidth = 0;
 
-            // For a right-edge legend, labelX is the widest label line, used to line up two-line
+            // For a right-edge legend, maxLabelWidth is the widest label line, used to line up two-line
             // labels on a shared left edge.
             if (fieldOnRight)
             {
@@ -320,7 +317,7 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
                     var (main, sub) = SplitGovernedTag(raw);
                     float wMain = MeasureTextPixels(main, sizePx);
                     float wSub = MeasureTextPixels(sub ?? string.Empty, subPx);
-                    labelX = Math.Max(labelX, Math.Max(wMain, wSub));
+                    maxLabelWidth = Math.Max(maxLabelWidth, Math.Max(wMain, wSub));
                 }
             }
 
@@ -337,29 +334,28 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
                 {
                     dp.Draw2dText(main, BeaverConstants.TextColor, new Point2d(tickX + subGap, yMain), false, sizePx, "Arial");
                     if (sub != null)
-                        dp.Draw2dText(sub, BeaverConstants.TextColor, new Point2d(tickX + subGap, (double)(yMain + tagRowH)), false, subPx, "Arial");
+                        dp.Draw2dText(sub, BeaverConstants.TextColor, new Point2d(tickX + subGap, yMain + tagRowH), false, subPx, "Arial");
                 }
                 else
                 {
-                    float rightMargin = 12f * s;
-                    float rightX = barLeft - 6f * s - subGap - labelX + rightMargin;
+                    float rightMargin = BeaverConstants.RIGHT_TEXT_NUDGE * s;
+                    float rightX = barLeft - BeaverConstants.OUT_TICK_LEN_BASE * s - subGap - maxLabelWidth + rightMargin;
 
                     float wMain = MeasureTextPixels(main, sizePx);
                     // MeasureTextPixels returns 0 for a null sub.
                     float wSub = MeasureTextPixels(sub, subPx);
-                    float g = Math.Max(wMain, wSub);
+                    float labelWidth = Math.Max(wMain, wSub);
                     bool twoLines = sub != null;
                     bool negligible = string.Equals(main, "Negligible", StringComparison.OrdinalIgnoreCase);
                     // two-line and "Negligible" tags share a common left edge; other tags end just before the ticks
-                    double x = (twoLines || negligible) ? rightX : barLeft - 6f * s - subGap - 3f * s - g;
-                    double yBase = yMain; // main baseline center
+                    double x = (twoLines || negligible) ? rightX : barLeft - BeaverConstants.OUT_TICK_LEN_BASE * s - subGap - BeaverConstants.RIGHT_TEXT_RIGHTPAD * s - labelWidth;
 
                     // Always draw main tag first
-                    dp.Draw2dText(main, BeaverConstants.TextColor, new Point2d(x, yBase), false, sizePx, "Arial");
+                    dp.Draw2dText(main, BeaverConstants.TextColor, new Point2d(x, yMain), false, sizePx, "Arial");
 
                     // If there's a second line, draw it slightly below
                     if (sub != null)
-                        dp.Draw2dText(sub, BeaverConstants.TextColor, new Point2d(x, yBase + tagRowH), false, subPx, "Arial");
+                        dp.Draw2dText(sub, BeaverConstants.TextColor, new Point2d(x, yMain + tagRowH), false, subPx, "Arial");
                 }
             }
 
@@ -378,35 +374,32 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
             int nColors = Math.Max(1, Model.Colours.Count);
 
             // Reserve extra headroom above the bar for the toolbar button
-            float bigMargin = 12f * s;
-            float topMargin = bigMargin*1f;
+            float bigMargin = BeaverConstants.MARGIN_BASE * s;
 
             // Top edge of the colored bar in screen space
-            float barTop = (block.Top + pad + topMargin + 2f).RoundF();
+            float barTop = (block.Top + pad + bigMargin + 2f).RoundF();
             float barBot = barTop + barH;
 
             // Text region (2 lines) above the bar
             bool needsTwoLines = HasGovLongTags();
-            float textPad = 6f * s;
 
             // Reserve a *sub-line* band immediately above the bar only
             // when any tag is the two-line "... governed by ..." case.
             // IMPORTANT: we DO NOT shift barTop; layout remains unchanged
             // when there are no long two-line tags.
             float cellW = (block.Width - 2f * pad) / nColors;
-            bool wantsWide = needsTwoLines;
             // Long two-line tags ask for cells 35% wider.
-            float k = wantsWide ? 1.35f : 1f;
+            float k = needsTwoLines ? 1.35f : 1f;
             float desiredW = cellW * k;
             float barW = desiredW * nColors;
 
             // keep inside the block; don't clamp symmetrically
-            float slack = block.Width - 2f * pad;
+            float availableWidth = block.Width - 2f * pad;
             // The widening factor drops back towards 1, and never below 1, when the wider bar
             // would not fit in the block.
-            if (barW > slack)
+            if (barW > availableWidth)
             {
-                float fitK = slack / (cellW * nColors);
+                float fitK = availableWidth / (cellW * nColors);
                 k = Math.Max(1f, fitK);
                 desiredW = cellW * k;
                 barW = desiredW * nColors;
@@ -434,14 +427,14 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
 
             // c) labels above the bar (two-line tag renderer: bold main + small side)
             int sizePx = FontSizePx(Model.Scale);
-            int subPx = (int)(sizePx * 0.92f);
-            float subGap = 2f * s;
+            int subPx = (int)(sizePx * BeaverConstants.FONT2_RATIO);
+            float subGap = BeaverConstants.LABEL_PAD_BASE * s;
 
             // Text block centered above the bar
-            float mainLineH = sizePx * 0.95f;
+            float mainLineH = sizePx * BeaverConstants.LINE_SPACING_COEF;
             // Both label lines are placed from this anchor upwards, so the text never overlaps the
             // bar.
-            float bottomAnchor = barTop - textPad - 8f; // clearance above bar
+            float bottomAnchor = barTop - textGap - 8f; // clearance above bar
 
             for (int i = 0; i < nTicks; i++)
             {
@@ -455,12 +448,12 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
                 if (sub != null)
                 {
                     // Draw main line
-                    float ySub = bottomAnchor - mainLineH;
-                    float yMain = bottomAnchor;
-                    dp.Draw2dText(main, BeaverConstants.TextColor, new Point2d(x + subGap, ySub), false, sizePx, "Arial");
+                    float yMain = bottomAnchor - mainLineH;
+                    float ySub = bottomAnchor;
+                    dp.Draw2dText(main, BeaverConstants.TextColor, new Point2d(x + subGap, yMain), false, sizePx, "Arial");
 
                     // Draw second lines
-                    dp.Draw2dText(sub, BeaverConstants.TextColor, new Point2d(x + subGap, (double)(yMain)), false, subPx, "Arial");
+                    dp.Draw2dText(sub, BeaverConstants.TextColor, new Point2d(x + subGap, ySub), false, subPx, "Arial");
                 }
                 else
                 {
@@ -503,14 +496,14 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
             // Heuristic width estimate; same metric used for all tags to guarantee a uniform cell size.
             // Width (pixels) ≈ characters × fontSize × 0.55 – reasonable for Arial/DejaVu Sans.
             if (string.IsNullOrEmpty(text)) return 0f;
-            return text.Length * fontPx * 0.55f;
+            return text.Length * fontPx * BeaverConstants.AVG_CHAR_COEF;
         }
 
         /// <summary>
         /// Font size is 11 px at scale 1, never below 8 px.
         /// </summary>
         private static int FontSizePx(double scale)
-            => Math.Max(8, (int)Math.Round(11.0 * scale));
+            => Math.Max(BeaverConstants.FONT_MIN_PX, (int)Math.Round(BeaverConstants.FONT_BASE_PX * scale));
 
         /// <summary>Any tag that starts with "ULS", "FIRE" or "SLS" (long "governed by" tags)?</summary>
         private bool HasGovLongTags()

@@ -26,8 +26,6 @@ namespace BeaverGrasshopper.Components.Report.UI.LatexRendering
                 if (rawLines.Count == 0)
                     return LatexBitmapRenderer.CreateFallbackBitmap("Empty LaTeX");
 
-                double renderFontSize = fontSize * 1.00;
-
                 var renderedLines = new List<RenderedLatexLine>(rawLines.Count);
 
                 for (int i = 0; i < rawLines.Count; i++)
@@ -43,7 +41,7 @@ namespace BeaverGrasshopper.Components.Report.UI.LatexRendering
                     // The line index is passed along with the text and kind.
                     BitmapSource rawBitmap = LatexBitmapRenderer.RenderLine(
                         line,
-                        renderFontSize,
+                        fontSize,
                         i,
                         kind);
 
