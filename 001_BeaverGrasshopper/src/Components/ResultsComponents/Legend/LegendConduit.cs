@@ -339,7 +339,7 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
                 else
                 {
                     float rightMargin = BeaverConstants.RIGHT_TEXT_NUDGE * s;
-                    float rightX = barLeft - BeaverConstants.OUT_TICK_LEN_BASE * s - subGap - maxLabelWidth + rightMargin;
+                    float rightX = tickX - subGap - maxLabelWidth + rightMargin;
 
                     float wMain = MeasureTextPixels(main, sizePx);
                     // MeasureTextPixels returns 0 for a null sub.
@@ -348,7 +348,7 @@ namespace BeaverGrasshopper.Components.ResultsComponents.Legend
                     bool twoLines = sub != null;
                     bool negligible = string.Equals(main, "Negligible", StringComparison.OrdinalIgnoreCase);
                     // two-line and "Negligible" tags share a common left edge; other tags end just before the ticks
-                    double x = (twoLines || negligible) ? rightX : barLeft - BeaverConstants.OUT_TICK_LEN_BASE * s - subGap - BeaverConstants.RIGHT_TEXT_RIGHTPAD * s - labelWidth;
+                    double x = (twoLines || negligible) ? rightX : tickX - subGap - BeaverConstants.RIGHT_TEXT_RIGHTPAD * s - labelWidth;
 
                     // Always draw main tag first
                     dp.Draw2dText(main, BeaverConstants.TextColor, new Point2d(x, yMain), false, sizePx, "Arial");
